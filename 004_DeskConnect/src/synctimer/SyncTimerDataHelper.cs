@@ -1,0 +1,130 @@
+using System;
+using System.Xml;
+
+namespace DeskConnect.synctimer
+{
+	/// <summary>
+	/// Summary description for SyncTimerDataHelper.
+	/// </summary>
+	class SyncTimerDataHelper
+	{
+		/// <summary>
+		/// Only background sync gets a next time, and a fixed SyncTime wins over the interval.
+		/// Example: SyncTime 08:00 at 09:30 gives 08:00 tomorrow; interval 15 at 09:30 gives 09:45.
+		/// If background sync is on but neither flag is set, NextAutoSync is not touched.
+		/// </summary>
+		public static void initNextAutoSync(SyncTimerData data)
+		{
+			if (data.IsBackgroundSync)
+			{
+				if (data.IsSyncTime)
+				{
+					data.NextAutoSync = DateTime.Now.Date.Add(data.SyncTime.TimeOfDay);
+					if (data.NextAutoSync < DateTime.Now)
+						data.NextAutoSync = data.NextAutoSync.AddDays(1);
+				}
+				else if (data.IsSyncIntervall)
+				{
+					data.NextAutoSync = DateTime.Now.AddMinutes(data.SyncIntervall);
+				}
+			}
+			else
+			{
+				data.NextAutoSync = DateTime.MinValue;
+			}
+		}
+
+		/// <summary>
+		/// IsSyncTime and IsSyncIntervall are only ever set to true here, never cleared, so earlier
+		/// values survive. NextAutoSync is recomputed after reading.
+		/// </summary>
+		public static void ReadFromXML(SyncTimerData data, XmlTextReader xmlreader)
+		{
+			if (xmlreader.Name == data.GetType().Name)
+			{
+				while (xmlreader.Read())
+				{
+					if (xmlreader.NodeType == XmlNodeType.Element)
+					{
+						if (xmlreader.Name == "SyncOnStartup")
+						{
+							bool active = false;
+							bool.TryParse(xmlreader.ReadString(), out active);
+							data.IsSyncOnStartup = active;
+						}
+						else if (xmlreader.Name == "BackgroundSync")
+						{
+							bool active = false;
+							bool.TryParse(xmlreader.ReadString(), out active);
+							data.IsBackgroundSync = active;
+						}
+						else if (xmlreader.Name == "SyncTime")
+						{
+							data.IsSyncTime = true;
+							// DateTime.Parse throws on bad text. It uses the current culture, as
+							// the ToString in WriteToXML does.
+							data.SyncTime = DateTime.Parse(xmlreader.ReadString());
+						}
+						else if (xmlreader.Name == "SyncDeskTimerChange")
+						{
+							bool active = false;
+							bool.TryParse(xmlreader.ReadString(), out active);
+							data.IsDTUpdateSync = active;
+						}
+						else if (xmlreader.Name == "SyncIntervall")
+						{
+							data.IsSyncIntervall = true;
+							int minute = 5;
+							// TryParse writes 0 on failure, so the default of 5 never survives. A
+							// bad value gives 0. The same holds for the startup value below, with
+							// its default of 1.
+							int.TryParse(xmlreader.ReadString(), out minute);
+							data.SyncIntervall = minute;
+						}
+						else if (xmlreader.Name == "SyncIntervallStartup")
+						{
+							int minute = 1;
+							int.TryParse(xmlreader.ReadString(), out minute);
+							data.SyncIntervallStartup = minute;
+						}
+						else if (xmlreader.Name == "DefaultSync")
+						{
+							bool active = false;
+							bool.TryParse(xmlreader.ReadString(), out active);
+							data.IsDefaultSync = active;
+						}
+					}
+					else if (xmlreader.NodeType == XmlNodeType.EndElement && xmlreader.Name == data.GetType().Name)
+					{
+						break;
+					}
+				}
+				initNextAutoSync(data);
+			}
+		}
+
+		internal static void WriteToXML(SyncTimerData value, XmlTextWriter xmlwriter)
+		{
+			xmlwriter.WriteStartElement(value.GetType().Name);
+			xmlwriter.WriteElementString("SyncOnStartup", value.IsSyncOnStartup.ToString());
+			xmlwriter.WriteElementString("SyncIntervallStartup", value.SyncIntervallStartup.ToString());
+			xmlwriter.WriteElementString("BackgroundSync", value.IsBackgroundSync.ToString());
+			xmlwriter.WriteElementString("SyncDeskTimerChange", value.IsDTUpdateSync.ToString());
+			xmlwriter.WriteElementString("DefaultSync", value.IsDefaultSync.ToString());
+			// Time and interval are written only with background sync on, and SyncTime takes
+			// precedence. The file therefore carries at most one of them.
+			if (value.IsBackgroundSync)
+			{
+				if (value.IsSyncTime)
+				{
+					xmlwriter.WriteElementString("SyncTime", value.SyncTime.ToString());
+				}
+				else if (value.IsSyncIntervall)
+				{
+					xmlwriter.WriteElementString("SyncIntervall", value.SyncIntervall.ToString());
+				}
+			}
+			xmlwriter.WriteEndElement();
+		}
+	}
+}
