@@ -143,20 +143,16 @@ namespace DeskTimer.net.Konfiguration
                             {
                                 while (xmlreader.Read())
                                 {
-                                    if (xmlreader.NodeType == XmlNodeType.Element)
-                                    {
-                                        if (xmlreader.Name == "exclude")
-                                            break;
-
-                                        if (xmlreader.Name == "path")
-                                            _backupData.Excluded.Add(xmlreader.ReadString());
-                                    }
+                                    if (xmlreader.NodeType == XmlNodeType.EndElement && xmlreader.Name == "exclude")
+                                        break;
+                                    if (xmlreader.NodeType == XmlNodeType.Element && xmlreader.Name == "path")
+                                        _backupData.Excluded.Add(xmlreader.ReadString());
                                 }
                             }
                         }
-                        else if (xmlreader.Name == "backup")
-                            return;
                     }
+                    else if (xmlreader.NodeType == XmlNodeType.EndElement && xmlreader.Name == "backup")
+                        return;
                 }
             }
         }

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using DeskTimer.net.helper;
-using DeskTimer.net.items.desktimer.appointment;
-using Desk_Timer.items.desktimer.todo;
+using DeskTimer.net.items.desktimer.todo;
 
-namespace Desk_Timer.items.desktimer.appointment
+namespace DeskTimer.net.items.desktimer.appointment
 {
     /// <summary>
     /// Holds the data of one appointment: text fields, repeat rule, categories, alarm, e-mail and

@@ -1,6 +1,6 @@
 using System;
 
-namespace Desk_Timer.items.desktimer.appointment
+namespace DeskTimer.net.items.desktimer.appointment
 {
     /**
     * Diese Klasse ist die Basis für einen Termin in einem Timer2. Es wird bei einigen Algorithmen 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Desk_Timer.items.manager;
 
-namespace Desk_Timer.items.desktimer.appointment
+namespace DeskTimer.net.items.desktimer.appointment
 {
     /// <summary>
     /// In dieser Liste werden alle Termine eines bestimmten Seitenzeitpunktes gehalten. 

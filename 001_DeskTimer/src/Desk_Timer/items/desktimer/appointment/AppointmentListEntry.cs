@@ -1,6 +1,6 @@
 using Desk_Timer.items.manager;
 
-namespace Desk_Timer.items.desktimer.appointment
+namespace DeskTimer.net.items.desktimer.appointment
 {
     /// <summary>
     /// Links an appointment to the calendar that shows it.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DeskTimer.net.Konfiguration;
-namespace Desk_Timer.items.desktimer.appointment
+namespace DeskTimer.net.items.desktimer.appointment
 {
     /// <summary>
     /// Klasse Wiederholungsmuster
@@ -14,10 +14,16 @@ namespace Desk_Timer.items.desktimer.appointment
         /// <summary>
         /// Wiederholungsmusterart
         /// </summary>
-        public enum RepeatType { TerminEinmalig = 1, TerminJaehrlich = 2, TerminMonatlich = 3, TerminMonatlichSpecial = 4, TerminWoechentlich = 5, TerminTaeglich = 6, TerminEinmaligListe = 7 };
+        public enum RepeatType { TerminEinmalig = 1, TerminJaehrlich = 2, TerminMonatlich = 3, TerminMonatlichSpecial = 4, TerminWoechentlich = 5, TerminTaeglich = 6, TerminEinmaligListe = 7,
+            // Names used by the iCalendar and Outlook connectors for the same values.
+            NONE = TerminEinmalig, YEARLY = TerminJaehrlich, MONTHLY = TerminMonatlich, MONTHLYSPECIAL = TerminMonatlichSpecial, WEEKLY = TerminWoechentlich, DAILY = TerminTaeglich, SERIAL = TerminEinmaligListe,
+            RT_KEINE = TerminEinmalig, RT_JAEHRLICH = TerminJaehrlich, RT_MONATLICH = TerminMonatlich, RT_MONATLICH_SPECIAL = TerminMonatlichSpecial, RT_WOCHENTAGE = TerminWoechentlich, RT_TAEGLICH = TerminTaeglich, RT_NON_OUTLOOK = TerminEinmaligListe };
 
         [Flags]
-        public enum Weekday { Montag = 1, Dienstag = 2, Mittwoch = 4, Donnerstag = 8, Freitag = 16, Samstag = 32, Sonntag = 64, Arbeitstag = 1 + 2 + 4 + 8 + 16, Wochenende = 32 + 64, Woche = 1 + 2 + 4 + 8 + 16 + 32 + 64 }
+        public enum Weekday { Montag = 1, Dienstag = 2, Mittwoch = 4, Donnerstag = 8, Freitag = 16, Samstag = 32, Sonntag = 64, Arbeitstag = 1 + 2 + 4 + 8 + 16, Wochenende = 32 + 64, Woche = 1 + 2 + 4 + 8 + 16 + 32 + 64,
+            // Names used by the iCalendar and Outlook connectors for the same values.
+            MO = Montag, DI = Dienstag, MI = Mittwoch, DO = Donnerstag, FR = Freitag, SA = Samstag, SO = Sonntag,
+            WEEKDAY_MO = Montag, WEEKDAY_DI = Dienstag, WEEKDAY_MI = Mittwoch, WEEKDAY_DO = Donnerstag, WEEKDAY_FR = Freitag, WEEKDAY_SA = Samstag, WEEKDAY_SO = Sonntag, WEEKDAY_MOFR = Arbeitstag, WEEKDAY_SASO = Wochenende }
         private RepeatType _type;
         private int _intervall = 1;
         private Weekday _wochentage;

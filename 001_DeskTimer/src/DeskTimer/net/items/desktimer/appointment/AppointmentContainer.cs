@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using System;
-using Desk_Timer.items.desktimer.appointment;
 using Desk_Timer.items.desktimer.serializer;
 
 namespace DeskTimer.net.items.desktimer.appointment

@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace Desk_Timer.items.manager
+{
+    /// <summary>
+    /// One calendar of the desk calendar: a named appointment file with its colour.
+    /// </summary>
+    public class AppointmentKalender
+    {
+        public string Name { get; set; }
+        public Color Farbe { get; set; }
+    }
+}
