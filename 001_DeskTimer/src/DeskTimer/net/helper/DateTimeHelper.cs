@@ -54,7 +54,7 @@ namespace DeskTimer.net.helper
 						else if(nMonth>0) 
 						{
 							int nDay=datumEnde.Day-datumStart.Day;
-							if(nDay>0) nMonth--;
+							if(nDay<0) nMonth--;
 						}
 						else if(nMonth<0) 
 						{

@@ -744,7 +744,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                             // interval 2 and a query date in June gives startrek 3, which becomes
                             // 2 months, so the scan begins on 1 May.
                             dates = _termin.Terminstart.AddDays(0 - (_termin.Terminstart.Day - 1)).AddMonths((startrek / _intervall) * _intervall);
-                            if (dates.Date < date.Date)
+                            if (dates.Year * 12 + dates.Month < date.Year * 12 + date.Month)
                             {
                                 dates = dates.AddMonths(_intervall);
                             }
@@ -754,10 +754,9 @@ namespace DeskTimer.net.items.desktimer.appointment
                             {
                                 while (!flag1)
                                 {
-                                    // This loop skips forward over days that match the target
-                                    // weekday rather than stepping to the first match. The
-                                    // nth-week offset is then added to the day it stops on.
-                                    while (IsDayOfWeek(dates.DayOfWeek, MonatSpecialWochentag))
+                                    // Steps to the first matching weekday, then adds the
+                                    // nth-week offset.
+                                    while (!IsDayOfWeek(dates.DayOfWeek, MonatSpecialWochentag))
                                     {
                                         dates = dates.AddDays(1);
                                     }
@@ -784,15 +783,16 @@ namespace DeskTimer.net.items.desktimer.appointment
                                 {
                                     break;
                                 }
-                                return dates;
+                                // Already past in the query month: the next month of the series.
+                                return dates.Date < date.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
                             }
                             while (!flag1)
                             {
                                 // A negative week number starts from the last day of the month,
-                                // steps back over matching weekdays, and then adds (number + 1)
-                                // weeks. For -1 this adds no weeks.
+                                // steps back to the last matching weekday, and then adds
+                                // (number + 1) weeks. For -1 this adds no weeks.
                                 dates = dates.AddDays(DateTime.DaysInMonth(dates.Year, dates.Month) - 1);
-                                while (IsDayOfWeek(dates.DayOfWeek, MonatSpecialWochentag))
+                                while (!IsDayOfWeek(dates.DayOfWeek, MonatSpecialWochentag))
                                 {
                                     dates = dates.AddDays(-1);
                                 }
@@ -813,7 +813,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                             }
                             if (dates.Date <= _termin.Terminende.Date)
                             {
-                                return dates;
+                                return dates.Date < date.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
                             }
                         }
                         break;
@@ -1078,7 +1078,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                         if (!date.Date.Equals(Termin.Terminstart.Date))
                         {
                             //Alle anderen Termindaten als der Beginntermin
-                            if (Type == RepeatType.TerminEinmalig && !Termin.Terminende.Equals(Termin.Terminstart) && !date.Date.Equals(Termin.Terminende))
+                            if (Type == RepeatType.TerminEinmalig && !Termin.Terminende.Equals(Termin.Terminstart) && !date.Date.Equals(Termin.Terminende.Date))
                             {
                                 return DateTime.MinValue;
                             }

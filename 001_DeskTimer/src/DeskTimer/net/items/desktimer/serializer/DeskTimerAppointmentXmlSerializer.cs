@@ -3,14 +3,31 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 using System.Text;
+using System.Collections.Generic;
+using DeskTimer.net.helper;
+using DeskTimer.net.items.desktimer.appointment;
+using Desk_Timer.items.desktimer.serializer;
 
-namespace  Termine.Termine
+namespace DeskTimer.net.items.desktimer.serializer
 {
 	/// <summary>
 	/// XML Serializer für Desk-Timer Termine
 	/// </summary>
-	public class DeskTimerXmlSerializer : ITerminSerializer
+	public class DeskTimerAppointmentXmlSerializer : IAppointmentSerializer, ISecureFileHandler
 	{
+		private readonly Encoding _encoding;
+
+		public DeskTimerAppointmentXmlSerializer() : this(Encoding.UTF8)
+		{
+		}
+
+		/// <summary>
+		/// The encoding is used for writing; reading takes it from the file.
+		/// </summary>
+		public DeskTimerAppointmentXmlSerializer(Encoding encoding)
+		{
+			_encoding = encoding;
+		}
 
 		#region ITerminSerializer Member
 
@@ -18,11 +35,11 @@ namespace  Termine.Termine
 		/// Liest die Termine aus einem Stream ein
 		/// </summary>
 		/// <param name="inputstream">Stream, aus dem die Termindatei geladen werden soll</param>
-		/// <param name="terminContainer">Terminstruktur</param>
-		/// <param name="kategoriecontainer">Kategoriestruktur</param>
+		/// <param name="terminContainer">Terminstruktur, deren KategorieContainer die Kategorien aufnimmt</param>
 		/// <returns>false: kein Fehler, true: fehler beim laden</returns>
-		public bool ReadTermine(Stream inputstream, TerminContainer terminContainer, KategorieContainer kategoriecontainer)
+		public bool ReadTermine(Stream inputstream, AppointmentContainer terminContainer)
 		{
+			KategorieContainer kategoriecontainer = terminContainer.KategorieContainer ?? new KategorieContainer();
 			XmlTextReader xmlreader = new XmlTextReader(inputstream);
 			// A null resolver stops external entities and DTD references in the file from being
 			// fetched.
@@ -47,7 +64,7 @@ namespace  Termine.Termine
 					}
 					else
 					{
-						TerminStruct trm;
+						Appointment trm;
 
 						// Each appointment kind reads its child elements until its own end tag and
 						// adds the appointment only after that. An unknown element name at this
@@ -56,8 +73,8 @@ namespace  Termine.Termine
 						if (xmlreader.Name=="einmalig")
 						{
 							#region einmaliger Termin einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=1;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminEinmalig;
 
 							while (xmlreader.Read())
 							{
@@ -74,14 +91,14 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						} 
 						else if (xmlreader.Name=="woechentlich") 
 						{
 							#region wöchentlicher Termin einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=5;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminWoechentlich;
 
 
 							while (xmlreader.Read())
@@ -104,14 +121,14 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						}
 						else if (xmlreader.Name=="taeglich") 
 						{
 							#region täglicher Termin einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=6;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminTaeglich;
 
 
 							while (xmlreader.Read())
@@ -132,14 +149,14 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						}
 						else if (xmlreader.Name=="monatlich") 
 						{
 							#region monatlicher Termin einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=3;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminMonatlich;
 
 
 							while (xmlreader.Read())
@@ -154,32 +171,33 @@ namespace  Termine.Termine
 									{
                                         if (xmlreader.Name=="Wochentag")
 										{
-											// Only Wochentag and Wochennummer select the special
-											// weekday rule. Occurence.Type stays 3 here even
-											// though the writer emits type 4 under the same
-											// "monatlich" element.
+											// Wochentag and Wochennummer select the special
+											// weekday rule, which the writer emits under the
+											// same "monatlich" element.
+											trm.Occurence.Type=Occurence.RepeatType.TerminMonatlichSpecial;
 											if (xmlreader.MoveToContent()!=XmlNodeType.None)
 											{
 												string val = xmlreader.ReadString();
-												if (val=="So") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Sunday;
-												else if (val=="Mo") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Monday;
-												else if (val=="Di") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Tuesday;
-												else if (val=="Mi") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Wednesday;
-												else if (val=="Do") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Thursday;
-												else if (val=="Fr") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Friday;
-												else if (val=="Sa") trm.Occurence.MonatSpecialWochentag=DayOfWeek.Saturday;			
+												if (val=="So") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Sonntag;
+												else if (val=="Mo") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Montag;
+												else if (val=="Di") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Dienstag;
+												else if (val=="Mi") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Mittwoch;
+												else if (val=="Do") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Donnerstag;
+												else if (val=="Fr") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Freitag;
+												else if (val=="Sa") trm.Occurence.MonatSpecialWochentag=Occurence.Weekday.Samstag;			
 											}
 										}
 										else if (xmlreader.Name=="Wochennummer")
 										{
+											trm.Occurence.Type=Occurence.RepeatType.TerminMonatlichSpecial;
 											if (xmlreader.MoveToContent()!=XmlNodeType.None)
 											{
 												string val = xmlreader.ReadString();
-												if (val=="erste") trm.Occurence.MonatSpecialWochennummer=1;
-												else if (val=="zweite") trm.Occurence.MonatSpecialWochennummer=2;
-												else if (val=="dritte") trm.Occurence.MonatSpecialWochennummer=3;
-												else if (val=="vierte") trm.Occurence.MonatSpecialWochennummer=4;
-												else trm.Occurence.MonatSpecialWochennummer=5;			
+												if (val=="erste") trm.Occurence.MonatSpecialWochennummer=0;
+												else if (val=="zweite") trm.Occurence.MonatSpecialWochennummer=1;
+												else if (val=="dritte") trm.Occurence.MonatSpecialWochennummer=2;
+												else if (val=="vierte") trm.Occurence.MonatSpecialWochennummer=3;
+												else trm.Occurence.MonatSpecialWochennummer=-1;			
 											}
 										}
 									}
@@ -190,14 +208,14 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						}
 						else if (xmlreader.Name=="jaehrlich") 
 						{
 							#region jährlicher Termin einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=2;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminJaehrlich;
 
 
 							while (xmlreader.Read())
@@ -218,14 +236,14 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						}
 						else if (xmlreader.Name=="terminliste") 
 						{
 							#region Terminliste einlesen
-							trm = TerminContainer.CreateTermin();
-							trm.Occurence.Type=7;
+							trm = AppointmentContainer.CreateTermin();
+							trm.Occurence.Type=Occurence.RepeatType.TerminEinmaligListe;
 
 							while (xmlreader.Read())
 							{
@@ -245,7 +263,7 @@ namespace  Termine.Termine
 										break;
 								}
 							}
-							terminContainer.AddTermin(trm);
+							terminContainer.AddTermin(trm, false);
 							#endregion
 						}
 						else if (xmlreader.Name=="NetLength")
@@ -293,7 +311,7 @@ namespace  Termine.Termine
 		}
 
 	
-		private bool ParseXmlTerminCommonContent(XmlTextReader xmlreader, TerminStruct terminstruct, KategorieContainer kategoriecontainer)
+		private bool ParseXmlTerminCommonContent(XmlTextReader xmlreader, Appointment terminstruct, KategorieContainer kategoriecontainer)
 		{
 			#region einzelne Elemente einlesen
 
@@ -322,6 +340,9 @@ namespace  Termine.Termine
 					try
 					{
 						terminstruct.Occurence.Termin.Terminstart = DateTime.Parse(val);
+						// A one-off ends on its start day unless an Endtermin follows.
+						if (terminstruct.Occurence.Type==Occurence.RepeatType.TerminEinmalig)
+							terminstruct.Occurence.Termin.Terminende = terminstruct.Occurence.Termin.Terminstart;
 					}
 					catch(Exception e)
 					{
@@ -382,11 +403,9 @@ namespace  Termine.Termine
 					try
 					{
 						DateTime dtm = DateTime.Parse(val);
-						// The time is added to whatever Terminende already holds. For recurring
-						// appointments that is the date from Endtermin, so Endtermin must come
-						// before Uhrzeitende. For a one-off appointment Endtermin is not read at
-						// all, so the time is added to the value Terminende has after
-						// CreateTermin.
+						// The time is added to whatever Terminende already holds: the date from
+						// Endtermin, or for a one-off without Endtermin its start day. So
+						// Starttermin and Endtermin must come before Uhrzeitende.
 						terminstruct.Occurence.Termin.Terminende=terminstruct.Occurence.Termin.Terminende.AddHours(dtm.Hour).AddMinutes(dtm.Minute);							
 						terminstruct.Occurence.Termin.HasUhrzeitBis=true;
 					}
@@ -445,10 +464,10 @@ namespace  Termine.Termine
 			{
 				return parseXmlTerminaufgabe(xmlreader, terminstruct);
 			}
-			// Endtermin, Zaehlung and Intervall count as common content only for recurring
-			// appointments. For type 1 they fall through, false is returned and the element is
-			// ignored.
-			if (terminstruct.Occurence.Type!=1) {
+			// Zaehlung and Intervall count as common content only for recurring appointments. For
+			// type 1 they fall through, false is returned and the element is ignored. Endtermin
+			// is read for every type (a one-off writes it when it ends on a later day).
+			if (terminstruct.Occurence.Type!=Occurence.RepeatType.TerminEinmalig || xmlreader.Name == "Endtermin") {
 				// Nicht Einmalig
 				if (xmlreader.Name == "Endtermin")
 				{
@@ -510,7 +529,7 @@ namespace  Termine.Termine
 			return false;
 		}
 
-		private bool parseXMLTerminErweitert(XmlTextReader xmlreader, TerminStruct terminstruct, KategorieContainer kategoriecontainer)
+		private bool parseXMLTerminErweitert(XmlTextReader xmlreader, Appointment terminstruct, KategorieContainer kategoriecontainer)
 		{
 			string sval = xmlreader.GetAttribute("special");
 
@@ -534,13 +553,16 @@ namespace  Termine.Termine
 						if (kategorie==null)
 						{
 							kategorie = new Kategorie();
-							kategorie.SetName(katnname);
+							kategorie.Name = katnname;
 							kategoriecontainer.AddKategorie(kategorie);
 						}
-						terminstruct.AddKategorie(kategorie);
+						terminstruct.Kategorien.Add(kategorie.Name);
 					}
 				}
 			}
+			// An empty <erweitert/> has no end tag and holds no flags.
+			if (xmlreader.IsEmptyElement)
+				return true;
 			// The flags are empty marker elements, and elements with other names inside erweitert
 			// are ignored.
 			while (xmlreader.Read())
@@ -566,7 +588,7 @@ namespace  Termine.Termine
 		}
 
 
-		private bool parseXmlAlarm(XmlTextReader xmlreader, TerminStruct terminstruct)
+		private bool parseXmlAlarm(XmlTextReader xmlreader, Appointment terminstruct)
 		{
 			while (xmlreader.Read())
 			{
@@ -645,7 +667,7 @@ namespace  Termine.Termine
 			return false;
 		}
 
-		private bool ParseXmlTerminliste(XmlTextReader xmlreader, TerminStruct terminstruct)
+		private bool ParseXmlTerminliste(XmlTextReader xmlreader, Appointment terminstruct)
 		{
 			while (xmlreader.Read())
 			{
@@ -653,7 +675,7 @@ namespace  Termine.Termine
 				{
 					if (xmlreader.Name=="Eintrag")
 					{
-						Termin trm = new Termin();
+						AppointmentDate trm = new AppointmentDate();
 						// Each list entry starts from reset data, so flags from one Eintrag never
 						// carry over into the next.
 						trm.ResetData();
@@ -796,7 +818,7 @@ namespace  Termine.Termine
 
 		}
 
-		private bool ParseXmlAusnahmenliste(XmlTextReader xmlreader, TerminStruct terminstruct)
+		private bool ParseXmlAusnahmenliste(XmlTextReader xmlreader, Appointment terminstruct)
 		{
 			while (xmlreader.Read())
 			{
@@ -805,12 +827,12 @@ namespace  Termine.Termine
 					if (xmlreader.Name=="Eintrag")
 					{
 						string stx = xmlreader.GetAttribute("Status");
-						Termin trmx = null;
+						AppointmentDate trmx = null;
 						// Only Status "verschoben" creates a Termin. Any other status, including a
 						// missing attribute, leaves trmx null, and then only Originaltermin is
 						// evaluated: it is recorded as a deleted date.
 						if (stx=="verschoben") {
-							trmx=new Termin();
+							trmx=new AppointmentDate();
 							trmx.ResetData();
 						}
 						else if (stx=="geloescht") {
@@ -941,8 +963,8 @@ namespace  Termine.Termine
 							{
 								if (xmlreader.Name=="Eintrag")
 								{
-									// The entry is added to the moved list even when trmx is null,
-									// which is the case for every status other than "verschoben".
+									// trmx is null for every status other than "verschoben", and
+									// AddTerminMoved ignores null.
 									terminstruct.Occurence.AddTerminMoved(trmx);					
 									break;
 								}
@@ -963,11 +985,18 @@ namespace  Termine.Termine
 
 		}
 
-		private static bool ParseXmlWochentage(XmlTextReader xmlreader, TerminStruct terminstruct)
+		private static bool ParseXmlWochentage(XmlTextReader xmlreader, Appointment terminstruct)
 		{
 			// The weekdays are collected as a bit mask from scratch: Montag=1, Dienstag=2,
 			// Mittwoch=4 and so on up to Sonntag=64. For example, Montag plus Freitag gives 17.
-			terminstruct.Occurence.Wochentage=0;
+			// They are gathered in a local, as the Wochentage getter fills in a default for 0.
+			Occurence.Weekday wochentage=0;
+			// An empty <Wochentage/> has no end tag: it is an empty list.
+			if (xmlreader.IsEmptyElement)
+			{
+				terminstruct.Occurence.Wochentage=Occurence.Weekday.Montag;
+				return true;
+			}
 
 			while (xmlreader.Read())
 			{
@@ -975,19 +1004,19 @@ namespace  Termine.Termine
 				if (xmlreader.NodeType==XmlNodeType.Element)
 				{
 					if (xmlreader.Name=="Montag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|1;
+						wochentage=wochentage|Occurence.Weekday.Montag;
 					else if (xmlreader.Name=="Dienstag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|2;
+						wochentage=wochentage|Occurence.Weekday.Dienstag;
 					else if (xmlreader.Name=="Mittwoch")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|4;
+						wochentage=wochentage|Occurence.Weekday.Mittwoch;
 					else if (xmlreader.Name=="Donnerstag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|8;
+						wochentage=wochentage|Occurence.Weekday.Donnerstag;
 					else if (xmlreader.Name=="Freitag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|16;
+						wochentage=wochentage|Occurence.Weekday.Freitag;
 					else if (xmlreader.Name=="Samstag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|32;
+						wochentage=wochentage|Occurence.Weekday.Samstag;
 					else if (xmlreader.Name=="Sonntag")
-						terminstruct.Occurence.Wochentage=terminstruct.Occurence.Wochentage|64;
+						wochentage=wochentage|Occurence.Weekday.Sonntag;
 				}
 				else if (xmlreader.NodeType==XmlNodeType.EndElement)
 				{
@@ -995,8 +1024,9 @@ namespace  Termine.Termine
 					{
 						// An empty Wochentage list falls back to Monday (1), so a weekly
 						// appointment never ends up with no weekdays.
-						if (terminstruct.Occurence.Wochentage==0)
-							terminstruct.Occurence.Wochentage=1;
+						if (wochentage==0)
+							wochentage=Occurence.Weekday.Montag;
+						terminstruct.Occurence.Wochentage=wochentage;
 						return true;
 					}
 				}
@@ -1004,7 +1034,7 @@ namespace  Termine.Termine
 			return false;
 		}
 
-        private bool parseXmlTerminaufgabe(XmlTextReader xmlreader, TerminStruct terminstruct)
+        private bool parseXmlTerminaufgabe(XmlTextReader xmlreader, Appointment terminstruct)
         {
             while (xmlreader.Read())
             {
@@ -1018,10 +1048,13 @@ namespace  Termine.Termine
                     }
                     else if (xmlreader.Name == "Priorität")
                     {
-                        // Priorität, Faellig and PreCreate are recognised but their values are not
-                        // taken over.
+                        // Faellig and PreCreate (days relative to each occurrence) are recognised but
+                        // their values are not taken over: the todo has only absolute dates.
                         if (xmlreader.MoveToContent() != XmlNodeType.None)
                         {
+                            int prioritaet;
+                            if (int.TryParse(xmlreader.ReadString(), out prioritaet))
+                                terminstruct.Aufgabe.Prioritaet = prioritaet;
                         }
                     }
                     else if (xmlreader.Name == "Bemerkung")
