@@ -560,6 +560,10 @@ namespace DeskTimer.net.items.desktimer.serializer
 					}
 				}
 			}
+			// Heute and Vorschau are on by default for a new appointment; here their absence
+			// means off, as the writer always writes erweitert.
+			terminstruct.ShowInHeute=false;
+			terminstruct.ShowInVorschau=false;
 			// An empty <erweitert/> has no end tag and holds no flags.
 			if (xmlreader.IsEmptyElement)
 				return true;
@@ -1091,15 +1095,53 @@ namespace DeskTimer.net.items.desktimer.serializer
 		#region write
 
 		/// <summary>
+		/// Schreibt eine leere Termindatei
+		/// </summary>
+		public bool WriteTermineSecure(string dateiname)
+		{
+			return WriteTermineSecure(dateiname, new AppointmentContainer(new KategorieContainer()));
+		}
+
+		public bool WriteTermineSecure(string dateiname, AppointmentContainer terminContainer)
+		{
+			return SecureFileHandler.SaveFileSecure(dateiname, this, terminContainer);
+		}
+
+		public bool WriteTermineSecure(string dateiname, List<Appointment> termine, int netlength, DateTime netdate)
+		{
+			return SecureFileHandler.SaveFileSecure(dateiname, this, Tuple.Create(termine, netlength, netdate));
+		}
+
+		public bool ReadFile(Stream inputstream, object data)
+		{
+			// ReadTermine returns false when there was no error.
+			return !ReadTermine(inputstream, (AppointmentContainer)data);
+		}
+
+		public bool WriteFile(Stream outputstream, object data)
+		{
+			AppointmentContainer terminContainer = data as AppointmentContainer;
+			if (terminContainer != null)
+				return WriteTermine(outputstream, terminContainer);
+			Tuple<List<Appointment>, int, DateTime> termine = (Tuple<List<Appointment>, int, DateTime>)data;
+			return WriteTermine(outputstream, termine.Item1, termine.Item2, termine.Item3);
+		}
+
+		public bool WriteTermine(Stream outputstream, AppointmentContainer terminContainer)
+		{
+			return WriteTermine(outputstream, terminContainer.Termine, terminContainer.Netlength, terminContainer.Netdate);
+		}
+
+		/// <summary>
 		/// Schreibt die Termine in einen Stream
 		/// </summary>
 		/// <param name="outputstream">Outputstream</param>
-		/// <param name="terminContainer">Termincontainer, der die Termine beinhaltet</param>
+		/// <param name="termine">Termine</param>
 		/// <returns>false wenn fehlgeschlagen</returns>
-		public bool WriteTermine(Stream outputstream, TerminContainer terminContainer)
+		public bool WriteTermine(Stream outputstream, ICollection<Appointment> termine, int netlength, DateTime netdate)
 		{
-			// die termine als XML speichern
-			XmlTextWriter xmlwriter = new XmlTextWriter(outputstream, System.Text.Encoding.UTF8);
+			// die termine als XML speichern; CustomXmlTextWriter keeps € in encodings without it
+			CustomXmlTextWriter xmlwriter = new CustomXmlTextWriter(outputstream, _encoding);
 			xmlwriter.Formatting=Formatting.Indented;
 			xmlwriter.Indentation=3;
 			xmlwriter.IndentChar=' ';
@@ -1107,17 +1149,16 @@ namespace DeskTimer.net.items.desktimer.serializer
 			xmlwriter.WriteStartDocument(true);
             xmlwriter.WriteStartElement("DeskTimer");
             xmlwriter.WriteAttributeString("version", "2.6");
-			xmlwriter.WriteElementString("NetLength", terminContainer.Netlength.ToString());
+			xmlwriter.WriteElementString("NetLength", netlength.ToString());
 			// NetDate is written as short date plus short time in the current culture, so the file
 			// round-trips only under the same culture, because DateTime.Parse on read uses the
 			// current culture as well.
-			xmlwriter.WriteElementString("NetDate", terminContainer.Netdate.ToShortDateString()+" "+terminContainer.Netdate.ToShortTimeString());
+			xmlwriter.WriteElementString("NetDate", netdate.ToShortDateString()+" "+netdate.ToShortTimeString());
 
 #region termine
-			for (int i=0;i<terminContainer.Count;i++)
+			foreach (Appointment trm in termine)
 			{
-				TerminStruct trm = terminContainer.GetTermin(i);
-				switch (trm.Occurence.Type)
+				switch ((int)trm.Occurence.Type)
 				{
 					// Element order matters to the reader. Starttermin has to come before Uhrzeit
 					// and Alarm, because those add a time to the date already stored.
@@ -1131,6 +1172,10 @@ namespace DeskTimer.net.items.desktimer.serializer
 						xmlwriter.WriteElementString("Geaendert", trm.Geaendert.ToShortDateString()+" "+trm.Geaendert.ToShortTimeString());
 
 						xmlwriter.WriteElementString("Starttermin", trm.Occurence.Termin.Terminstart.ToShortDateString());
+						// Endtermin only for a one-off over several days; readers that ignore it
+						// keep the start day.
+						if (trm.Occurence.Termin.Terminende.Date > trm.Occurence.Termin.Terminstart.Date)
+							xmlwriter.WriteElementString("Endtermin", trm.Occurence.Termin.Terminende.ToShortDateString());
 						if (trm.IsArbeitsfrei) 
 						{
 							xmlwriter.WriteStartElement("arbeitsfrei");
@@ -1189,14 +1234,14 @@ namespace DeskTimer.net.items.desktimer.serializer
 
 							xmlwriter.WriteEndElement();
 						}
-						if (trm.Occurence.TerminListe.Count>0)
+						if (trm.Occurence.TerminListe!=null && trm.Occurence.TerminListe.Count>0)
 						{
 							xmlwriter.WriteStartElement("Zeitenliste");
 							IEnumerator trmenum = trm.Occurence.TerminListe.GetEnumerator();
 							int xc=0;
 							while (trmenum.MoveNext())
 							{
-								Termin trmxx = (Termin)trmenum.Current;
+								AppointmentDate trmxx = (AppointmentDate)trmenum.Current;
 								xmlwriter.WriteStartElement("Eintrag");
 								xmlwriter.WriteElementString("Starttermin", trmxx.Terminstart.ToShortDateString());
 								if (trmxx.HasUhrzeitVon)
@@ -1244,15 +1289,15 @@ namespace DeskTimer.net.items.desktimer.serializer
 					// elements.
 					case 4:
 					case 2:
-						if (trm.Occurence.Type==2)
+						if (trm.Occurence.Type==Occurence.RepeatType.TerminJaehrlich)
 			                xmlwriter.WriteStartElement("jaehrlich");
-                        else if (trm.Occurence.Type==5)
+                        else if (trm.Occurence.Type==Occurence.RepeatType.TerminWoechentlich)
                             xmlwriter.WriteStartElement("woechentlich");
-                        else if (trm.Occurence.Type==6)
+                        else if (trm.Occurence.Type==Occurence.RepeatType.TerminTaeglich)
                             xmlwriter.WriteStartElement("taeglich");
-                        else if (trm.Occurence.Type==3)
+                        else if (trm.Occurence.Type==Occurence.RepeatType.TerminMonatlich)
                             xmlwriter.WriteStartElement("monatlich");
-                        else if (trm.Occurence.Type==4)
+                        else if (trm.Occurence.Type==Occurence.RepeatType.TerminMonatlichSpecial)
                             xmlwriter.WriteStartElement("monatlich");
 
 						xmlwriter.WriteElementString("Beschreibung", trm.Name);
@@ -1266,36 +1311,36 @@ namespace DeskTimer.net.items.desktimer.serializer
 						xmlwriter.WriteElementString("Endtermin", trm.Occurence.Termin.Terminende.ToShortDateString());
 						if (trm.Occurence.Intervall!=1)
 							xmlwriter.WriteElementString("Intervall", trm.Occurence.Intervall.ToString());
-						if (trm.Occurence.Type==4) {
+						if (trm.Occurence.Type==Occurence.RepeatType.TerminMonatlichSpecial) {
 							// monatliche 1. Mo
 							string wokstring="";
-							if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Sunday) wokstring="So";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Monday) wokstring="Mo";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Tuesday) wokstring="Di";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Wednesday) wokstring="Mi";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Thursday) wokstring="Do";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Friday) wokstring="Fr";
-							else if (trm.Occurence.MonatSpecialWochentag==DayOfWeek.Saturday) wokstring="Sa";
+							if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Sonntag) wokstring="So";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Montag) wokstring="Mo";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Dienstag) wokstring="Di";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Mittwoch) wokstring="Mi";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Donnerstag) wokstring="Do";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Freitag) wokstring="Fr";
+							else if (trm.Occurence.MonatSpecialWochentag==Occurence.Weekday.Samstag) wokstring="Sa";
 							xmlwriter.WriteElementString("Wochentag", wokstring);
 							string wonstring="";
-							if (trm.Occurence.MonatSpecialWochennummer==1) wonstring="erste";
-							else if (trm.Occurence.MonatSpecialWochennummer==2) wonstring="zweite";
-							else if (trm.Occurence.MonatSpecialWochennummer==3) wonstring="dritte";
-							else if (trm.Occurence.MonatSpecialWochennummer==4) wonstring="vierte";
-							else if (trm.Occurence.MonatSpecialWochennummer==5) wonstring="letzte";
+							if (trm.Occurence.MonatSpecialWochennummer==0) wonstring="erste";
+							else if (trm.Occurence.MonatSpecialWochennummer==1) wonstring="zweite";
+							else if (trm.Occurence.MonatSpecialWochennummer==2) wonstring="dritte";
+							else if (trm.Occurence.MonatSpecialWochennummer==3) wonstring="vierte";
+							else if (trm.Occurence.MonatSpecialWochennummer<0) wonstring="letzte";
 							xmlwriter.WriteElementString("Wochennummer", wonstring);
 						}
-						if (trm.Occurence.Type==5)
+						if (trm.Occurence.Type==Occurence.RepeatType.TerminWoechentlich)
 						{
 							// Wochenintervall
 							xmlwriter.WriteStartElement("Wochentage");
-							if ((trm.Occurence.Wochentage&1)!=0) WriteEmptyElement(xmlwriter, "Montag");
-							if ((trm.Occurence.Wochentage&2)!=0) WriteEmptyElement(xmlwriter, "Dienstag");
-							if ((trm.Occurence.Wochentage&4)!=0) WriteEmptyElement(xmlwriter, "Mittwoch");
-							if ((trm.Occurence.Wochentage&8)!=0) WriteEmptyElement(xmlwriter, "Donnerstag");
-							if ((trm.Occurence.Wochentage&16)!=0) WriteEmptyElement(xmlwriter, "Freitag");
-							if ((trm.Occurence.Wochentage&32)!=0) WriteEmptyElement(xmlwriter, "Samstag");
-							if ((trm.Occurence.Wochentage&64)!=0) WriteEmptyElement(xmlwriter, "Sonntag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Montag)!=0) WriteEmptyElement(xmlwriter, "Montag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Dienstag)!=0) WriteEmptyElement(xmlwriter, "Dienstag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Mittwoch)!=0) WriteEmptyElement(xmlwriter, "Mittwoch");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Donnerstag)!=0) WriteEmptyElement(xmlwriter, "Donnerstag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Freitag)!=0) WriteEmptyElement(xmlwriter, "Freitag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Samstag)!=0) WriteEmptyElement(xmlwriter, "Samstag");
+							if ((trm.Occurence.Wochentage&Occurence.Weekday.Sonntag)!=0) WriteEmptyElement(xmlwriter, "Sonntag");
 							xmlwriter.WriteEndElement();
 						}
 
@@ -1317,7 +1362,7 @@ namespace DeskTimer.net.items.desktimer.serializer
 							    int xc=0;
 							    while (trmenum.MoveNext())
 							    {
-								    Termin trmxx = (Termin)trmenum.Current;
+								    AppointmentDate trmxx = (AppointmentDate)trmenum.Current;
                                     xmlwriter.WriteStartElement("Eintrag");
 							        xmlwriter.WriteAttributeString("Status", "verschoben");
 								    // Originaltermin follows Starttermin, and the reader stores it
@@ -1392,7 +1437,7 @@ namespace DeskTimer.net.items.desktimer.serializer
 			return true;
 		}
 
-		private void WriteAlarm(XmlTextWriter xmlwriter, TerminStruct trm)
+		private void WriteAlarm(CustomXmlTextWriter xmlwriter, Appointment trm)
 		{
 			// The Alarm element is written if any alarm detail is set. Null marks an unset path,
 			// so an empty string still produces an element.
@@ -1423,14 +1468,14 @@ namespace DeskTimer.net.items.desktimer.serializer
 
 		#endregion
 
-		private void WriteEmptyElement(XmlTextWriter xmlwriter, string name)
+		private void WriteEmptyElement(CustomXmlTextWriter xmlwriter, string name)
 		{
 			xmlwriter.WriteStartElement(name);
 			xmlwriter.WriteEndElement();
 		}
 
 
-        private void WriteEmail(XmlTextWriter xmlwriter, TerminStruct trm)
+        private void WriteEmail(CustomXmlTextWriter xmlwriter, Appointment trm)
         {
             if (trm.EmailAktiv)
             {
@@ -1444,7 +1489,7 @@ namespace DeskTimer.net.items.desktimer.serializer
             }
         }
 
-        private void WriteAufgabe(XmlTextWriter xmlwriter, TerminStruct trm)
+        private void WriteAufgabe(CustomXmlTextWriter xmlwriter, Appointment trm)
         {
             if (trm.HasAufgabe())
             {
@@ -1452,31 +1497,27 @@ namespace DeskTimer.net.items.desktimer.serializer
                 xmlwriter.WriteElementString("Name", trm.Aufgabe.Name);
                 xmlwriter.WriteElementString("Priorität", trm.Aufgabe.Prioritaet.ToString());
                 xmlwriter.WriteElementString("Bemerkung", trm.Aufgabe.Bemerkung);
-                if (trm.Aufgabe.FinishAfter>-1)
-                    xmlwriter.WriteElementString("Faellig", trm.Aufgabe.FinishAfter.ToString());
-                if (trm.Aufgabe.PreActivationDays > 0)
-                    xmlwriter.WriteElementString("PreCreate", trm.Aufgabe.PreActivationDays.ToString());
                 xmlwriter.WriteEndElement();
             }
         }
 
-		private void WriteErweitert(XmlTextWriter xmlwriter , TerminStruct trm)
+		private void WriteErweitert(CustomXmlTextWriter xmlwriter , Appointment trm)
 		{
 			// The erweitert element is always written, even when it is empty.
 			xmlwriter.WriteStartElement("erweitert");
 
 			#region Kategorien schreiben
 
-			if (trm.KategorieCount>0)
+			if (trm.Kategorien.Count>0)
 			{
 				string kats="";
-				for (int i=0;i<trm.KategorieCount;i++)
+				for (int i=0;i<trm.Kategorien.Count;i++)
 				{
-					Kategorie kat = (Kategorie)trm.Kategorien[i];
+					string kat = trm.Kategorien[i];
 					// Each category name is wrapped as "#Name#", which is the form the reader
 					// splits on '#'. A '#' inside a name would split that name when the file is
 					// read back.
-					kats=kats+"#"+kat.Name+"#";
+					kats=kats+"#"+kat+"#";
 				}
 				xmlwriter.WriteAttributeString("special", kats);
 			}
