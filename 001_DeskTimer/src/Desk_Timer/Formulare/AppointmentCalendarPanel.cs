@@ -6,7 +6,7 @@ namespace Desk_Timer.Formulare {
     using System.Globalization;
     using System.Windows.Forms;
 
-    using Desk_Timer.items.desktimer.appointment;
+    using DeskTimer.net.items.desktimer.appointment;
     using Desk_Timer.items.manager;
 
     using DevComponents.DotNetBar;
@@ -167,7 +167,7 @@ namespace Desk_Timer.Formulare {
                     // The "[Beschreibung]" placeholder shows the appointment's Ort. It shows an
                     // empty string when the original appointment cannot be found or has no Ort.
                     case "[Beschreibung]":
-                        Desk_Timer.items.desktimer.appointment.Appointment appointment =
+                        DeskTimer.net.items.desktimer.appointment.Appointment appointment =
                                 this._modeldata.GetDeskTimerOriginal(appointmentview.Appointment);
                         if (appointment != null && !string.IsNullOrEmpty(appointment.Ort)) {
                             e.DisplayText = appointment.Ort;
@@ -255,7 +255,7 @@ namespace Desk_Timer.Formulare {
             // control was passed in.
             var appointmentview = sender as AppointmentView;
             if (appointmentview != null) {
-                Desk_Timer.items.desktimer.appointment.Appointment appointment =
+                DeskTimer.net.items.desktimer.appointment.Appointment appointment =
                         this._modeldata.GetDeskTimerOriginal(appointmentview.Appointment);
                 if (appointment != null) {
                     bool found = false;

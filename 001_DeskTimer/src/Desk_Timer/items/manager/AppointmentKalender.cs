@@ -1,4 +1,5 @@
 using System.Drawing;
+using DeskTimer.net.items.desktimer.appointment;
 
 namespace Desk_Timer.items.manager
 {
@@ -9,5 +10,10 @@ namespace Desk_Timer.items.manager
     {
         public string Name { get; set; }
         public Color Farbe { get; set; }
+
+        /// <summary>
+        /// Die Termine dieses Kalenders (der Inhalt seiner Termindatei).
+        /// </summary>
+        public AppointmentContainer AppointmentContainer { get; set; }
     }
 }
