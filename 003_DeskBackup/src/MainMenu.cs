@@ -181,17 +181,18 @@ namespace DeskBackup
 
 		private void ListViewBackupsDoubleClick(object sender, EventArgs e)
 		{
-			// Acts only when exactly one row is selected.
-			if (listViewBackups.SelectedItems.Count == 1)
+			// Acts only when exactly one row is selected and its archive is valid (Tag set).
+			if (listViewBackups.SelectedItems.Count == 1 && listViewBackups.SelectedItems[0].Tag != null)
 			{
 				var selected = listViewBackups.SelectedItems[0];
 				var file = (string)selected.Tag;
 
 				var ret = MessageBox.Show("Soll das Backup wirklich über die aktuellen Einstellungen zurückgespielt werden?", "Backup zurückspielen", MessageBoxButtons.YesNo);
 
-				if (ret == DialogResult.Yes)
+				if (ret == DialogResult.Yes && _backupmanager.Unzip(file))
 				{
-					_backupmanager.Unzip(file);
+					_intercomm.SendTermineChangedToDeskAlarm();
+					_intercomm.WallpaperAktualisieren();
 				}
 			}
 		}

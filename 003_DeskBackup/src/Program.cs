@@ -12,7 +12,7 @@ namespace DeskBackup
         [STAThread]
         static void Main(String[] args)
         {
-            Desk_Timer.Konfiguration.ClassicDeskTimerConfiguration ClassicDeskTimerConfiguration = null;
+            DeskTimer.net.Konfiguration.ClassicDeskTimerConfiguration ClassicDeskTimerConfiguration = null;
             Desk_Timer.helper.DeskTimerInterCommunication dc;
             DeskBackup.BackupManager Backupmanager;
             string parameter = null;
@@ -20,7 +20,7 @@ namespace DeskBackup
 
             try
             {
-                ClassicDeskTimerConfiguration = new Desk_Timer.Konfiguration.ClassicDeskTimerConfiguration(Properties.Settings.Default.BaseConfiguration);
+                ClassicDeskTimerConfiguration = new DeskTimer.net.Konfiguration.ClassicDeskTimerConfiguration(Properties.Settings.Default.BaseConfiguration);
 
             }
             catch (Exception Ex)

@@ -310,6 +310,7 @@ namespace DeskConnect
             this.button_editalias.TabIndex = 3;
             this.button_editalias.Text = "Alias ändern";
             this.button_editalias.UseVisualStyleBackColor = true;
+            this.button_editalias.Click += new System.EventHandler(this.listView_user_DoubleClick);
             // 
             // label_usergroups
             // 

@@ -236,7 +236,7 @@ namespace DeskConnect
 
                                 ListViewItem item = new ListViewItem(user.Name);
                                 item.SubItems.Add(user.getRightsAsString(user.RightsAppointment));
-                                item.SubItems.Add(user.getCategoryFilterAsString(user.RightsAppointment));
+                                item.SubItems.Add(user.getCategoryFilterAsString(user.CategoryFilterAppointments));
                                 item.SubItems.Add(user.Alias);
 
                                 item.ImageIndex = 0;

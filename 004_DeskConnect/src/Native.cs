@@ -14,11 +14,11 @@ namespace DeskConnect
 		static extern int EnumWindows(CallBack callback, int param);
 
 		[System.Runtime.InteropServices.DllImport("user32.dll")]
-		public static extern int SendMessage(IntPtr hWnd, int Msg, Int64 wParam, Int64 lParam);
+		public static extern int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
 		[System.Runtime.InteropServices.DllImport("user32.dll",
 			  CharSet = CharSet.Auto, SetLastError = true)]
-		static extern uint RegisterWindowMessage(String lpString);
+		internal static extern uint RegisterWindowMessage(String lpString);
 
 		[System.Runtime.InteropServices.DllImport("user32.dll", SetLastError = true)]
 		static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
@@ -65,11 +65,6 @@ namespace DeskConnect
 			EnumWindows(callBack, 0);
 		}
 
-		private bool IsWindowsFormsWindow(IntPtr hWnd)
-		{
-			return Control.FromHandle(hWnd) is Form;
-		}
-
 		private bool DisplayWindow(IntPtr hWnd, IntPtr lParam)
 		{
 			#region Nachricht an das eigene Fenster senden
@@ -79,12 +74,8 @@ namespace DeskConnect
 
 			if (prcID == process.Id)
 			{
-				// Eigenes Fenster gefunden
-				if (this.IsWindowsFormsWindow(hWnd))
-				{
-					SendMessage(hWnd, (int)wm_deskalarm, value, 0);
-					return false;
-				}
+				// Fenster des Prozesses gefunden: nur dessen CommunicationForm wertet die Nachricht aus
+				SendMessage(hWnd, (int)wm_deskalarm, (IntPtr)value, IntPtr.Zero);
 			}
 
 			#endregion

@@ -117,6 +117,9 @@ namespace DeskTimerServer
 
             string path = Path.Combine(_data, owner, todo ? "aufgaben.xml" : "termine.xml");
             XmlDocument store = Load(path, todo);
+            DateTime since;
+            if (change && !TryParseDate(Get(p, "DATE"), out since))
+                return Header("Ungültiges Datum: " + Get(p, "DATE"));
             if (change)
             {
                 string rootname = store.DocumentElement.Name;
@@ -143,7 +146,10 @@ namespace DeskTimerServer
                     if (old != null)
                         store.DocumentElement.RemoveChild(old);
                 }
-                File.WriteAllBytes(path, Serialize(store));
+                // Only a real change moves the file's time, so other clients still get NOTCHANGED.
+                byte[] updated = Serialize(store);
+                if (!updated.SequenceEqual(File.ReadAllBytes(path)))
+                    File.WriteAllBytes(path, updated);
             }
 
             if (!todo)
@@ -155,7 +161,6 @@ namespace DeskTimerServer
             string status = "OKAY";
             if (p.ContainsKey("NOTSEND"))
             {
-                DateTime since;
                 if (TryParseDate(Get(p, "DATE"), out since) && changed <= since && Get(p, "LENGTH") == xml.Length.ToString())
                     status = "NOTCHANGED";
             }
@@ -176,13 +181,13 @@ namespace DeskTimerServer
         }
 
         /// <summary>
-        /// The change check sends DATE in UTC as "dd.MM.yyyy HH:mm:ss GMT"; ISO 8601 UTC is taken too.
+        /// The client sends DATE in UTC as "dd.MM.yyyy HH:mm:ss GMT"; ISO 8601 UTC is taken too. A time
+        /// without its zone is refused.
         /// </summary>
         static bool TryParseDate(string s, out DateTime utc)
         {
             DateTimeStyles st = DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal;
-            return DateTime.TryParseExact(s, "dd.MM.yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture, st, out utc)
-                || DateTime.TryParse(s, CultureInfo.InvariantCulture, st, out utc);
+            return DateTime.TryParseExact(s, new[] { "dd.MM.yyyy HH:mm:ss 'GMT'", "yyyy-MM-dd'T'HH:mm:ss'Z'" }, CultureInfo.InvariantCulture, st, out utc);
         }
 
         /// <summary>

@@ -122,7 +122,7 @@ namespace DeskBackup.DeskBackup
 					}
 
 					// destpath zippen
-					ZipSubdirectory(s, destpath, Path.GetDirectoryName(fullconfigpath), 0);
+					ZipSubdirectory(s, destpath, fullconfigpath.TrimEnd(Path.DirectorySeparatorChar), 0);
 
 					s.Finish();
 					s.Close();
@@ -234,9 +234,6 @@ namespace DeskBackup.DeskBackup
 						// setzte aktuelles Datum als Erstellungsdatum
 						entry.DateTime = DateTime.Now;
 						var e = entry;
-						// The entry is opened before the lock wait. If reading then fails, the
-						// catch below logs it and the loop goes on with the next file.
-						s.PutNextEntry(e);
 
 						if (Status != null)
 						{
@@ -264,8 +261,11 @@ namespace DeskBackup.DeskBackup
 							Thread.Sleep(2000);
 						}
 
-						using (FileStream fileStream = File.OpenRead(file))
+						using (FileStream fileStream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 						{
+							// The entry is opened only once the file is open. If opening fails, the
+							// catch below logs it and the file is left out instead of packed empty.
+							s.PutNextEntry(e);
 							int sourceBytes;
 							do
 							{
@@ -325,6 +325,10 @@ namespace DeskBackup.DeskBackup
 					{
 						continue;
 					}
+					// The log folder holds the programs' open log files, which a restore could not
+					// overwrite.
+					if (directories[i] == Path.GetDirectoryName(Properties.Settings.Default.BaseConfiguration.LogPath))
+						continue;
 					ZipSubdirectory(s, directories[i], backuppath, level + 1);
 				}
 				catch (Exception ex)
@@ -350,8 +354,8 @@ namespace DeskBackup.DeskBackup
 		}
 
 		/// <summary>
-		/// Locked means an exclusive read-write open fails with an IOException. The probe stream is
-		/// closed at once.
+		/// Locked means a read open that lets others read and write fails with an IOException, i.e.
+		/// another process holds the file exclusively. The probe stream is closed at once.
 		/// </summary>
 		protected virtual bool IsFileLocked(FileInfo file)
 		{
@@ -359,7 +363,7 @@ namespace DeskBackup.DeskBackup
 
 			try
 			{
-				stream = file.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+				stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			}
 			catch (IOException)
 			{

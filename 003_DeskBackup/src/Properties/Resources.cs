@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Globalization;
 using System.Resources;
 
 namespace DeskBackup.Properties
@@ -9,38 +8,26 @@ namespace DeskBackup.Properties
     /// </summary>
     internal class Resources
     {
-        private static ResourceManager resourceMan;
-
-        internal static ResourceManager ResourceManager
-        {
-            get
-            {
-                if (resourceMan == null)
-                    resourceMan = new ResourceManager("DeskBackup.Properties.Resources", typeof(Resources).Assembly);
-                return resourceMan;
-            }
-        }
-
-        internal static CultureInfo Culture { get; set; }
+        private static readonly ResourceManager ResourceManager = new ResourceManager("DeskBackup.Properties.Resources", typeof(Resources).Assembly);
 
         internal static Bitmap Restore
         {
-            get { return (Bitmap)ResourceManager.GetObject("Restore", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("Restore"); }
         }
 
         internal static Bitmap Backup
         {
-            get { return (Bitmap)ResourceManager.GetObject("Backup", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("Backup"); }
         }
 
         internal static Bitmap floppy_disk
         {
-            get { return (Bitmap)ResourceManager.GetObject("floppy_disk", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("floppy_disk"); }
         }
 
         internal static Bitmap help
         {
-            get { return (Bitmap)ResourceManager.GetObject("help", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("help"); }
         }
     }
 }

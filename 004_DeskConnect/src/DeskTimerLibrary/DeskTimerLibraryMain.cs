@@ -473,6 +473,8 @@ namespace DeskConnect.DeskTimerLibrary
                             sedata.ConnectionData.User = entry.User;
                             sedata.ConnectionData.Password = entry.Password;
                             sedata.ConnectionData.Uri = entry.Url;
+                            // The library Id becomes the entry's sync id, by which the row greys.
+                            sedata.SyncTypes.AppointmentSyncType.Id = entry.Id;
                             
                             isyncentryeditor.CallNewEntry(entrysettings);
                         }
@@ -489,6 +491,7 @@ namespace DeskConnect.DeskTimerLibrary
                             sedata.ConnectionData.User = entry.User;
                             sedata.ConnectionData.Password = entry.Password;
                             sedata.ConnectionData.Uri = entry.Url;
+                            sedata.SyncTypes.TodoSyncType.Id = entry.Id;
                             
                             isyncentryeditor.CallNewEntry(entrysettings);
                         }

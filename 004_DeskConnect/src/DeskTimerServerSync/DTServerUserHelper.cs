@@ -161,7 +161,7 @@ namespace DeskConnect.DeskTimerServerSync
 							}
 							else if (xmlreader.Name == "TodoRights")
 							{
-								data.RightsTodo = (DTServerTodoUser.RIGHTS) Enum.Parse(typeof(DTServerAppUser.RIGHTS), xmlreader.ReadString());
+								data.RightsTodo = (DTServerTodoUser.RIGHTS) Enum.Parse(typeof(DTServerTodoUser.RIGHTS), xmlreader.ReadString());
 							}
 							else if (xmlreader.Name == "LocalFilePath")
 							{

@@ -198,7 +198,7 @@ namespace DeskConnect.desktimerserversync
         public bool TransferTermine(SyncEntryState state, LinkedList<SyncStatistikEntry> deletedlist)
         {
             System.Collections.Hashtable hparam = new System.Collections.Hashtable();
-            hparam.Add("DATE", state.LastSyncDate);
+            hparam.Add("DATE", state.LastSyncDate.ToUniversalTime().ToString("dd.MM.yyyy HH:mm:ss \"GMT\""));
             hparam.Add("LENGTH", state.Length);
             if (deletedlist == null || deletedlist.Count == 0)
             {
@@ -298,10 +298,10 @@ namespace DeskConnect.desktimerserversync
                 request = WebRequest.Create("http://" + m_data.URL + ":" + m_data.Port) as HttpWebRequest;
                 request.Method = "POST";
                 String pw = m_data.Password;
-                String user = m_data.User;
+                String netid = m_data.User;
                 pw = "DT" + pw + "SERVER";
                 pw = DeskTimer.net.helper.TextHelper.Convert2Md5(pw);
-                String data = "ACTION=" + command.ToString() + "&PWD=" + pw + "&NETID=" + user;
+                String data = "ACTION=" + command.ToString() + "&PWD=" + pw + "&NETID=" + netid;
                 if (currentuser is DTServerAppUser || currentuser is DTServerTodoUser)
                 {
                     data = data + "&USERFILE=" + currentuser.Name;
@@ -413,7 +413,7 @@ namespace DeskConnect.desktimerserversync
                             }
                         }
                         if (status != null && m_resourcemanager != null)
-                            status.Status = String.Format(m_resourcemanager.GetString("dtserversync_response"), readBuffer.Length);
+                            status.Status = String.Format(m_resourcemanager.GetString("dtserversync_response"), countwritten);
                     }
                     while (bytesRead > 0);
 
@@ -522,7 +522,7 @@ namespace DeskConnect.desktimerserversync
         public bool TransferAufgaben(SyncEntryState state, LinkedList<SyncStatistikEntry> deletedlist)
         {
             System.Collections.Hashtable hparam = new System.Collections.Hashtable();
-            hparam.Add("DATE", state.LastSyncDate);
+            hparam.Add("DATE", state.LastSyncDate.ToUniversalTime().ToString("dd.MM.yyyy HH:mm:ss \"GMT\""));
             hparam.Add("LENGTH", state.Length);
             if (deletedlist == null || deletedlist.Count == 0)
             {

@@ -30,6 +30,7 @@ namespace DeskConnect.GoogleSync {
 		List<CalendarFolderInfo> m_calendarlist;
 		private string m_calendarname;
 		private string m_calendarid;
+		private string m_storeid;
 		private Thread m_currentthread;
 		private string m_status;
 		private bool hasended;
@@ -188,6 +189,11 @@ namespace DeskConnect.GoogleSync {
 			get { return m_calendarid; }
 			set { m_calendarid = value; }
 		}
+
+		public string StoreID {
+			get { return m_storeid; }
+			set { m_storeid = value; }
+		}
 		
 
 		public SelectOutlookCalendar() {
@@ -258,12 +264,13 @@ namespace DeskConnect.GoogleSync {
 
 		private void button_okay_Click(object sender, EventArgs e) {
 			TreeNode node = treeView_calendar.SelectedNode;
-			// With no node selected, CalendarName and CalendarID keep the values set before the
-			// dialog was shown.
+			// With no node selected, CalendarName, CalendarID and StoreID keep the values set
+			// before the dialog was shown.
 			if (node != null) {
 				CalendarFolderInfo info = (CalendarFolderInfo)node.Tag;
 				CalendarName = info.Name;
 				CalendarID = info.EntryId;
+				StoreID = info.StoreId;
 			}
 
 			DialogResult = DialogResult.OK;

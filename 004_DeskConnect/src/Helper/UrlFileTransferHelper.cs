@@ -536,8 +536,8 @@ namespace  DeskConnect.Helper
 					while(i > 0)
 					{
 						destStream.Write(buffer, 0, i);
-						i = ftpStream.Read(buffer, 0, 2048);
 						gesamtgelesen+= i;
+						i = ftpStream.Read(buffer, 0, 2048);
 						if(indicator != null)
 						{
 							indicator.CurrentProgressValue ++;
@@ -802,7 +802,7 @@ namespace  DeskConnect.Helper
                         stream.Write(postBytes, 0, postBytes.Length);
                         // The part is named "xmldata" and carries the local path exactly as passed
                         // in filename.
-                        string header = string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\n Content-Type: application/octet-stream\r\n\r\n", "xmldata", filename);
+                        string header = string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: application/octet-stream\r\n\r\n", "xmldata", filename);
                         byte[] headerbytes = _encoding.GetBytes(header);
                         stream.Write(headerbytes, 0, headerbytes.Length);
                         FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
@@ -812,7 +812,8 @@ namespace  DeskConnect.Helper
                         {
                             stream.Write(buffer, 0, bytesRead);
                         }
-                        stream.Write(postBytes, 0, postBytes.Length);
+                        byte[] endBytes = Encoding.ASCII.GetBytes("\r\n--" + mimeBoundary + "--\r\n");
+                        stream.Write(endBytes, 0, endBytes.Length);
                         fileStream.Close();
                         Stream requeststream = request.GetRequestStream();
                         stream.Position = 0L;
@@ -1029,8 +1030,8 @@ namespace  DeskConnect.Helper
 				while(i != 0)
 				{
 					ftpStr.Write(buffer, 0, i);
-					i = fs.Read(buffer, 0, 2048);
 					gesamtgeschrieben+= i;
+					i = fs.Read(buffer, 0, 2048);
 					if(indicator != null)
 					{
 						indicator.CurrentProgressValue ++;

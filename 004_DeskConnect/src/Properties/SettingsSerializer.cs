@@ -76,7 +76,9 @@ namespace DeskConnect.Properties
                             }
                         }
 
-                        if (serialize)
+                        // A setting still at its default (known once its value was read) is left
+                        // out, so loading keeps the default; Mono serialises it as an empty text.
+                        if (serialize && settingsPropertyValue.PropertyValue != null && !settingsPropertyValue.UsingDefaultValue)
                         {
                             // The SerializedValue is cast to string, so a property whose
                             // serialised form is not a string throws here.

@@ -5,12 +5,12 @@ namespace DeskConnect.basedata
 	public class CalendarFolderInfoHelper
 	{
 		/// <summary>
-		/// Reads nothing unless the reader sits on the element named after data's runtime type.
+		/// Reads nothing unless the reader sits on a non-empty element named after data's runtime type.
 		/// Fields missing from the XML keep their current values, and unknown children are ignored.
 		/// </summary>
 		public static void ReadFromXml(CalendarFolderInfo data, XmlTextReader xmlreader)
 		{
-			if (xmlreader.Name == data.GetType().Name)
+			if (xmlreader.Name == data.GetType().Name && !xmlreader.IsEmptyElement)
 			{
 				while (xmlreader.Read())
 				{

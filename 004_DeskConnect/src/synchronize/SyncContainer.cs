@@ -216,7 +216,7 @@ namespace DeskConnect.synchronize
         {
             return GetResourceString(key,defaultvalue,new string []{para1,para2});
         }
-        public string GetResourceString(string key, string defaultvalue,string []para)
+        public string GetResourceString(string key, string defaultvalue,params string []para)
         {
             // Uses the resource text for key, or defaultvalue when there is no manager or no such
             // key. Without parameters the text is returned unformatted, so literal braces survive.
@@ -756,11 +756,12 @@ namespace DeskConnect.synchronize
                                 root = false;
                                 // Clearing happens only once the root element is recognised, so a
                                 // file with the wrong root leaves the current table untouched. A
-                                // load that fails later leaves a partly filled table. The black
-                                // and white lists are cleared even when ignoreblackwhitelist is
-                                // set; in that case they stay empty after loading.
+                                // load that fails later leaves a partly filled table. With
+                                // ignoreblackwhitelist the lists in memory (chosen in the preview)
+                                // are kept and the stored ones are not read.
                                 this.ClearSyncContainer(true);
-                                this.ClearBlackWhiteList();
+                                if(!ignoreblackwhitelist)
+                                    this.ClearBlackWhiteList();
                             }
                             else
                             {
@@ -1055,7 +1056,7 @@ namespace DeskConnect.synchronize
                 }
                 else
                 {
-                    this.ProgressError = GetResourceString("syncmsg_remote1","Fehler bei Initialisierung: ","");
+                    this.ProgressError = GetResourceString("syncmsg_error1","Fehler bei Initialisierung von '{0}'",_syncname);
                     Log.Debug(" Fehler bei Initialisierung.");
                     this._progressIsFinished = true;
                     this._progressCurrentValue = this._progressMaxValue;
@@ -1849,9 +1850,9 @@ namespace DeskConnect.synchronize
                             if(this._syncstatistik.IsLocalFiltered(entrymapping.Id))
                              {
                                 deleteall = false;
-                                ISyncEntry entry = remotesync.GetEntry(entrymapping.Id);
+                                ISyncEntry entry = remotesync.GetEntry(entrymapping.RemoteId);
                                 if(entry == null)
-                                    Log.Error("Eintrag: "+entrymapping.Id+" wurde nicht gefunden.");
+                                    Log.Error("Eintrag: "+entrymapping.RemoteId+" wurde nicht gefunden.");
                                 else
                                 {
                                     entrymapping.Status = 1;
@@ -1867,7 +1868,7 @@ namespace DeskConnect.synchronize
                                 DeleteRemoteEntry(remotesync,entrymapping.RemoteId,depenendchangedoriginalentries);
                                 entrymapping.Status = 1;
 
-                                this.ProgressStatus = GetResourceString("syncmsg_remote3","remote gelöscht: {0}",entrymapping.Id);
+                                this.ProgressStatus = GetResourceString("syncmsg_local5","remote gelöscht: {0}",entrymapping.Id);
                                 Log.Debug("remote gelöscht: "+entrymapping.Id);
                              this.DoSaveSyncContainer = true;
                              }
@@ -1909,7 +1910,7 @@ namespace DeskConnect.synchronize
 
             catch (ConnectFailedException ex)
             {
-                this.ProgressError = GetResourceString("syncmsg_error9","Fehler bei nach innen Sync von '{0}': {1}",_syncname,ex.Message);
+                this.ProgressError = GetResourceString("syncmsg_error8","Fehler bei nach außen Sync von '{0}': {1}",_syncname,ex.Message);
                 this._progressIsFinished = true;
                 this._progressCurrentValue = this._progressMaxValue;
                 this._currentsyncentry = null;
@@ -1918,7 +1919,7 @@ namespace DeskConnect.synchronize
             }
             catch (InvalidItemException ex)
             {
-                this.ProgressError = GetResourceString("syncmsg_error9","Fehler bei nach innen Sync von '{0}': {1}",_syncname,ex.Message);
+                this.ProgressError = GetResourceString("syncmsg_error8","Fehler bei nach außen Sync von '{0}': {1}",_syncname,ex.Message);
                 this._progressIsFinished = true;
                 this._progressCurrentValue = this._progressMaxValue;
                 this._currentsyncentry = null;
@@ -2030,7 +2031,7 @@ namespace DeskConnect.synchronize
                                             else if(statesync == SyncStatus.Changed)
                                             {
                                                 localchanged.AddLast(dtsyncentry.Id);
-                                                Remote2LocalStatusAction(remotesync,dtremotesync,entrymapping,statedtsync,syncentryremote,depenendchangedoriginalentries);
+                                                Remote2LocalStatusAction(remotesync,dtremotesync,entrymapping,statesync,syncentryremote,depenendchangedoriginalentries);
                                             entrymapping.Status = 1;
                                             }
                                             else if(statesync == SyncStatus.NotChanged)
@@ -2074,7 +2075,7 @@ namespace DeskConnect.synchronize
                                             }
                                             else if(statesync == SyncStatus.NotFound || syncentryremote == null)
                                             {
-                                                RemoveRemoteEntry(entrymapping.Id);
+                                                RemoveRemoteEntry(entrymapping.RemoteId);
                                                 deleteentriesremote.AddLast(dtsyncentry.Id);
                                             }
                                             else if(statesync == SyncStatus.Changed)
@@ -2656,9 +2657,9 @@ namespace DeskConnect.synchronize
             if(dtsync != null)
             {
                 para[0] = dtsync.Name;
-                SetRemoteDate(dtsync,para);
                 para[1] = "";
                 para[2] = "";
+                SetRemoteDate(dtsync,para);
                 this.ProgressStatus = GetResourceString("syncmsg_localdel","lokal gelöscht {0} ({2} - {1})",para);
                 Log.Debug("lokal gelöscht: "+para[0]);
                 this._syncstatistik.AddLocalDeleted(entry.Id,GetResourceString("syncmsg_filter_str","{2} - {0} ({1})",para));
@@ -2699,7 +2700,7 @@ namespace DeskConnect.synchronize
                 para[2] = "";
                 SetRemoteDate(syncentryremote,para);
             }
-            this.ProgressStatus = GetResourceString("syncmsg_filter","remote gelöscht {0} ({2} - {1})",para);
+            this.ProgressStatus = GetResourceString("syncmsg_remotedel","remote gelöscht {0} ({2} - {1})",para);
             this._syncstatistik.AddRemoteDeleted(entry.RemoteId,GetResourceString("syncmsg_filter_str","{2} - {0} ({1})",para));
             if(!this.SyncPreview)
              {

@@ -44,6 +44,11 @@ namespace DeskConnect.synchronize
 		/// <summary>
 		/// Keep each pair in step; changing one value alone splits a mode into two.
 		/// </summary>
-		SYNCFILTER_NORMAL_AND_WITHOUT_CATEGORY = 0x03
+		SYNCFILTER_NORMAL_AND_WITHOUT_CATEGORY = 0x03,
+		/// <summary>
+		/// Other names of the mode that filters nothing by category (all entries).
+		/// </summary>
+		SyncfilterEveryEvent = 0x02,
+		SyncfilterNormal = 0x02
 	}
 }

@@ -74,17 +74,18 @@ namespace DeskConnect.synctimer
 						else if (xmlreader.Name == "SyncIntervall")
 						{
 							data.IsSyncIntervall = true;
-							int minute = 5;
-							// TryParse writes 0 on failure, so the default of 5 never survives. A
-							// bad value gives 0. The same holds for the startup value below, with
-							// its default of 1.
-							int.TryParse(xmlreader.ReadString(), out minute);
+							int minute;
+							// A missing or bad value gives the default of 5 minutes (the startup
+							// value below: 1 day).
+							if (!int.TryParse(xmlreader.ReadString(), out minute))
+								minute = 5;
 							data.SyncIntervall = minute;
 						}
 						else if (xmlreader.Name == "SyncIntervallStartup")
 						{
-							int minute = 1;
-							int.TryParse(xmlreader.ReadString(), out minute);
+							int minute;
+							if (!int.TryParse(xmlreader.ReadString(), out minute))
+								minute = 1;
 							data.SyncIntervallStartup = minute;
 						}
 						else if (xmlreader.Name == "DefaultSync")

@@ -100,7 +100,7 @@ namespace DeskConnect.update
 			#region catch
 			catch (Exception exc)
 			{
-				MessageBox.Show("Fehler bei timer1_Tick", exc.Message);
+				MessageBox.Show(exc.Message, "Fehler bei timer1_Tick");
 			}
 			#endregion
 		}
@@ -137,7 +137,7 @@ namespace DeskConnect.update
 				ConnectionData connectiondata = new ConnectionData();
 				conn.Status = this;
 
-				connectiondata.Uri = "http://updates.example/download/desktimer.xml";
+				connectiondata.Uri = Settings.Default.updateurl;
 
 				string destFilename = System.IO.Path.Combine(Settings.Default.BaseConfiguration.BasePath, "desktimer.xml");
 
@@ -217,7 +217,9 @@ namespace DeskConnect.update
 			#region catch
 			catch (Exception exc)
 			{
-				MessageBox.Show("Fehler bei LoadFromDesktimerHomepage", exc.Message);
+				this.currentstatus = exc.Message;
+				HasEnded = true;
+				MessageBox.Show(exc.Message, "Fehler bei LoadFromDesktimerHomepage");
 			}
 			#endregion
 		}
@@ -265,7 +267,7 @@ namespace DeskConnect.update
 				ConnectionData connectiondata = new ConnectionData();
 				conn.Status = this;
 
-				connectiondata.Uri = "http://updates.example/download/" + filename;
+				connectiondata.Uri = new Uri(new Uri(Settings.Default.updateurl), filename).AbsoluteUri;
 
 				string destFilename = System.IO.Path.Combine(Settings.Default.BaseConfiguration.BasePathDeskTimerConfiguration, "temp/" + filename);
 				string tempFolder = Path.GetFullPath(Path.Combine(Settings.Default.BaseConfiguration.BasePathDeskTimerConfiguration, "temp"));
@@ -279,6 +281,7 @@ namespace DeskConnect.update
 				}
 
 				// starten des Download
+				Directory.CreateDirectory(tempFolder);
 				conn.ReadUrl(connectiondata, destFilename);
 
 				if (!abort)
@@ -308,7 +311,9 @@ namespace DeskConnect.update
 			#region catch
 			catch (Exception exc)
 			{
-				MessageBox.Show("Fehler bei loadUpdate", exc.Message);
+				this.currentstatus = exc.Message;
+				HasEnded = true;
+				MessageBox.Show(exc.Message, "Fehler bei loadUpdate");
 			}
 			#endregion
 		}

@@ -48,7 +48,7 @@ namespace DeskTimer.Utils
         /// </summary>
         /// <param name="form">the window from which the controls are localized</param>
         /// <param name="prefix">the name of the window used as namespace </param>
-        public void localizeForm(Form form, String prefix, ToolTip tooltip)
+        public void localizeForm(Form form, String prefix, ToolTip tooltip = null)
         {
             // localize window title
             form.Text = this.manager.GetString(prefix + "_title");

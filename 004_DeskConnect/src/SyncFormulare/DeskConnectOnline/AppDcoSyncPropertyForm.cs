@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using System.Windows.Forms;
+using DeskConnect.Helper;
 
 namespace DeskConnect.SyncFormulare.DeskConnectOnline {
     public partial class AppDcoSyncPropertyForm : Form {

@@ -1,4 +1,5 @@
 using System;
+using DeskConnect.Helper;
 
 namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
     [Serializable]
@@ -25,7 +26,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 DeskTimer.net.items.KategorieContainer container = new DeskTimer.net.items.KategorieContainer();
                 items.connector.desktimer.DeskTimerAppointmentXmlConnector desktimerTermineContainer = new items.connector.desktimer.DeskTimerAppointmentXmlConnector(container);
                 desktimerTermineContainer.SyncFilter = Data.SyncFilter;
-                items.connector.IConnector desktimerconnector = desktimerTermineContainer;  // Desk-Timer
+                var desktimerconnector = desktimerTermineContainer;  // Desk-Timer
 
                 string localpath = this.GetSyncSourceEntryPath(synctypedata);
                 bool islocalchange = true;
@@ -86,7 +87,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 // Load Termine from server
                 items.connector.desktimer.DeskTimerAppointmentXmlConnector remoteclient = new items.connector.desktimer.DeskTimerAppointmentXmlConnector(container);
                 remoteclient.SyncFilter = Data.SyncFilter;
-                items.connector.IConnector remoteconnector = remoteclient;// Sychned
+                var remoteconnector = remoteclient;// Sychned
                 if (!connectorstatus.ReadTermine()) {
                     throw new Exception("Termine konnten nicht heruntergeladen werden: " + connectorstatus.Status);
                 }
@@ -140,7 +141,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                             // Get state from server
                             connectorstatus.SetStateFromResult(Data.SyncContainer.RemoteState);
                         } else {
-                            string status = (string)connectorstatus.Rahmendaten["Status"];
+                            string status = (string)connectorstatus.Rahmendaten["STATUS"];
                             if (status == null) {
                                 status = "Fehler unbekannt";
                             }
@@ -152,8 +153,8 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                     remoteclient.ReadTermineSecure(connectorstatus.DestPath);
 
                     // Lokal
-                    Data.SyncContainer.LokalState = new synchronize.SyncEntryState(connectorstatus.DestPath);
                     remoteclient.WriteTermineSecure(localpath);
+                    Data.SyncContainer.LokalState = new synchronize.SyncEntryState(localpath);
 
                     // Only the mappingsinformations should be loaded and save
                     Data.SyncContainer.ClearSyncContainer(false);
@@ -172,7 +173,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 DeskTimer.net.items.KategorieContainer container = new DeskTimer.net.items.KategorieContainer();
                 items.connector.desktimer.DeskTimerTodoXmlConnector desktimerTodoContainer = new items.connector.desktimer.DeskTimerTodoXmlConnector(container);
                 desktimerTodoContainer.SyncFilter = Data.SyncFilter;
-                items.connector.IConnector desktimerconnector = desktimerTodoContainer;  // Desk-Timer
+                var desktimerconnector = desktimerTodoContainer;  // Desk-Timer
 
                 string localpath = this.GetSyncSourceEntryPath(synctypedata);
                 bool islocalchange = true;
@@ -244,7 +245,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 // Load Todos from server
                 items.connector.desktimer.DeskTimerTodoXmlConnector remoteclient = new items.connector.desktimer.DeskTimerTodoXmlConnector(container);
                 remoteclient.SyncFilter = Data.SyncFilter;
-                items.connector.IConnector remoteconnector = remoteclient;// Sychned
+                var remoteconnector = remoteclient;// Sychned
 
                 if (!connectorstatus.ReadAufgaben()) {
                     throw new Exception("Aufgaben konnten nicht heruntergeladen werden");
@@ -256,8 +257,9 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 Data.SyncContainer.RemoteConnector = remoteconnector;
 
 
+                bool hasUserRights = !(this.CurrentSyncLocation is DeskConnect.DeskTimerServerSync.DTServerTodoUser todouser) || todouser.RightsTodo == DeskConnect.DeskTimerServerSync.DTServerTodoUser.RIGHTS.ReadWrite;
                 // Synchronisieren
-                if (syncType == SyncEntryData.SyncTypeEnum.IN) {
+                if (syncType == SyncEntryData.SyncTypeEnum.IN || !hasUserRights) {
                     Data.SyncContainer.SyncRemoteToLocal();
                 } else if (syncType == SyncEntryData.SyncTypeEnum.OUT) {
                     Data.SyncContainer.SyncLocalToRemote();
@@ -276,7 +278,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                     // Server
                     connectorstatus.SourcePath = Properties.Settings.Default.BaseConfiguration.ReConvertPath("./servernew.xml");
                     connectorstatus.UpdatedSourcePath = Properties.Settings.Default.BaseConfiguration.ReConvertPath("./serverupdated.xml");
-                    if (syncType != SyncEntryData.SyncTypeEnum.IN) {
+                    if (syncType != SyncEntryData.SyncTypeEnum.IN && hasUserRights) {
                         // Write new Aufgaben for the server
                         remoteclient.WriteAufgabenSecure(connectorstatus.SourcePath, Data.SyncContainer.SyncStatistikData.RemoteListNewEntries);
                         // Write changed Aufgaben for the server
@@ -290,7 +292,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                             // Get state from server
                             connectorstatus.SetStateFromResult(Data.SyncContainer.RemoteState);
                         } else {
-                            string status = (string)connectorstatus.Rahmendaten["Status"];
+                            string status = (string)connectorstatus.Rahmendaten["STATUS"];
                             if (status == null) {
                                 status = "Fehler unbekannt";
                             }
@@ -302,8 +304,8 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                     remoteclient.ReadAufgabenSecure(connectorstatus.DestPath);
 
                     // Lokal
-                    Data.SyncContainer.LokalState = new synchronize.SyncEntryState(connectorstatus.DestPath);
                     remoteclient.WriteAufgabenSecure(localpath);
+                    Data.SyncContainer.LokalState = new synchronize.SyncEntryState(localpath);
 
                     // Only the mappingsinformations should be loaded and save
                     Data.SyncContainer.ClearSyncContainer(false);

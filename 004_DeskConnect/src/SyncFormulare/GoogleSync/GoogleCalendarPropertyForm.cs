@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DeskConnect.items.connector.google;
 using DeskConnect.Properties;
+using DeskConnect.Helper;
 
 namespace DeskConnect.SyncFormulare.GoogleSync {
 	public partial class GoogleCalendarPropertyForm : Form {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using DeskConnect.Properties;
+using DeskConnect.Helper;
 using DeskConnect.items.connector.desktimer;
 using DeskConnect.items.connector.google;
 using DeskConnect.synchronize;

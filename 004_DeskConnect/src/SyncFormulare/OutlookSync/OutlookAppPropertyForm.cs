@@ -196,10 +196,14 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
             calendarForm.OutlookAppointmentConnector = outlookApp;
             calendarForm.CalendarID = Settings.Default.syncentry_folderid;
             calendarForm.CalendarName = Settings.Default.syncentry_foldername;
-            // Only the folder name and id are taken from the chooser, and only when it returns OK.
+            calendarForm.StoreID = Settings.Default.syncentry_storeid;
+            // The folder's name, id and store id are taken from the chooser only when it returns OK.
             if (calendarForm.ShowDialog(this) == DialogResult.OK) {
                 Settings.Default.syncentry_foldername = calendarForm.CalendarName;
                 Settings.Default.syncentry_folderid = calendarForm.CalendarID;
+                Settings.Default.syncentry_storeid = calendarForm.StoreID;
+                // Mono's binding does not follow the settings' PropertyChanged, so the box reads the name again.
+                textBox1.DataBindings["Text"].ReadValue();
             }
             SetOkayButton();
         }

@@ -212,10 +212,14 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
             choosecalendar.OutlookTodoConnector = outlookconnect;
             choosecalendar.CalendarID = Settings.Default.syncentry_folderid;
             choosecalendar.CalendarName = Settings.Default.syncentry_foldername;
+            choosecalendar.StoreID = Settings.Default.syncentry_storeid;
 
             if (choosecalendar.ShowDialog(this) == DialogResult.OK) {
                 Properties.Settings.Default.syncentry_foldername = choosecalendar.CalendarName;
                 Properties.Settings.Default.syncentry_folderid = choosecalendar.CalendarID;
+                Properties.Settings.Default.syncentry_storeid = choosecalendar.StoreID;
+                // Mono's binding does not follow the settings' PropertyChanged, so the box reads the name again.
+                textBox1.DataBindings["Text"].ReadValue();
             }
             SetOkayButton();
         }

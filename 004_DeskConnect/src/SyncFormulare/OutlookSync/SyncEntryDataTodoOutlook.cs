@@ -36,7 +36,7 @@ namespace DeskConnect.SyncFormulare.OutlookSync
 		{
 			SyncContainer.SyncName = "Outlook";
             if (SyncTypes.TodoSyncType == null)
-                SyncTypes.TodoSyncType = new synctimer.SyncTypeData();
+                SyncTypes.TodoSyncType = new SyncTypeData();
 		}
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace DeskConnect.SyncFormulare.UrlSync
                 {
                     this._statusform.Status = Sprache.AppUrlSyncPropertyForm_GenerateEmptyFiles_ical;
                     VEventConnector ical = new VEventConnector(Sprache.ResourceManager);
-                    ical.WriteTermineSecure(temp);
+                    ical.WriteTermineSecure(temp, null);
                     try
                     {
                         this._urlFileTransferHelper.WriteUrl(cd, temp, this.checkBox_securetransfer.Checked);
@@ -366,7 +366,7 @@ namespace DeskConnect.SyncFormulare.UrlSync
                         { 
                             allowwritemodes = false;
                         }
-                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "DeskTimerServer", _syncentrydata, allowwritemodes, false);
+                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, allowwritemodes, false);
                     }
                 }
                 else

@@ -16,7 +16,7 @@ namespace DeskConnect.SyncFormulare.UrlSync
 		{
 			SyncContainer.SyncName = "Url";
             if (SyncTypes.TodoSyncType == null)
-                SyncTypes.TodoSyncType = new synctimer.SyncTypeData();
+                SyncTypes.TodoSyncType = new SyncTypeData();
 		}
 
 		/// <summary>

@@ -98,9 +98,9 @@ namespace DeskConnect.SyncFormulare.UrlSync
                     // A missing remote file is recognized by the FTP code 550 in the message text.
                     // The user then picks a format, and an empty file is written and uploaded. The
                     // run then continues with that temp file as the remote data.
-                    if (e.Message.IndexOf("(550)") != -1 || 
+                    if ((e.Message.IndexOf("(550)") != -1 || 
                         e.Message.IndexOf(":550)") != -1 || 
-                        e.Message.IndexOf(" 550 ") != -1 &&
+                        e.Message.IndexOf(" 550 ") != -1) &&
                         ftpHelper.Writable)
                     {
                         LanguageProperties languageProperties = LanguageProperties.GetInstance();

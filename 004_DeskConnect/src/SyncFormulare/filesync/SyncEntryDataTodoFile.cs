@@ -27,6 +27,8 @@ namespace DeskConnect.SyncFormulare.filesync
         }
 
         #region Properties
+        public bool SyncTimeZoneDeactivated { get; set; }
+
         public String FilePath {
             get {
                 return _path;

@@ -62,7 +62,7 @@ namespace DeskConnect.SyncFormulare.filesync
             {
                 if (!LockRemote(remotepath))
                 {
-                    throw new Exception("Datei " + lokalpath + " ist in Bearbeitung. Synchronisierung wird abgebrochen");
+                    throw new Exception("Datei " + remotepath + " ist in Bearbeitung. Synchronisierung wird abgebrochen");
                 }
             }
 
@@ -213,7 +213,7 @@ namespace DeskConnect.SyncFormulare.filesync
                 {
                     if (!UnlockRemote(remotepath))
                     {
-                        throw new Exception("Datei " + lokalpath + " konnte nicht entsperrt werden. Es muß geprüft werden ob eine Synchronisierung noch möglich ist.");
+                        throw new Exception("Datei " + remotepath + " konnte nicht entsperrt werden. Es muß geprüft werden ob eine Synchronisierung noch möglich ist.");
                     }
                 }
             }
@@ -261,7 +261,7 @@ namespace DeskConnect.SyncFormulare.filesync
         /// Takes the lock by creating filename.lck with CreateNew, which fails while another lock
         /// file exists. Tries 6 times with 5 seconds wait, so it gives up after about 30 seconds.
         /// </summary>
-        public bool LockRemote(String filename)
+        public static bool LockRemote(String filename)
         {
             int tryagain = 6;
             while (tryagain > 0)
@@ -285,7 +285,7 @@ namespace DeskConnect.SyncFormulare.filesync
             return false;
         }
 
-        public bool UnlockRemote(String filename)
+        public static bool UnlockRemote(String filename)
         {
             // Deletes the lock file unconditionally and always reports success; a missing lock
             // file does not raise an error from File.Delete.

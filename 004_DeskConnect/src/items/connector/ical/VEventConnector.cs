@@ -896,10 +896,11 @@ namespace DeskConnect.items.connector.ical
             switch (termin.Type)
             {
                 case Occurence.RepeatType.NONE:
+                    // Without an end time DTEND is the day after the (inclusive) end day, as a date.
                     tagcontent.Name = "DTEND";
                     tagcontent.Value = VCalendarContentLine.CalcDateTime(
-                        termin.Termin.Terminende, termin.Termin.HasUhrzeitBis, synctimezonedeactivated);
-                    tagcontent.ClearParameter();
+                        termin.Termin.HasUhrzeitBis ? termin.Termin.Terminende : termin.Termin.Terminende.AddDays(1), termin.Termin.HasUhrzeitBis, synctimezonedeactivated);
+                    if (!termin.Termin.HasUhrzeitBis) tagcontent.AddParameter("VALUE", "DATE");
                     ical[tagcontent.Name] = tagcontent;
                     break;
                 case Occurence.RepeatType.DAILY:
@@ -1114,6 +1115,7 @@ namespace DeskConnect.items.connector.ical
                 }
             }
 
+            deststruct.Kategorien.Clear();
             curline = contentzeilen["CATEGORIES"];
             if (curline != null)
             {
@@ -1314,6 +1316,8 @@ namespace DeskConnect.items.connector.ical
                                 {
                                     if (Wochennummer != 1)
                                         throw new NotSupportedException("Es wird nur der letzte Wochentagunterstützt: " + byparam);
+                                    if (destruct.Type == Occurence.RepeatType.YEARLY) destruct.Intervall *= 12;
+                                    destruct.Type = Occurence.RepeatType.MONTHLYSPECIAL;
                                     destruct.MonatSpecialWochennummer = -1;
                                 }
 
@@ -1385,7 +1389,7 @@ namespace DeskConnect.items.connector.ical
                                 {
                                     if (byday.Length > 2)
                                     {
-                                        byday = byday.Substring(byday.Length - 2 - 1, 2);
+                                        byday = byday.Substring(byday.Length - 2, 2);
                                     }
                                     if (byday == "MO") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.MO;
                                     else if (byday == "TU") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.DI;
@@ -1522,18 +1526,19 @@ namespace DeskConnect.items.connector.ical
                             int countnr = int.Parse(count);
 
                             // For COUNT, the end is first opened to MaxValue. It is then replaced
-                            // by the date that FindNextOccurence reaches after countnr steps from
-                            // the start. A count of 0 leaves the start date as the end.
+                            // by the date of the countnr-th occurrence, with the end time of day
+                            // kept as for UNTIL. A count of 0 leaves the start date as the end.
+                            TimeSpan endtime = destruct.Termin.Terminende.TimeOfDay;
                             destruct.Termin.Terminende = DateTime.MaxValue;
                             DateTime datelast = destruct.Termin.Terminstart;
                             for (int i = 0; i < countnr; i++)
                             {
                                 datelast = destruct.FindNextOccurence(datelast);
-                                datelast.AddDays(1);
+                                datelast = datelast.AddDays(1);
                             }
                             //Datum des letzten Termins feststellen.
-                            if (countnr > 0) datelast.AddDays(-1);
-                            destruct.Termin.Terminende = datelast;
+                            if (countnr > 0) datelast = datelast.AddDays(-1);
+                            destruct.Termin.Terminende = datelast.Date + endtime;
                         }
                         catch (Exception exc)
                         {
@@ -1741,7 +1746,8 @@ namespace DeskConnect.items.connector.ical
 
         /// <summary>
         /// An unknown entry is built from the appointment and appended. An existing one is updated
-        /// in place, and keys that ConvertToIcal does not set keep their previous values.
+        /// in place: the keys ConvertToIcal writes only when the appointment has them are dropped
+        /// first, other properties keep their previous values.
         /// </summary>
         public List<ISyncEntry> ConvertFromDeskTimer(ISyncEntry nr, ISyncEntry dtsyncentry)
         {
@@ -1768,6 +1774,7 @@ namespace DeskConnect.items.connector.ical
             }
             else
             {
+                foreach (string key in new[] { "RRULE", "EXDATE", "CATEGORIES", "DESCRIPTION", "LOCATION" }) evententry.Remove(key);
                 ConvertToIcal(evententry, dtentry);
                 VCalendarContentLine tag = evententry["LAST-MODIFIED"];
                 if (tag != null) nr.Changed = tag.ParseDateTime(tag.Value, _mSynctimezonedeactivated);
@@ -1821,7 +1828,6 @@ namespace DeskConnect.items.connector.ical
                         HashList<string, VCalendarContentLine> evententry = SearchEntry(syncentryremote);
                         if (evententry != null)
                         {
-                            VCalendarContentLine cattag = evententry["CATEGORIES"];
                             VCalendarContentLine summarytag = evententry["SUMMARY"];
                             if (summarytag != null && summarytag.Value != null)
                             {
@@ -1850,7 +1856,7 @@ namespace DeskConnect.items.connector.ical
                                         }
                                         else
                                         {
-                                            cattag.Value = ccond.Value;
+                                            evententry["CATEGORIES"] = new VCalendarContentLine { Name = "CATEGORIES", Value = ccond.Value };
                                         }
                                     }
                                 }

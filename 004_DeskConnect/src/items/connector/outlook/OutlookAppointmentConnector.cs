@@ -10,7 +10,7 @@ using DeskTimer.net.helper;
 using DeskTimer.net.items;
 using DeskTimer.net.items.desktimer.appointment;
 using log4net;
-using Outlook;
+using Microsoft.Office.Interop.Outlook;
 using Exception = System.Exception;
 
 namespace DeskConnect.items.connector.outlook {
@@ -384,7 +384,9 @@ namespace DeskConnect.items.connector.outlook {
                     mask = _resourcemanager.GetString("global_errormessage") ?? mask;
                 }
                 Log.Error(string.Format(mask, ex.Message), ex);
-                _status.Status = string.Format(mask, ex.Message);
+                if (_status != null) {
+                    _status.Status = string.Format(mask, ex.Message);
+                }
                 return false;
             }
             return true;
@@ -844,7 +846,7 @@ namespace DeskConnect.items.connector.outlook {
                     dttermin.Occurence.Intervall = intervall;
                     switch (pattern.RecurrenceType) {
                         case OlRecurrenceType.olRecursDaily:
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_KEINE;
+                            dttermin.Occurence.Type = Occurence.RepeatType.RT_TAEGLICH;
                             break;
                         case OlRecurrenceType.olRecursWeekly:
                             // The day flags are translated one by one into the Desk-Timer weekday
@@ -965,18 +967,19 @@ namespace DeskConnect.items.connector.outlook {
                     }
                     if (o != null) {
                         // All deleted occurrences are collected first, then the moved ones. The
-                        // Exceptions collection is one-based.
+                        // Exceptions collection is one-based. OriginalDate holds the start time
+                        // too; the Desk-Timer lists keep only the date.
                         for (int i = 0; i < o.Count; i++) {
                             var e = o.Item(i + 1);
                             if (e.Deleted) {
-                                dttermin.Occurence.AddTerminDeleted(e.OriginalDate);
+                                dttermin.Occurence.AddTerminDeleted(e.OriginalDate.Date);
                             }
                         }
                         for (int i = 0; i < o.Count; i++) {
                             var e = o.Item(i + 1);
                             if (!e.Deleted) {
                                 var n = new AppointmentDate();
-                                n.Originaldate = e.OriginalDate;
+                                n.Originaldate = e.OriginalDate.Date;
                                 AppointmentDate m = n;
                                 AppointmentItem nOAppointment = e.AppointmentItem;
                                 m.Terminstart = nOAppointment.Start;
@@ -1067,9 +1070,9 @@ namespace DeskConnect.items.connector.outlook {
                     appointment.Start = start;
                     if (dttermin.Occurence.Termin.HasUhrzeitBis) {
                         if (dttermin.Occurence.Type == Occurence.RepeatType.RT_KEINE) {
-                            // A one-off appointment whose end lies before its start is treated as
-                            // running overnight, and one day is added to the end.
-                            if (dttermin.Occurence.Termin.Terminende.CompareTo(dttermin.Occurence.Termin.Terminstart) < 0 && dttermin.Occurence.Termin.Terminstart.Date.Equals(dttermin.Occurence.Termin.Terminstart.Date)) {
+                            // A one-off appointment whose end lies before its start on the same day
+                            // is treated as running overnight, and one day is added to the end.
+                            if (dttermin.Occurence.Termin.Terminende.CompareTo(dttermin.Occurence.Termin.Terminstart) < 0 && dttermin.Occurence.Termin.Terminende.Date.Equals(dttermin.Occurence.Termin.Terminstart.Date)) {
                                 appointment.End = dttermin.Occurence.Termin.Terminende.AddDays(1.0);
                             } else {
                                 appointment.End = dttermin.Occurence.Termin.Terminende;
@@ -1191,8 +1194,8 @@ namespace DeskConnect.items.connector.outlook {
                                                             dttermin.Name + "'): " + monthlySpecilPatern.Instance);
                         }
                         OlDaysOfWeek dayofweek = 0;
-                        // Combined weekday values such as Mo–Fr or Sa/So have no case here and
-                        // leave the mask at 0.
+                        // Combined weekday values have no case here: Sa/So is refused by
+                        // IsSyncSupported, and Mo–Fr cannot be held in a desk-calendar file.
                         switch (dttermin.Occurence.MonatSpecialWochentag) {
                             case Occurence.Weekday.WEEKDAY_MO:
                                 dayofweek = OlDaysOfWeek.olMonday;
@@ -1263,7 +1266,7 @@ namespace DeskConnect.items.connector.outlook {
                         if (dttermin.Occurence.Termin.HasUhrzeitVon) {
                             appointment.Start = dttermin.Occurence.Termin.Terminstart;
                             if (dttermin.Occurence.Termin.HasUhrzeitBis) {
-                                if (dttermin.Occurence.Termin.Terminende.CompareTo(dttermin.Occurence.Termin.Terminstart) < 0 && dttermin.Occurence.Termin.Terminstart.Date.Equals(dttermin.Occurence.Termin.Terminstart.Date)) {
+                                if (dttermin.Occurence.Termin.Terminende.CompareTo(dttermin.Occurence.Termin.Terminstart) < 0 && dttermin.Occurence.Termin.Terminende.Date.Equals(dttermin.Occurence.Termin.Terminstart.Date)) {
                                     appointment.End = dttermin.Occurence.Termin.Terminende.AddDays(1.0);
                                 } else {
                                     appointment.End = dttermin.Occurence.Termin.Terminende;
@@ -1500,7 +1503,7 @@ namespace DeskConnect.items.connector.outlook {
                 throw new SyncNotSupported("Terminlisten können nicht synchronisiert werden");
             }
             if (dttermin.Occurence.Type == Occurence.RepeatType.RT_MONATLICH_SPECIAL &&
-                dttermin.Occurence.Wochentage == Occurence.Weekday.WEEKDAY_SASO) {
+                dttermin.Occurence.MonatSpecialWochentag == Occurence.Weekday.WEEKDAY_SASO) {
                 throw new SyncNotSupported("Monatliche Termine mit Wochenende wird nicht unterstüzt");
             }
             return true;

@@ -4,6 +4,7 @@ using System.Text;
 using DeskConnect.basedata;
 using DeskConnect.synchronize;
 using DeskTimer.net.helper;
+using DeskTimer.net.items;
 using DeskTimer.net.items.desktimer.todo;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using log4net;
@@ -99,12 +100,12 @@ namespace DeskConnect.items.connector.outlook
             {
                 if (_folderitems != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_folderitems);
+                    Marshal.ReleaseComObject(_folderitems);
                     _folderitems = null;
                 }
                 if (_folder != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_folder);
+                    Marshal.ReleaseComObject(_folder);
                     _folder = null;
                 }
                 if (_mapiNs != null)
@@ -120,7 +121,7 @@ namespace DeskConnect.items.connector.outlook
                         Log.Error("Fehler beim schließen der Outlook Verbindung", ex);
 
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_mapiNs);
+                    Marshal.ReleaseComObject(_mapiNs);
                     _mapiNs = null;
                 }
                 if (_olApp != null)
@@ -146,7 +147,7 @@ namespace DeskConnect.items.connector.outlook
                                 break;
                         }
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_olApp);
+                    Marshal.ReleaseComObject(_olApp);
                     _olApp = null;
                 }
             }
@@ -213,7 +214,7 @@ namespace DeskConnect.items.connector.outlook
                     // reference.
                     if (_folder != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_folder);
+                        Marshal.ReleaseComObject(_folder);
                         _folder = null;
                     }
                     _folder = _mapiNs.GetFolderFromID(_mFolderinfo.EntryId, _mFolderinfo.StoreId);
@@ -272,7 +273,7 @@ namespace DeskConnect.items.connector.outlook
                 {
                     Outlook.MAPIFolder testfolder = _mapiNs.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderTasks);
                     CalendarFolderInfo ret = new CalendarFolderInfo() { Name = testfolder.Name, StoreId = testfolder.StoreID, EntryId = testfolder.EntryID, Isdefault = true };
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(testfolder);
+                    Marshal.ReleaseComObject(testfolder);
                     return ret;
                 }
                 finally
@@ -392,7 +393,7 @@ namespace DeskConnect.items.connector.outlook
                         // name and IDs leave this method.
                         if (folder != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(folder);
+                            Marshal.ReleaseComObject(folder);
                         }
                     }
                 }
@@ -469,7 +470,7 @@ namespace DeskConnect.items.connector.outlook
                     // caller.
                     if (folder != null && folder != ret)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(folder);
+                        Marshal.ReleaseComObject(folder);
                     }
                 }
             }
@@ -515,7 +516,7 @@ namespace DeskConnect.items.connector.outlook
                             break;
                         }
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(odelete);
+                    Marshal.ReleaseComObject(odelete);
                 }
                 catch (Exception ex)
                 {
@@ -551,7 +552,7 @@ namespace DeskConnect.items.connector.outlook
             {
                 Outlook.TaskItem item = oglobalitem as Outlook.TaskItem;
                 SyncEntry ret = new SyncEntry() { Id = item.EntryID, Changed = item.LastModificationTime, Count = nr + 1, Name = item.Subject, EntryStart = item.DueDate };
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(oglobalitem);
+                Marshal.ReleaseComObject(oglobalitem);
 
                 return ret;
             }
@@ -626,7 +627,7 @@ namespace DeskConnect.items.connector.outlook
                 }
                 else
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oglobalitem);
+                    Marshal.ReleaseComObject(oglobalitem);
                     _forcequit = true;
                     throw new InvalidItemException(comment);
                 }
@@ -634,7 +635,7 @@ namespace DeskConnect.items.connector.outlook
                 // known here.
                 string msgclass = (string)oglobalitem.GetType().InvokeMember("MessageClass", System.Reflection.BindingFlags.GetProperty, null, oglobalitem, null);
                 Log.Info("Item ist kein Todo, sondern: " + extype + " / " + oglobalitem.GetType() + " / " + msgclass);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(oglobalitem);
+                Marshal.ReleaseComObject(oglobalitem);
                 
             }
             else
@@ -674,7 +675,7 @@ namespace DeskConnect.items.connector.outlook
             {
                 ret = new SyncEntry() { Id = entry.EntryID, Changed = entry.LastModificationTime, Count = -1, Name = entry.Subject, EntryStart = entry.DueDate };
             }
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(oglobalitem);
+            Marshal.ReleaseComObject(oglobalitem);
             return ret;
         }
 
@@ -705,7 +706,7 @@ namespace DeskConnect.items.connector.outlook
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(item);
+                    Marshal.ReleaseComObject(item);
                 }
             }
             return false;
@@ -738,10 +739,10 @@ namespace DeskConnect.items.connector.outlook
                     ConvertToOutlook(entry, aufgabe);
                     // EntryID is read after ConvertToOutlook has called Save, because a new item
                     // has no usable ID before it is saved.
-                    nr.Id = entry.EntryID;
+                    ((SyncEntry)nr).Id = entry.EntryID;
                     nr.Changed = entry.LastModificationTime;
-                    nr.Count = -1;
-                    nr.Name = aufgabe.Name;
+                    ((SyncEntry)nr).Count = -1;
+                    ((SyncEntry)nr).Name = aufgabe.Name;
                 }
                 else
                 {
@@ -753,7 +754,7 @@ namespace DeskConnect.items.connector.outlook
             {
                 if (entry != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(entry);
+                    Marshal.ReleaseComObject(entry);
                 }
             }
             List<ISyncEntry> ret = new List<ISyncEntry>();
@@ -784,7 +785,7 @@ namespace DeskConnect.items.connector.outlook
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(entry);
+                    Marshal.ReleaseComObject(entry);
                 }
             }
             return false;
@@ -936,7 +937,7 @@ namespace DeskConnect.items.connector.outlook
                                 }
                                 finally
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(todoitem);
+                                    Marshal.ReleaseComObject(todoitem);
                                 }
                             }
                         }
