@@ -151,11 +151,11 @@ namespace DeskConnect
 			listView.FullRowSelect = true;
 			listView.HideSelection = false;
 			listView.CheckBoxes = true;
-			listView.Columns.Add("", 170);
-			listView.Columns.Add("", 150);
-			listView.Columns.Add("", 70);
+			listView.Columns.Add("", 160);
 			listView.Columns.Add("", 140);
-			listView.Columns.Add("", 250);
+			listView.Columns.Add("", 60);
+			listView.Columns.Add("", 130);
+			listView.Columns.Add("", 190);
 			listView.DoubleClick += EditClick;
 			listView.ItemCheck += ListViewItemCheck;
 			standardContextItem = new ToolStripMenuItem("", null, delegate { SetDefault(!standardContextItem.Checked); });

@@ -6,11 +6,13 @@
 // user's appointments and todos are kept in <data>/<user>/termine.xml and aufgaben.xml.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Threading;
 using System.Xml;
 
 namespace DeskTimerServer
@@ -31,11 +33,13 @@ namespace DeskTimerServer
 
         static int Main(string[] args)
         {
-            if (args.Length != 2)
+            if (args.Length != 2 && args.Length != 3)
             {
-                Console.Error.WriteLine("usage: DeskTimerServer.exe <port> <datafolder>");
+                Console.Error.WriteLine("usage: DeskTimerServer.exe <port> <datafolder> [pid to end with]");
                 return 2;
             }
+            if (args.Length == 3)
+                new Thread(() => { while (Alive(int.Parse(args[2]))) Thread.Sleep(1000); Environment.Exit(0); }) { IsBackground = true }.Start();
             _data = Path.GetFullPath(args[1]);
             Directory.CreateDirectory(_data);
             HttpListener listener = new HttpListener();
@@ -59,6 +63,12 @@ namespace DeskTimerServer
                 ctx.Response.OutputStream.Write(answer, 0, answer.Length);
                 ctx.Response.Close();
             }
+        }
+
+        static bool Alive(int pid)
+        {
+            try { return !Process.GetProcessById(pid).HasExited; }
+            catch (ArgumentException) { return false; }
         }
 
         static byte[] ReadAll(Stream s)

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace DeskTimer.Tests.DeskConnect
 {
+    [Collection("DeskConnect DTServer")]
     public class DTServerPropertyFormTests : IDisposable
     {
         private readonly DTServerStandIn _server = new DTServerStandIn("anna anna ReadWrite alle ReadWrite", "anna bernd ReadAll normal ReadAll");

@@ -40,7 +40,8 @@ namespace DeskTimer.Tests.DeskConnect
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DTServerStandIn).Assembly.CodeBase).LocalPath), "DeskTimerServer.exe");
-            _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + Dir + "\"") { UseShellExecute = false });
+            // The server ends with the test process, even when that does not get to Dispose.
+            _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + Dir + "\" " + Process.GetCurrentProcess().Id) { UseShellExecute = false });
             for (int i = 0; i < 100; i++)
             {
                 try { new TcpClient("127.0.0.1", Port).Close(); return; }
@@ -71,6 +72,16 @@ namespace DeskTimer.Tests.DeskConnect
         }
     }
 
+    /// <summary>
+    /// The server tests share the connector's transfer files and open forms, so nothing else runs
+    /// beside them.
+    /// </summary>
+    [CollectionDefinition("DeskConnect DTServer", DisableParallelization = true)]
+    public class DTServerCollection
+    {
+    }
+
+    [Collection("DeskConnect DTServer")]
     public class DTServerSyncTests : IDisposable
     {
         private readonly DTServerStandIn _server = new DTServerStandIn(

@@ -11,6 +11,14 @@ using DeskTimer.net.Konfiguration;
 namespace DeskTimer.Tests.DeskConnect
 {
     /// <summary>
+    /// The URL tests change process-wide settings and open windows, so they run alone.
+    /// </summary>
+    [Xunit.CollectionDefinition("DeskConnect URL", DisableParallelization = true)]
+    public class UrlCollection
+    {
+    }
+
+    /// <summary>
     /// What the URL tests share: DeskConnect's (internal) settings, a temporary base folder, a
     /// loopback HTTP server answering with a handler, and a loopback FTP server (Debian's
     /// python3-pyftpdlib) on a folder.

@@ -109,7 +109,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline {
         private void TestConnect() {
             try {
                 Helper.ConnectionData connectionData = new Helper.ConnectionData {
-                    Uri = Properties.Resources.DeskConnectLink
+                    Uri = Properties.Settings.Default.DeskConnectLink
                 };
 
                 _statusform.Status = String.Format(Properties.Sprache.urlsync_1, connectionData.Uri);
@@ -124,7 +124,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline {
 
                 NameValueCollection requestParameter = new NameValueCollection();
 
-                _statusform.Status = "Anmeldeversuch am DeskConnect-Online: " + Properties.Resources.DeskConnectLink + "...";
+                _statusform.Status = "Anmeldeversuch am DeskConnect-Online: " + Properties.Settings.Default.DeskConnectLink + "...";
                 requestParameter.Clear();
                 requestParameter.Add("action", "login");
                 requestParameter.Add("user", Properties.Settings.Default.syncentry_user);
@@ -231,6 +231,8 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline {
         }
 
         private void ButtonOkayClick(object sender, EventArgs e) {
+            // Mono raises no TextChanged when a drop-down list's selection changes, so the binding would not store the calendar.
+            Properties.Settings.Default.syncentry_calname = (string)comboBox_calendar.SelectedItem;
             string SyncHistoryKey = textBox_username.Text + "|" + comboBox_calendar.SelectedItem + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
             if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, SyncHistoryKey)) {
                 SyncEntrySettingsTransfer.SaveSyncType(comboBox_syncrichtung);

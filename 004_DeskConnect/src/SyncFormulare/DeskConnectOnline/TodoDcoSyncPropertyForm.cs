@@ -639,7 +639,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 			try {
 
 				//--Statusbalken Zum Testen
-				ConnectionData cd = new ConnectionData { Uri = Properties.Resources.DeskConnectLink };
+				ConnectionData cd = new ConnectionData { Uri = Properties.Settings.Default.DeskConnectLink };
 				
 				_statusform.Status = string.Format(Properties.Sprache.urlsync_1, cd.Uri);
 
@@ -650,7 +650,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 				_urlFileTransferHelper = new UrlFileTransferHelper { Encoding = System.Text.Encoding.GetEncoding("ISO-8859-1"), Status = _statusform, ResourceManager = Properties.Sprache.ResourceManager };
 				var par = new NameValueCollection();
 							
-				_statusform.Status = "Anmeldeversuch am DeskConnect-Online: " + Properties.Resources.DeskConnectLink + "...";
+				_statusform.Status = "Anmeldeversuch am DeskConnect-Online: " + Properties.Settings.Default.DeskConnectLink + "...";
 				par.Clear();
 				par.Add("action","login");
 				par.Add("type", "todo");
@@ -674,9 +674,9 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 						s = s.Substring(nl + 4);
 						while ((nl = s.IndexOf("\r\n")) != -1) {
 							_calendar.Add(s.Substring(0, nl));
-							s = s.Substring(nl + 2);
-							if (s == _testconnectKalendar)
+							if (s.Substring(0, nl) == _testconnectKalendar)
 								found = true;
+							s = s.Substring(nl + 2);
 						}
 						_calendar.Add(s);
 						if (s == _testconnectKalendar)
@@ -753,7 +753,9 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 
 		void ButtonOkayClick(object sender, EventArgs e)
 		{
-			string historyKey = textBox_username.Text + "|" + comboBox_calendar.SelectedText + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
+			// Mono raises no TextChanged when a drop-down list's selection changes, so the binding would not store the calendar.
+			Properties.Settings.Default.syncentry_calname = (string)comboBox_calendar.SelectedItem;
+			string historyKey = textBox_username.Text + "|" + comboBox_calendar.SelectedItem + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
 
 			if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, historyKey)) {
 				SyncEntrySettingsTransfer.SaveSyncType(comboBox_syncrichtung);

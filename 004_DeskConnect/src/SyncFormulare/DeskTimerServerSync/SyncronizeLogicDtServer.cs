@@ -26,7 +26,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 DeskTimer.net.items.KategorieContainer container = new DeskTimer.net.items.KategorieContainer();
                 items.connector.desktimer.DeskTimerAppointmentXmlConnector desktimerTermineContainer = new items.connector.desktimer.DeskTimerAppointmentXmlConnector(container);
                 desktimerTermineContainer.SyncFilter = Data.SyncFilter;
-                var desktimerconnector = desktimerTermineContainer;  // Desk-Timer
+                items.connector.IConnector desktimerconnector = desktimerTermineContainer;  // Desk-Timer
 
                 string localpath = this.GetSyncSourceEntryPath(synctypedata);
                 bool islocalchange = true;
@@ -87,7 +87,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 // Load Termine from server
                 items.connector.desktimer.DeskTimerAppointmentXmlConnector remoteclient = new items.connector.desktimer.DeskTimerAppointmentXmlConnector(container);
                 remoteclient.SyncFilter = Data.SyncFilter;
-                var remoteconnector = remoteclient;// Sychned
+                items.connector.IConnector remoteconnector = remoteclient;// Sychned
                 if (!connectorstatus.ReadTermine()) {
                     throw new Exception("Termine konnten nicht heruntergeladen werden: " + connectorstatus.Status);
                 }
@@ -173,7 +173,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 DeskTimer.net.items.KategorieContainer container = new DeskTimer.net.items.KategorieContainer();
                 items.connector.desktimer.DeskTimerTodoXmlConnector desktimerTodoContainer = new items.connector.desktimer.DeskTimerTodoXmlConnector(container);
                 desktimerTodoContainer.SyncFilter = Data.SyncFilter;
-                var desktimerconnector = desktimerTodoContainer;  // Desk-Timer
+                items.connector.IConnector desktimerconnector = desktimerTodoContainer;  // Desk-Timer
 
                 string localpath = this.GetSyncSourceEntryPath(synctypedata);
                 bool islocalchange = true;
@@ -245,7 +245,7 @@ namespace DeskConnect.SyncFormulare.DeskTimerServerSync {
                 // Load Todos from server
                 items.connector.desktimer.DeskTimerTodoXmlConnector remoteclient = new items.connector.desktimer.DeskTimerTodoXmlConnector(container);
                 remoteclient.SyncFilter = Data.SyncFilter;
-                var remoteconnector = remoteclient;// Sychned
+                items.connector.IConnector remoteconnector = remoteclient;// Sychned
 
                 if (!connectorstatus.ReadAufgaben()) {
                     throw new Exception("Aufgaben konnten nicht heruntergeladen werden");

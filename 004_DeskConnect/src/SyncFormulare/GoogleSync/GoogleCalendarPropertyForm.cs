@@ -135,6 +135,8 @@ namespace DeskConnect.SyncFormulare.GoogleSync {
 			if (selectGoogleCalendar.ShowDialog(this) == DialogResult.OK) {
 				Settings.Default.syncentry_foldername = selectGoogleCalendar.CalendarName;
 				Settings.Default.syncentry_folderid = selectGoogleCalendar.CalendarID;
+				// Mono's binding does not follow the settings' PropertyChanged, so the box is re-read.
+				textBox_calendarname.DataBindings[0].ReadValue();
 			}
 
 			// Runs either way, since a chosen calendar can fill the last required field.

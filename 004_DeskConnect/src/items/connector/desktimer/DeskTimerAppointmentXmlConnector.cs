@@ -15,7 +15,7 @@ namespace DeskConnect.items.connector.desktimer
     /// Connects the desktop organizer's appointment list, held in an AppointmentContainer, to the
     /// sync engine. Reads and writes go through the XML serializer.
     /// </summary>
-    public class DeskTimerAppointmentXmlConnector : IDesktimerConnector
+    public class DeskTimerAppointmentXmlConnector : IConnector
     {
         #region IDesktimerConnector Members
 
@@ -41,6 +41,11 @@ namespace DeskConnect.items.connector.desktimer
         {
             get { return _appointmentContainer; }
         }
+
+        // The todo members of IConnector: this connector holds appointments only.
+        DeskTimer.net.items.desktimer.todo.TodoContainer IConnector.TodoContainer { get { throw new NotSupportedException(); } }
+        bool IConnector.ReadAufgaben(Stream inputstream) { throw new NotSupportedException(); }
+        bool IConnector.ReadAufgabenSecure(string dateiname) { throw new NotSupportedException(); }
 
         public DeskTimerAppointmentXmlSerializer DeskTimerAppointmentXmlSerializer 
         {

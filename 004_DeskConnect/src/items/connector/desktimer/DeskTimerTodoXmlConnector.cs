@@ -11,7 +11,7 @@ using DeskConnect.synchronize;
 
 namespace DeskConnect.items.connector.desktimer
 {
-    public class DeskTimerTodoXmlConnector : IDesktimerConnector, IRemoteConnector
+    public class DeskTimerTodoXmlConnector : IConnector, IRemoteConnector
     {
         // Konverter zum Lesen und Schreiben der Daten im XML-Hauptformat
         private readonly TodoContainer _todoContainer;
@@ -23,6 +23,10 @@ namespace DeskConnect.items.connector.desktimer
         
         // Container, in dem die Aufgaben gespeichert werden
         public TodoContainer TodoContainer { get { return _todoContainer; } }
+
+        // The appointment members of IConnector: this connector holds todos only.
+        DeskTimer.net.items.desktimer.appointment.AppointmentContainer IConnector.AppointmentContainer { get { throw new NotSupportedException(); } }
+        bool IConnector.ReadTermineSecure(string dateiname) { throw new NotSupportedException(); }
         public DeskTimerTodoXmlSerializer DeskTimerTodoXmlSerializer { get { return _deskTimerTimerTodoXmlSerializer; } }
 
 
