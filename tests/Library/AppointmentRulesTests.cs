@@ -61,6 +61,12 @@ namespace DeskTimer.Tests.Library
             daily.Occurence.AddTerminMoved(new AppointmentDate { Terminstart = new DateTime(2024, 1, 6, 9, 0, 0), Originaldate = new DateTime(2024, 1, 5) });
             Assert.Equal(new DateTime(2024, 1, 6), Next(daily, new DateTime(2024, 1, 4)));
             Assert.Equal(new DateTime(2024, 1, 5), daily.Occurence.FindNextOccurence(new DateTime(2024, 1, 4), false, true).Date);
+
+            Appointment mondays = Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31));
+            mondays.Occurence.Wochentage = Occurence.Weekday.Montag;
+            mondays.Occurence.AddTerminMoved(new AppointmentDate { Terminstart = new DateTime(2024, 1, 10), Originaldate = new DateTime(2024, 1, 8) });
+            Assert.Equal(new DateTime(2024, 1, 10), Next(mondays, new DateTime(2024, 1, 9)));
+            Assert.Equal(new DateTime(2024, 1, 15), Next(mondays, new DateTime(2024, 1, 11)));
         }
 
         [Fact]

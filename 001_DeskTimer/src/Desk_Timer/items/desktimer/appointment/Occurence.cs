@@ -398,6 +398,15 @@ namespace DeskTimer.net.items.desktimer.appointment
                     }
                 }
             }
+            if (_trmmoved != null && !ignoreMoved && _type != RepeatType.TerminEinmaligListe)
+            {
+                // A date moved forward from before the query date may come before the next planned one.
+                foreach (AppointmentDate appointmentDate in _trmmoved)
+                {
+                    if (appointmentDate.Originaldate.Date < date.Date && appointmentDate.Terminstart.Date >= date.Date && appointmentDate.Terminstart < term)
+                        term = appointmentDate.Terminstart;
+                }
+            }
             return term;
         }
         /// <summary>
