@@ -138,13 +138,13 @@ namespace DeskConnect.Properties
         [UserScopedSetting, DefaultSettingValue("")]
         public string proxybypass { get { return (string)this["proxybypass"]; } set { this["proxybypass"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("")]
+        [UserScopedSetting, DefaultSettingValue("http://www.calendar-library.example/download/Library.xml")]
         public string LibraryPath { get { return (string)this["LibraryPath"]; } set { this["LibraryPath"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("")]
+        [UserScopedSetting, DefaultSettingValue("Schulferien")]
         public string LibraryName2 { get { return (string)this["LibraryName2"]; } set { this["LibraryName2"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("")]
+        [UserScopedSetting, DefaultSettingValue("http://www.calendar-library.example/download/LibrarySchulferien.xml")]
         public string LibraryPath2 { get { return (string)this["LibraryPath2"]; } set { this["LibraryPath2"] = value; } }
 
         #endregion
