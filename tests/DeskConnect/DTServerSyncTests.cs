@@ -35,19 +35,9 @@ namespace DeskTimer.Tests.DeskConnect
             // The connector keeps its transfer files in the DeskConnect base folder.
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DeskTimer"));
             Grants(grants);
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DTServerStandIn).Assembly.CodeBase).LocalPath), "DeskTimerServer.exe");
+            Port = UrlTestKit.FreePort();
             // The server ends with the test process, even when that does not get to Dispose.
-            _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + Dir + "\" " + Process.GetCurrentProcess().Id) { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-            {
-                try { new TcpClient("127.0.0.1", Port).Close(); return; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            throw new Exception("stand-in server did not start");
+            _server = UrlTestKit.StartStandIn("DeskTimerServer.exe", Port, "\"" + Dir + "\" " + Process.GetCurrentProcess().Id);
         }
 
         /// <summary>Replaces the users' grants ("login owner apptRights filter todoRights").</summary>

@@ -33,16 +33,9 @@ namespace DeskTimer.Tests.DeskConnect
             string md5 = string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("geheim")).Select(b => b.ToString("x2")));
             File.WriteAllText(Path.Combine(Dir, "server", "accounts.txt"), "anna " + md5 + "\n");
             int port = UrlTestKit.FreePort();
-            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DcoStandIn).Assembly.CodeBase).LocalPath), "DeskConnectOnline.exe");
-            _server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + Path.Combine(Dir, "server") + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            _server = UrlTestKit.StartStandIn("DeskConnectOnline.exe", port, "\"" + Path.Combine(Dir, "server") + "\"");
             _basePath = UrlTestKit.UseBasePath(Dir);
             UrlTestKit.Set("DeskConnectLink", "http://127.0.0.1:" + port + "/sync");
-            for (int i = 0; i < 100; i++)
-            {
-                try { new TcpClient("127.0.0.1", port).Close(); return; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            throw new Exception("stand-in server did not start");
         }
 
         /// <summary>The file the server keeps for anna's calendar (termine) or todo list (aufgaben).</summary>

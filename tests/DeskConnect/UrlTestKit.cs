@@ -92,18 +92,28 @@ namespace DeskTimer.Tests.DeskConnect
         {
             int port = FreePort();
             prefix = "ftp://127.0.0.1:" + port + "/";
-            Process process = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                "-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -u anna -P geheim -d \"" + dir + "\"")
+            Process process = StartServer("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -u anna -P geheim -d \"" + dir + "\"", port,
+                "FTP server (python3-pyftpdlib)");
+            return new Undo(() => { process.Kill(); process.WaitForExit(5000); });
+        }
+
+        /// <summary>
+        /// Starts a server program (its output drained) and returns once it listens on port of
+        /// 127.0.0.1; throws when it ends or does not listen within 10 s.
+        /// </summary>
+        public static Process StartServer(string program, string arguments, int port, string name)
+        {
+            Process process = Process.Start(new ProcessStartInfo(program, arguments)
                 { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
             process.ErrorDataReceived += delegate { };
             process.BeginErrorReadLine();
             process.BeginOutputReadLine();
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 100; i++)
             {
                 try
                 {
                     using (new TcpClient("127.0.0.1", port))
-                        return new Undo(() => { process.Kill(); process.WaitForExit(5000); });
+                        return process;
                 }
                 catch (SocketException)
                 {
@@ -112,7 +122,14 @@ namespace DeskTimer.Tests.DeskConnect
                     Thread.Sleep(100);
                 }
             }
-            throw new InvalidOperationException("FTP server (python3-pyftpdlib) did not start");
+            throw new InvalidOperationException(name + " did not start");
+        }
+
+        /// <summary>Starts a stand-in server built beside the tests with mono.</summary>
+        public static Process StartStandIn(string exe, int port, string arguments)
+        {
+            string path = Path.Combine(Path.GetDirectoryName(new Uri(typeof(UrlTestKit).Assembly.CodeBase).LocalPath), exe);
+            return StartServer("mono", "\"" + path + "\" " + port + " " + arguments, port, exe);
         }
 
         private class Undo : IDisposable
