@@ -62,8 +62,9 @@ namespace DeskConnect
 
 		/// <summary>
 		/// Returns false when a running instance took the verb over, so this process ends.
-		/// updatecheck always runs in its own process. A process that goes on has its settings
-		/// loaded, since Program reads the offline mode and the proxy before any window exists.
+		/// updatecheck always runs in its own process. For syncback and updatecheck the settings
+		/// are loaded here, since Program reads the offline mode and the proxy before any window
+		/// exists; with the other verbs MainForm loads them.
 		/// </summary>
 		public bool InitializeAndCheck(string[] args)
 		{
@@ -74,13 +75,16 @@ namespace DeskConnect
 			{
 				return false;
 			}
-			try
+			if (startverb == Verb.SYNCBACK || arg == "updatecheck")
 			{
-				new SettingsSerializer().LoadSettings(Settings.Default);
-			}
-			catch (Exception)
-			{
-				// MainForm lädt noch einmal und meldet den Fehler.
+				try
+				{
+					new SettingsSerializer().LoadSettings(Settings.Default);
+				}
+				catch (Exception)
+				{
+					// MainForm lädt noch einmal und meldet den Fehler.
+				}
 			}
 			return true;
 		}
