@@ -131,7 +131,7 @@ namespace DeskTimer.Tests.DeskConnect
             for (int i = 0; i < names.Length; i++)
             {
                 var termin = new Appointment { Id = names[i], Name = names[i], Erstellt = new DateTime(2030, 1, 1), Geaendert = new DateTime(2030, 1, 1) };
-                termin.Occurence.Type = Occurence.RepeatType.NONE;
+                termin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
                 termin.Occurence.Termin.Terminstart = new DateTime(2030, 5, 10 + i, 9, 0, 0);
                 termin.Occurence.Termin.Terminende = new DateTime(2030, 5, 10 + i, 10, 0, 0);
                 connector.AppointmentContainer.AddTermin(termin, true);

@@ -103,7 +103,7 @@ namespace DeskTimer.Tests.DeskConnect
             foreach (string name in names)
             {
                 var termin = new Appointment { Id = name, Name = name, Erstellt = new DateTime(2030, 1, 1), Geaendert = new DateTime(2030, 1, 1) };
-                termin.Occurence.Type = Occurence.RepeatType.NONE;
+                termin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
                 termin.Occurence.Termin.Terminstart = new DateTime(2030, 5, 10, 9, 0, 0);
                 termin.Occurence.Termin.Terminende = new DateTime(2030, 5, 10, 10, 0, 0);
                 connector.AppointmentContainer.AddTermin(termin, true);

@@ -106,7 +106,7 @@ namespace DeskTimer.Tests.DeskConnect
         private static Appointment Termin(string id, string name, DateTime start, DateTime end, bool withTime)
         {
             var termin = new Appointment { Id = id, Name = name, Erstellt = new DateTime(2030, 1, 1), Geaendert = new DateTime(2030, 1, 1) };
-            termin.Occurence.Type = Occurence.RepeatType.NONE;
+            termin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
             termin.Occurence.Termin.Terminstart = start;
             termin.Occurence.Termin.Terminende = end;
             termin.Occurence.Termin.HasUhrzeitVon = withTime;
@@ -144,16 +144,16 @@ namespace DeskTimer.Tests.DeskConnect
         public void AppointmentsGoOutToAnIcsFileAfterThePreview()
         {
             Appointment sport = Termin("sport", "Sport", new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0), true);
-            sport.Occurence.Type = Occurence.RepeatType.WEEKLY;
-            sport.Occurence.Wochentage = Occurence.Weekday.MO;
+            sport.Occurence.Type = Occurence.RepeatType.TerminWoechentlich;
+            sport.Occurence.Wochentage = Occurence.Weekday.Montag;
             sport.Occurence.AddTerminDeleted(new DateTime(2030, 5, 13));
             sport.Bemerkung = "Halle 2";
             Appointment stammtisch = Termin("stamm", "Stammtisch", new DateTime(2030, 5, 31, 20, 0, 0), new DateTime(2031, 5, 30, 23, 0, 0), true);
-            stammtisch.Occurence.Type = Occurence.RepeatType.MONTHLYSPECIAL;
-            stammtisch.Occurence.MonatSpecialWochentag = Occurence.Weekday.FR;
+            stammtisch.Occurence.Type = Occurence.RepeatType.TerminMonatlichSpecial;
+            stammtisch.Occurence.MonatSpecialWochentag = Occurence.Weekday.Freitag;
             stammtisch.Occurence.MonatSpecialWochennummer = -1;
             Appointment geburtstag = Termin("geb", "Geburtstag", new DateTime(2030, 6, 15), new DateTime(2040, 6, 15), false);
-            geburtstag.Occurence.Type = Occurence.RepeatType.YEARLY;
+            geburtstag.Occurence.Type = Occurence.RepeatType.TerminJaehrlich;
             Appointment urlaub = Termin("urlaub", "Urlaub", new DateTime(2030, 7, 1), new DateTime(2030, 7, 3), false);
             WriteAppointments(PathOf("local.xml"), sport, stammtisch, geburtstag, urlaub);
             string ics = PathOf("kalender.ics");
@@ -176,7 +176,7 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Contains("DTEND;VALUE=DATE:20300704", Event(ics, "urlaub"));
 
             // The history carries the update: the series becomes a one-off without its note.
-            sport.Occurence.Type = Occurence.RepeatType.NONE;
+            sport.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
             sport.Occurence.Termin.Terminende = new DateTime(2030, 5, 6, 19, 0, 0);
             sport.Bemerkung = "";
             sport.Geaendert = new DateTime(2030, 2, 1);
@@ -215,12 +215,12 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Equal("3", newcount);
             AppointmentContainer local = ReadAppointments(PathOf("local.xml"));
             Occurence chor = local.GetTermin("chor").Occurence;
-            Assert.Equal(Occurence.RepeatType.WEEKLY, chor.Type);
-            Assert.Equal(Occurence.Weekday.MO | Occurence.Weekday.MI, chor.Wochentage);
+            Assert.Equal(Occurence.RepeatType.TerminWoechentlich, chor.Type);
+            Assert.Equal(Occurence.Weekday.Montag | Occurence.Weekday.Mittwoch, chor.Wochentage);
             Assert.Equal(new DateTime(2030, 12, 16, 21, 0, 0), chor.Termin.Terminende);
             Assert.Contains(new DateTime(2030, 9, 9), chor.TermineDeleted.Select(d => d.Date));
             Occurence zahltag = local.GetTermin("zahl").Occurence;
-            Assert.Equal(Occurence.RepeatType.MONTHLY, zahltag.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlich, zahltag.Type);
             Assert.Equal(new DateTime(2030, 11, 15), zahltag.Termin.Terminende.Date);
             Appointment messe = local.GetTermin("messe");
             Assert.Equal(new DateTime(2030, 10, 6), messe.Occurence.Termin.Terminende);

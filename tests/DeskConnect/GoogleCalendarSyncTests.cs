@@ -64,7 +64,7 @@ namespace DeskTimer.Tests.DeskConnect
         private static Appointment Termin(string id, string name, DateTime start, DateTime end)
         {
             var termin = new Appointment { Id = id, Name = name, Erstellt = new DateTime(2030, 1, 1), Geaendert = new DateTime(2030, 1, 1) };
-            termin.Occurence.Type = Occurence.RepeatType.NONE;
+            termin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
             termin.Occurence.Termin.Terminstart = start;
             termin.Occurence.Termin.Terminende = end;
             termin.Occurence.Termin.HasUhrzeitVon = true;
@@ -85,8 +85,8 @@ namespace DeskTimer.Tests.DeskConnect
             Appointment meeting = Termin("1", "Besprechung", new DateTime(2030, 5, 10, 9, 0, 0), new DateTime(2030, 5, 10, 10, 30, 0));
             meeting.Bemerkung = "Raum 4";
             Appointment sport = Termin("2", "Sport", new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0));
-            sport.Occurence.Type = Occurence.RepeatType.WEEKLY;
-            sport.Occurence.Wochentage = Occurence.Weekday.MO;
+            sport.Occurence.Type = Occurence.RepeatType.TerminWoechentlich;
+            sport.Occurence.Wochentage = Occurence.Weekday.Montag;
             sport.Occurence.AddTerminDeleted(new DateTime(2030, 5, 13));
             WriteLocal(meeting, sport);
 
@@ -120,7 +120,7 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Equal(new DateTime(2030, 5, 10, 11, 0, 0), back.Occurence.Termin.Terminstart);
             Assert.Equal(new DateTime(2030, 5, 10, 12, 0, 0), back.Occurence.Termin.Terminende);
             Appointment series = local.AppointmentContainer.GetTermin("2");
-            Assert.Equal(Occurence.RepeatType.WEEKLY, series.Occurence.Type);
+            Assert.Equal(Occurence.RepeatType.TerminWoechentlich, series.Occurence.Type);
             Assert.Equal(2, Calendar("geheim").Entries.Count);
         }
 

@@ -42,28 +42,28 @@ namespace DeskTimer.Tests.DeskConnect
         public void ReadsWeeklyMonthlyAndYearlyRules()
         {
             Occurence weekly = Read("RRULE:FREQ=WEEKLY;INTERVAL=2;BYDAY=MO,+1WE;UNTIL=20301216");
-            Assert.Equal(Occurence.RepeatType.WEEKLY, weekly.Type);
+            Assert.Equal(Occurence.RepeatType.TerminWoechentlich, weekly.Type);
             Assert.Equal(2, weekly.Intervall);
-            Assert.Equal(Occurence.Weekday.MO | Occurence.Weekday.MI, weekly.Wochentage);
+            Assert.Equal(Occurence.Weekday.Montag | Occurence.Weekday.Mittwoch, weekly.Wochentage);
             Assert.Equal(new DateTime(2030, 12, 16, 21, 0, 0), weekly.Termin.Terminende);
 
             Occurence second = Read("RRULE:FREQ=MONTHLY;BYDAY=2TU");
-            Assert.Equal(Occurence.RepeatType.MONTHLYSPECIAL, second.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlichSpecial, second.Type);
             Assert.Equal(1, second.MonatSpecialWochennummer);
-            Assert.Equal(Occurence.Weekday.DI, second.MonatSpecialWochentag);
+            Assert.Equal(Occurence.Weekday.Dienstag, second.MonatSpecialWochentag);
             Assert.Equal(DateTime.MaxValue.Date, second.Termin.Terminende.Date);
 
             Occurence last = Read("RRULE:FREQ=MONTHLY;BYDAY=-1FR");
-            Assert.Equal(Occurence.RepeatType.MONTHLYSPECIAL, last.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlichSpecial, last.Type);
             Assert.Equal(-1, last.MonatSpecialWochennummer);
-            Assert.Equal(Occurence.Weekday.FR, last.MonatSpecialWochentag);
+            Assert.Equal(Occurence.Weekday.Freitag, last.MonatSpecialWochentag);
 
             Occurence yearlyLast = Read("RRULE:FREQ=YEARLY;BYMONTH=11;BYDAY=-1SU");
-            Assert.Equal(Occurence.RepeatType.MONTHLYSPECIAL, yearlyLast.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlichSpecial, yearlyLast.Type);
             Assert.Equal(12, yearlyLast.Intervall);
 
             Occurence monthday = Read("RRULE:FREQ=MONTHLY;BYMONTHDAY=20");
-            Assert.Equal(Occurence.RepeatType.MONTHLY, monthday.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlich, monthday.Type);
             Assert.Equal(new DateTime(2030, 9, 20, 19, 0, 0), monthday.Termin.Terminstart);
         }
 
@@ -132,10 +132,10 @@ namespace DeskTimer.Tests.DeskConnect
         [Fact]
         public void WritesOneOffsWithTheirEnd()
         {
-            string allday = Write(Rule(Occurence.RepeatType.NONE, new DateTime(2030, 7, 1), new DateTime(2030, 7, 3), false));
+            string allday = Write(Rule(Occurence.RepeatType.TerminEinmalig, new DateTime(2030, 7, 1), new DateTime(2030, 7, 3), false));
             Assert.Contains("DTSTART;VALUE=DATE:20300701", allday);
             Assert.Contains("DTEND;VALUE=DATE:20300704", allday);
-            string timed = Write(Rule(Occurence.RepeatType.NONE, new DateTime(2030, 7, 1, 9, 0, 0), new DateTime(2030, 7, 2, 11, 30, 0), true));
+            string timed = Write(Rule(Occurence.RepeatType.TerminEinmalig, new DateTime(2030, 7, 1, 9, 0, 0), new DateTime(2030, 7, 2, 11, 30, 0), true));
             Assert.Contains("DTEND:20300702T113000", timed);
             Assert.DoesNotContain("RRULE", timed);
         }
@@ -143,19 +143,19 @@ namespace DeskTimer.Tests.DeskConnect
         [Fact]
         public void WritesRepeatRules()
         {
-            Occurence weekly = Rule(Occurence.RepeatType.WEEKLY, new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0), true);
-            weekly.Wochentage = Occurence.Weekday.MO | Occurence.Weekday.FR;
+            Occurence weekly = Rule(Occurence.RepeatType.TerminWoechentlich, new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0), true);
+            weekly.Wochentage = Occurence.Weekday.Montag | Occurence.Weekday.Freitag;
             weekly.Intervall = 2;
             string text = Write(weekly);
             Assert.Contains("RRULE:FREQ=WEEKLY;INTERVAL=2;BYDAY=MO,FR;WKST=MO;UNTIL=20301230", text);
             Assert.Contains("DTEND:20300506T190000", text);
 
-            Occurence everyTwoYears = Rule(Occurence.RepeatType.MONTHLY, new DateTime(2030, 3, 14), new DateTime(2040, 3, 14), false);
+            Occurence everyTwoYears = Rule(Occurence.RepeatType.TerminMonatlich, new DateTime(2030, 3, 14), new DateTime(2040, 3, 14), false);
             everyTwoYears.Intervall = 24;
             Assert.Contains("RRULE:FREQ=YEARLY;BYMONTH=3;INTERVAL=2;BYMONTHDAY=14;UNTIL=20400314", Write(everyTwoYears));
 
-            Occurence secondTuesday = Rule(Occurence.RepeatType.MONTHLYSPECIAL, new DateTime(2030, 5, 14), new DateTime(2031, 5, 13), false);
-            secondTuesday.MonatSpecialWochentag = Occurence.Weekday.DI;
+            Occurence secondTuesday = Rule(Occurence.RepeatType.TerminMonatlichSpecial, new DateTime(2030, 5, 14), new DateTime(2031, 5, 13), false);
+            secondTuesday.MonatSpecialWochentag = Occurence.Weekday.Dienstag;
             secondTuesday.MonatSpecialWochennummer = 1;
             Assert.Contains("RRULE:FREQ=MONTHLY;UNTIL=20310513;BYDAY=2TU", Write(secondTuesday));
         }
@@ -163,15 +163,15 @@ namespace DeskTimer.Tests.DeskConnect
         [Fact]
         public void LastWeekdayRuleSurvivesARoundTrip()
         {
-            Occurence written = Rule(Occurence.RepeatType.MONTHLYSPECIAL, new DateTime(2030, 5, 31, 20, 0, 0), new DateTime(2031, 5, 30, 23, 0, 0), true);
-            written.MonatSpecialWochentag = Occurence.Weekday.FR;
+            Occurence written = Rule(Occurence.RepeatType.TerminMonatlichSpecial, new DateTime(2030, 5, 31, 20, 0, 0), new DateTime(2031, 5, 30, 23, 0, 0), true);
+            written.MonatSpecialWochentag = Occurence.Weekday.Freitag;
             written.MonatSpecialWochennummer = -1;
             string[] lines = Write(written).Split('\n');
 
             Occurence back = Read(0, lines);
-            Assert.Equal(Occurence.RepeatType.MONTHLYSPECIAL, back.Type);
+            Assert.Equal(Occurence.RepeatType.TerminMonatlichSpecial, back.Type);
             Assert.Equal(-1, back.MonatSpecialWochennummer);
-            Assert.Equal(Occurence.Weekday.FR, back.MonatSpecialWochentag);
+            Assert.Equal(Occurence.Weekday.Freitag, back.MonatSpecialWochentag);
             Assert.Equal(new DateTime(2031, 5, 30, 23, 0, 0), back.Termin.Terminende);
         }
     }

@@ -97,12 +97,12 @@ namespace DeskTimer.Tests.DeskConnect
         [Fact]
         public void SyncSendsDeskCalendarToOutlookAndTakesChangesBack()
         {
-            Appointment sport = Termin("2", "Sport", Occurence.RepeatType.WEEKLY, new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0));
-            sport.Occurence.Wochentage = Occurence.Weekday.MO;
+            Appointment sport = Termin("2", "Sport", Occurence.RepeatType.TerminWoechentlich, new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2030, 12, 30, 19, 0, 0));
+            sport.Occurence.Wochentage = Occurence.Weekday.Montag;
             sport.Occurence.AddTerminDeleted(new DateTime(2030, 5, 13));
-            Appointment miete = Termin("3", "Miete", Occurence.RepeatType.MONTHLY, new DateTime(2030, 5, 15, 8, 0, 0), new DateTime(2031, 5, 15, 8, 30, 0));
+            Appointment miete = Termin("3", "Miete", Occurence.RepeatType.TerminMonatlich, new DateTime(2030, 5, 15, 8, 0, 0), new DateTime(2031, 5, 15, 8, 30, 0));
             var local = new DeskTimerAppointmentXmlConnector(new KategorieContainer());
-            local.AppointmentContainer.AddTermin(Termin("1", "Besprechung", Occurence.RepeatType.NONE, new DateTime(2030, 5, 10, 9, 0, 0), new DateTime(2030, 5, 10, 10, 30, 0)), true);
+            local.AppointmentContainer.AddTermin(Termin("1", "Besprechung", Occurence.RepeatType.TerminEinmalig, new DateTime(2030, 5, 10, 9, 0, 0), new DateTime(2030, 5, 10, 10, 30, 0)), true);
             local.AppointmentContainer.AddTermin(sport, true);
             local.AppointmentContainer.AddTermin(miete, true);
             local.WriteTermineSecure(Local);
@@ -183,7 +183,7 @@ namespace DeskTimer.Tests.DeskConnect
                 + "<folder name=\"Kalender\" id=\"K1\" type=\"olAppointmentItem\" default=\"olFolderCalendar\" /></folder>"
                 + "<folder name=\"Archiv\" id=\"S2\"><folder name=\"Team\" id=\"T2\" type=\"olAppointmentItem\" /></folder></outlook>");
             var local = new DeskTimerAppointmentXmlConnector(new KategorieContainer());
-            local.AppointmentContainer.AddTermin(Termin("1", "Besprechung", Occurence.RepeatType.NONE, new DateTime(2030, 5, 10, 9, 0, 0), new DateTime(2030, 5, 10, 10, 30, 0)), true);
+            local.AppointmentContainer.AddTermin(Termin("1", "Besprechung", Occurence.RepeatType.TerminEinmalig, new DateTime(2030, 5, 10, 9, 0, 0), new DateTime(2030, 5, 10, 10, 30, 0)), true);
             local.WriteTermineSecure(Local);
             SyncEntrySettingsAppOutlook sync = AppEntry("team");
             ((SyncEntryDataAppOutlook)sync.Data).CalendarFolderInfo = new CalendarFolderInfo { Name = "Team", EntryId = "T2", StoreId = "S2" };
@@ -204,19 +204,19 @@ namespace DeskTimer.Tests.DeskConnect
         [Fact]
         public void MonthlyWeekendDayIsRefused()
         {
-            Appointment termin = Termin("8", "Wochenende", Occurence.RepeatType.MONTHLYSPECIAL, new DateTime(2030, 5, 4, 10, 0, 0), new DateTime(2030, 12, 31, 11, 0, 0));
-            termin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SASO;
+            Appointment termin = Termin("8", "Wochenende", Occurence.RepeatType.TerminMonatlichSpecial, new DateTime(2030, 5, 4, 10, 0, 0), new DateTime(2030, 12, 31, 11, 0, 0));
+            termin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Wochenende;
 
             Assert.Throws<SyncNotSupported>(() => new OutlookAppointmentConnector(null).IsSyncSupported(new AppointmentISyncEntry(termin)));
         }
 
         [Theory]
-        [InlineData(Occurence.RepeatType.DAILY, 2, Occurence.Weekday.MO, 0)]
-        [InlineData(Occurence.RepeatType.WEEKLY, 2, Occurence.Weekday.MO | Occurence.Weekday.MI, 0)]
-        [InlineData(Occurence.RepeatType.MONTHLY, 1, Occurence.Weekday.MO, 0)]
-        [InlineData(Occurence.RepeatType.MONTHLYSPECIAL, 1, Occurence.Weekday.DI, 1)]
-        [InlineData(Occurence.RepeatType.MONTHLYSPECIAL, 2, Occurence.Weekday.FR, -1)]
-        [InlineData(Occurence.RepeatType.YEARLY, 1, Occurence.Weekday.MO, 0)]
+        [InlineData(Occurence.RepeatType.TerminTaeglich, 2, Occurence.Weekday.Montag, 0)]
+        [InlineData(Occurence.RepeatType.TerminWoechentlich, 2, Occurence.Weekday.Montag | Occurence.Weekday.Mittwoch, 0)]
+        [InlineData(Occurence.RepeatType.TerminMonatlich, 1, Occurence.Weekday.Montag, 0)]
+        [InlineData(Occurence.RepeatType.TerminMonatlichSpecial, 1, Occurence.Weekday.Dienstag, 1)]
+        [InlineData(Occurence.RepeatType.TerminMonatlichSpecial, 2, Occurence.Weekday.Freitag, -1)]
+        [InlineData(Occurence.RepeatType.TerminJaehrlich, 1, Occurence.Weekday.Montag, 0)]
         public void RecurrenceComesBackUnchangedFromOutlook(Occurence.RepeatType type, int intervall, Occurence.Weekday tag, int nummer)
         {
             Appointment termin = Termin("7", "Serie", type, new DateTime(2030, 5, 6, 18, 0, 0), new DateTime(2031, 12, 30, 19, 0, 0));
@@ -235,9 +235,9 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Equal(intervall, back.Intervall);
             Assert.Equal(first, back.Termin.Terminstart);
             Assert.Equal(new DateTime(2031, 12, 30, 19, 0, 0), back.Termin.Terminende);
-            if (type == Occurence.RepeatType.WEEKLY) Assert.Equal(tag, back.Wochentage);
-            if (type == Occurence.RepeatType.MONTHLYSPECIAL) Assert.Equal(tag, back.MonatSpecialWochentag);
-            if (type == Occurence.RepeatType.MONTHLYSPECIAL) Assert.Equal(nummer, back.MonatSpecialWochennummer);
+            if (type == Occurence.RepeatType.TerminWoechentlich) Assert.Equal(tag, back.Wochentage);
+            if (type == Occurence.RepeatType.TerminMonatlichSpecial) Assert.Equal(tag, back.MonatSpecialWochentag);
+            if (type == Occurence.RepeatType.TerminMonatlichSpecial) Assert.Equal(nummer, back.MonatSpecialWochennummer);
             Assert.Equal(new[] { second }, back.TermineDeleted);
         }
     }

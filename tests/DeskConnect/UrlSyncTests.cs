@@ -90,7 +90,7 @@ namespace DeskTimer.Tests.DeskConnect
         {
             File.WriteAllText(Path.Combine(_remote, "kalender.ics"), Ics);
             var termin = new Appointment { Id = "b1", Name = "Besprechung", Erstellt = new DateTime(2030, 1, 1), Geaendert = new DateTime(2030, 1, 1) };
-            termin.Occurence.Type = Occurence.RepeatType.NONE;
+            termin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
             termin.Occurence.Termin.Terminstart = new DateTime(2030, 5, 12, 14, 0, 0);
             termin.Occurence.Termin.Terminende = new DateTime(2030, 5, 12, 15, 0, 0);
             termin.Occurence.Termin.HasUhrzeitVon = true;

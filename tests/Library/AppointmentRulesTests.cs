@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DeskTimer.net.helper;
 using DeskTimer.net.helper.astrononmy;
 using DeskTimer.net.items.desktimer.appointment;
@@ -34,6 +35,11 @@ namespace DeskTimer.Tests.Library
             Appointment weekly = Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2024, 1, 1), end);
             weekly.Occurence.Wochentage = Occurence.Weekday.Montag | Occurence.Weekday.Freitag;
             Assert.Equal(new DateTime(2024, 1, 5), Next(weekly, new DateTime(2024, 1, 2)));
+            Appointment fromSunday = Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2026, 3, 1), end);
+            fromSunday.Occurence.Wochentage = Occurence.Weekday.Montag;
+            Assert.Equal(new DateTime(2026, 3, 9), Next(fromSunday, new DateTime(2026, 3, 3)));
+            Appointment noWeekday = Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2026, 3, 4), end);
+            Assert.Equal(new DateTime(2026, 3, 11), Next(noWeekday, new DateTime(2026, 3, 5)));
 
             Appointment monthly = Series(Occurence.RepeatType.TerminMonatlich, new DateTime(2024, 1, 15), end);
             Assert.Equal(new DateTime(2024, 3, 15), Next(monthly, new DateTime(2024, 2, 16)));
@@ -84,6 +90,16 @@ namespace DeskTimer.Tests.Library
             lastSunday.Occurence.MonatSpecialWochennummer = -1;
             Assert.Equal(new DateTime(2024, 1, 28), Next(lastSunday, new DateTime(2024, 1, 1)));
             Assert.Equal(new DateTime(2024, 3, 31), Next(lastSunday, new DateTime(2024, 3, 31)));
+
+            Appointment lastFriday = Series(Occurence.RepeatType.TerminMonatlichSpecial, new DateTime(2026, 1, 31), end);
+            lastFriday.Occurence.MonatSpecialWochentag = Occurence.Weekday.Freitag;
+            lastFriday.Occurence.MonatSpecialWochennummer = -1;
+            Assert.Equal(new DateTime(2026, 2, 27), Next(lastFriday, new DateTime(2026, 1, 1)));
+            Appointment secondTuesday = Series(Occurence.RepeatType.TerminMonatlichSpecial, new DateTime(2026, 1, 20), end);
+            secondTuesday.Occurence.MonatSpecialWochentag = Occurence.Weekday.Dienstag;
+            secondTuesday.Occurence.MonatSpecialWochennummer = 1;
+            Assert.Equal(new DateTime(2026, 2, 10), Next(secondTuesday, new DateTime(2026, 1, 1)));
+            Assert.Equal("Jeden Monat am letzten Freitag", lastFriday.Occurence.ToString());
         }
 
         [Fact]
@@ -140,6 +156,9 @@ namespace DeskTimer.Tests.Library
             }
             Assert.Contains("GetFirstTermin", output.ToString());
             Assert.True(output.ToString().Split('\n').Length > 30);
+            // The weekly series' probes up to 16 years after its start all lie inside the series.
+            string[] weekly = output.ToString().Split('\n').Where(line => line.StartsWith("GetFirstTermin")).Take(10).ToArray();
+            Assert.DoesNotContain(weekly, line => line.TrimEnd().EndsWith("--> " + DateTime.MinValue.ToLongDateString()));
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Threading;
 using DeskTimer.net.items;
 using DeskTimer.net.items.desktimer.appointment;
 using DeskTimer.net.items.desktimer.serializer;
+using DeskTimer.net.items.desktimer.todo;
 using Xunit;
 
 namespace DeskTimer.Tests.Library
@@ -212,6 +213,32 @@ namespace DeskTimer.Tests.Library
                 Assert.True(InGerman(() => serializer.WriteTermineSecure(file, new List<Appointment> { a }, 9, Stamp)));
                 AppointmentContainer container = Read(File.ReadAllBytes(file));
                 Assert.Equal(new object[] { 1, 9, Stamp }, new object[] { container.Count, container.Netlength, container.Netdate });
+            }
+            finally
+            {
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TodoFileDamagedPartWayIsReadFromItsBackupOnce()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "todoser-" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(folder, "aufgaben.xml");
+            try
+            {
+                DeskTimerTodoXmlSerializer serializer = new DeskTimerTodoXmlSerializer();
+                TodoContainer todos = new TodoContainer(new KategorieContainer());
+                todos.AddAufgabe(new Todo { Id = "1", Name = "Reifen" }, false);
+                todos.AddAufgabe(new Todo { Id = "2", Name = "Steuer" }, false);
+                Assert.True(serializer.WriteAufgabenSecure(file, todos) && serializer.WriteAufgabenSecure(file, todos));
+                string text = File.ReadAllText(file);
+                File.WriteAllText(file, text.Insert(text.LastIndexOf("<Priorität>") + "<Priorität>".Length, "x"));
+
+                TodoContainer read = new TodoContainer(new KategorieContainer());
+                Assert.Null(serializer.ReadAufgabenSecure(file, read));
+                Assert.Equal(new[] { "1 Reifen", "2 Steuer" }, read.Aufgaben.Select(todo => todo.Id + " " + todo.Name));
             }
             finally
             {

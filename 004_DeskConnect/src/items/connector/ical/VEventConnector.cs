@@ -895,7 +895,7 @@ namespace DeskConnect.items.connector.ical
             tagcontent = new VCalendarContentLine();
             switch (termin.Type)
             {
-                case Occurence.RepeatType.NONE:
+                case Occurence.RepeatType.TerminEinmalig:
                     // Without an end time DTEND is the day after the (inclusive) end day, as a date.
                     tagcontent.Name = "DTEND";
                     tagcontent.Value = VCalendarContentLine.CalcDateTime(
@@ -903,7 +903,7 @@ namespace DeskConnect.items.connector.ical
                     if (!termin.Termin.HasUhrzeitBis) tagcontent.AddParameter("VALUE", "DATE");
                     ical[tagcontent.Name] = tagcontent;
                     break;
-                case Occurence.RepeatType.DAILY:
+                case Occurence.RepeatType.TerminTaeglich:
                     tagcontent.Name = "RRULE";
                     tagcontent.AddParameter("FREQ", "DAILY");
                     if (termin.Intervall > 1)
@@ -920,7 +920,7 @@ namespace DeskConnect.items.connector.ical
                     tagcontent.ClearParameter();
                     ical[tagcontent.Name] = tagcontent;
                     break;
-                case Occurence.RepeatType.WEEKLY:
+                case Occurence.RepeatType.TerminWoechentlich:
                     tagcontent.Name = "RRULE";
                     tagcontent.AddParameter("FREQ", "WEEKLY");
                     if (termin.Intervall > 1)
@@ -928,37 +928,37 @@ namespace DeskConnect.items.connector.ical
                     string days = "";
                     // Weekday flags are written in the fixed order MO to SU, and the week start is
                     // always MO. With no flag set, BYDAY is written with an empty value.
-                    if ((termin.Wochentage & Occurence.Weekday.MO) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Montag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "MO";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.DI) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Dienstag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "TU";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.MI) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Mittwoch) != 0)
                     {
                         if (days != "") days += ",";
                         days += "WE";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.DO) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Donnerstag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "TH";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.FR) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Freitag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "FR";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.SA) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Samstag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "SA";
                     }
-                    if ((termin.Wochentage & Occurence.Weekday.SO) != 0)
+                    if ((termin.Wochentage & Occurence.Weekday.Sonntag) != 0)
                     {
                         if (days != "") days += ",";
                         days += "SU";
@@ -971,7 +971,7 @@ namespace DeskConnect.items.connector.ical
                     tagcontent.ClearParameter();
                     ical[tagcontent.Name] = tagcontent;
                     break;
-                case Occurence.RepeatType.MONTHLY:
+                case Occurence.RepeatType.TerminMonatlich:
                     tagcontent.Name = "RRULE";
                     // A monthly step that is a whole number of years is written as a yearly rule.
                     // Example: Intervall 24 gives FREQ=YEARLY, INTERVAL=2 and BYMONTH set to the
@@ -995,7 +995,7 @@ namespace DeskConnect.items.connector.ical
                     tagcontent.ClearParameter();
                     ical[tagcontent.Name] = tagcontent;
                     break;
-                case Occurence.RepeatType.MONTHLYSPECIAL:
+                case Occurence.RepeatType.TerminMonatlichSpecial:
                     tagcontent.Name = "RRULE";
                     tagcontent.AddParameter("FREQ", "MONTHLY");
                     if (termin.Intervall > 1)
@@ -1005,25 +1005,25 @@ namespace DeskConnect.items.connector.ical
                     string dayname = "";
                     switch (termin.MonatSpecialWochentag)
                     {
-                        case Occurence.Weekday.MO:
+                        case Occurence.Weekday.Montag:
                             dayname = "MO";
                             break;
-                        case Occurence.Weekday.DI:
+                        case Occurence.Weekday.Dienstag:
                             dayname = "TU";
                             break;
-                        case Occurence.Weekday.MI:
+                        case Occurence.Weekday.Mittwoch:
                             dayname = "WE";
                             break;
-                        case Occurence.Weekday.DO:
+                        case Occurence.Weekday.Donnerstag:
                             dayname = "TH";
                             break;
-                        case Occurence.Weekday.FR:
+                        case Occurence.Weekday.Freitag:
                             dayname = "FR";
                             break;
-                        case Occurence.Weekday.SA:
+                        case Occurence.Weekday.Samstag:
                             dayname = "SA";
                             break;
-                        case Occurence.Weekday.SO:
+                        case Occurence.Weekday.Sonntag:
                             dayname = "SU";
                             break;
                     }
@@ -1043,7 +1043,7 @@ namespace DeskConnect.items.connector.ical
                     tagcontent.ClearParameter();
                     ical[tagcontent.Name] = tagcontent;
                     break;
-                case Occurence.RepeatType.YEARLY:
+                case Occurence.RepeatType.TerminJaehrlich:
                     tagcontent.Name = "RRULE";
                     tagcontent.AddParameter("FREQ", "YEARLY");
                     if (termin.Intervall > 1)
@@ -1057,7 +1057,7 @@ namespace DeskConnect.items.connector.ical
                     ical[tagcontent.Name] = tagcontent;
                     break;
                 // Serial appointments get no RRULE, and IsSyncSupported rejects them before sync.
-                case Occurence.RepeatType.SERIAL:
+                case Occurence.RepeatType.TerminEinmaligListe:
                     break;
             }
             return ical;
@@ -1181,7 +1181,7 @@ namespace DeskConnect.items.connector.ical
             }
             else
             {
-                deststruct.Occurence.Type = Occurence.RepeatType.NONE;
+                deststruct.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
             }
 
             //Termindeleted auswerten
@@ -1223,10 +1223,10 @@ namespace DeskConnect.items.connector.ical
                 if (freq == "SECONDLY") throw new Exception("SECONDLY wird als Frequenz nicht unterstüzt");
                 if (freq == "MINUTELY") throw new Exception("MINUTELY wird als Frequenz nicht unterstüzt");
                 if (freq == "HOURLY") throw new Exception("HOURLY wird als Frequenz nicht unterstüzt");
-                if (freq == "DAILY") { destruct.Type = Occurence.RepeatType.DAILY; }
-                else if (freq == "WEEKLY") { destruct.Type = Occurence.RepeatType.WEEKLY; }
-                else if (freq == "MONTHLY") { destruct.Type = Occurence.RepeatType.MONTHLY; }
-                else if (freq == "YEARLY") { destruct.Type = Occurence.RepeatType.YEARLY; }
+                if (freq == "DAILY") { destruct.Type = Occurence.RepeatType.TerminTaeglich; }
+                else if (freq == "WEEKLY") { destruct.Type = Occurence.RepeatType.TerminWoechentlich; }
+                else if (freq == "MONTHLY") { destruct.Type = Occurence.RepeatType.TerminMonatlich; }
+                else if (freq == "YEARLY") { destruct.Type = Occurence.RepeatType.TerminJaehrlich; }
                 string intervall = cl.GetParameter("INTERVAL");
                 // Without INTERVAL the step is 1. A value that is not a number is rethrown with
                 // the text attached.
@@ -1261,7 +1261,7 @@ namespace DeskConnect.items.connector.ical
                     {
                         // Monthly and yearly rules accept exactly one weekday with a position,
                         // such as "2TU". Lists and bare weekdays throw.
-                        if (destruct.Type == Occurence.RepeatType.MONTHLY || destruct.Type == Occurence.RepeatType.YEARLY)
+                        if (destruct.Type == Occurence.RepeatType.TerminMonatlich || destruct.Type == Occurence.RepeatType.TerminJaehrlich)
                         {
                             //Montatlich 2.Dienstag im Monat
 
@@ -1298,11 +1298,11 @@ namespace DeskConnect.items.connector.ical
                                 {
                                     if (Wochennummer > 4 || Wochennummer < 1)
                                         throw new NotSupportedException("Es wird nur der 1.,2.,3. oder 4. Wochentag im Monat unterstüzt: " + byparam);
-                                    if (destruct.Type == Occurence.RepeatType.MONTHLY)
-                                        destruct.Type = Occurence.RepeatType.MONTHLYSPECIAL;
+                                    if (destruct.Type == Occurence.RepeatType.TerminMonatlich)
+                                        destruct.Type = Occurence.RepeatType.TerminMonatlichSpecial;
                                     else
                                     {
-                                        destruct.Type = Occurence.RepeatType.MONTHLYSPECIAL;
+                                        destruct.Type = Occurence.RepeatType.TerminMonatlichSpecial;
                                         // A yearly rule with an nth weekday is stored as
                                         // monthly-special with the interval counted in months.
                                         // INTERVAL=1 becomes 12, INTERVAL=2 becomes 24. On
@@ -1316,8 +1316,8 @@ namespace DeskConnect.items.connector.ical
                                 {
                                     if (Wochennummer != 1)
                                         throw new NotSupportedException("Es wird nur der letzte Wochentagunterstützt: " + byparam);
-                                    if (destruct.Type == Occurence.RepeatType.YEARLY) destruct.Intervall *= 12;
-                                    destruct.Type = Occurence.RepeatType.MONTHLYSPECIAL;
+                                    if (destruct.Type == Occurence.RepeatType.TerminJaehrlich) destruct.Intervall *= 12;
+                                    destruct.Type = Occurence.RepeatType.TerminMonatlichSpecial;
                                     destruct.MonatSpecialWochennummer = -1;
                                 }
 
@@ -1330,13 +1330,13 @@ namespace DeskConnect.items.connector.ical
                                 string wochentagparam = byparam.Substring(byparam.Length - 2, 2);
                                 bool isSunday = false; //Als Wochenanfang herausfiltern
                                 bool isSaturday = false; //Muss zusammen mit Sonntag herausgefiltert werden
-                                if (wochentagparam == "MO") destruct.MonatSpecialWochentag = Occurence.Weekday.MO;
-                                else if (wochentagparam == "TU") destruct.MonatSpecialWochentag = Occurence.Weekday.DI;
-                                else if (wochentagparam == "WE") destruct.MonatSpecialWochentag = Occurence.Weekday.MI;
-                                else if (wochentagparam == "TH") destruct.MonatSpecialWochentag = Occurence.Weekday.DO;
-                                else if (wochentagparam == "FR") destruct.MonatSpecialWochentag = Occurence.Weekday.FR;
-                                else if (wochentagparam == "SA") { destruct.MonatSpecialWochentag = Occurence.Weekday.SA; isSaturday = true; }
-                                else if (wochentagparam == "SU") { destruct.MonatSpecialWochentag = Occurence.Weekday.SO; isSunday = true; isSaturday = true; }
+                                if (wochentagparam == "MO") destruct.MonatSpecialWochentag = Occurence.Weekday.Montag;
+                                else if (wochentagparam == "TU") destruct.MonatSpecialWochentag = Occurence.Weekday.Dienstag;
+                                else if (wochentagparam == "WE") destruct.MonatSpecialWochentag = Occurence.Weekday.Mittwoch;
+                                else if (wochentagparam == "TH") destruct.MonatSpecialWochentag = Occurence.Weekday.Donnerstag;
+                                else if (wochentagparam == "FR") destruct.MonatSpecialWochentag = Occurence.Weekday.Freitag;
+                                else if (wochentagparam == "SA") { destruct.MonatSpecialWochentag = Occurence.Weekday.Samstag; isSaturday = true; }
+                                else if (wochentagparam == "SU") { destruct.MonatSpecialWochentag = Occurence.Weekday.Sonntag; isSunday = true; isSaturday = true; }
                                 else throw new NotSupportedException("Der Wochentag konnte nicht bestimmt werden: " + byparam);
                                 //Wochentagstart
                                 if (destruct.Intervall > 1)
@@ -1375,7 +1375,7 @@ namespace DeskConnect.items.connector.ical
                             }
                         }
 
-                        else if (destruct.Type == Occurence.RepeatType.WEEKLY)
+                        else if (destruct.Type == Occurence.RepeatType.TerminWoechentlich)
                         {
                             string[] bydays = byparam.Split(',');
                             // The flags are cleared first, so only the days in this BYDAY remain
@@ -1391,13 +1391,13 @@ namespace DeskConnect.items.connector.ical
                                     {
                                         byday = byday.Substring(byday.Length - 2, 2);
                                     }
-                                    if (byday == "MO") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.MO;
-                                    else if (byday == "TU") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.DI;
-                                    else if (byday == "WE") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.MI;
-                                    else if (byday == "TH") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.DO;
-                                    else if (byday == "FR") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.FR;
-                                    else if (byday == "SA") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.SA;
-                                    else if (byday == "SU") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.SO;
+                                    if (byday == "MO") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Montag;
+                                    else if (byday == "TU") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Dienstag;
+                                    else if (byday == "WE") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Mittwoch;
+                                    else if (byday == "TH") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Donnerstag;
+                                    else if (byday == "FR") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Freitag;
+                                    else if (byday == "SA") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Samstag;
+                                    else if (byday == "SU") destruct.Wochentage = destruct.Wochentage | Occurence.Weekday.Sonntag;
                                     else throw new NotSupportedException("Der Wochentag konnte nicht bestimmt werden: " + byday + ".");
                                 }
                                 else throw new NotSupportedException("Fehler beim Wochentagparameter: " + byday);
@@ -1417,7 +1417,7 @@ namespace DeskConnect.items.connector.ical
                     if (byparam.IndexOf(',') != -1) throw new NotSupportedException("mehrfache Tage in einem Monat wird nicht unterstützt. BYMONTHDAY: " + byparam);
                     // Outside monthly and yearly rules, BYMONTHDAY is only printed to the console
                     // and otherwise ignored.
-                    if (!(destruct.Type == Occurence.RepeatType.MONTHLY || destruct.Type == Occurence.RepeatType.YEARLY))
+                    if (!(destruct.Type == Occurence.RepeatType.TerminMonatlich || destruct.Type == Occurence.RepeatType.TerminJaehrlich))
                     {
                         Console.WriteLine(Resources.VEventSerializer_Exception_BYMONTHDAY);
                     }
@@ -1547,7 +1547,7 @@ namespace DeskConnect.items.connector.ical
                     }
                     else
                     {
-                        if (destruct.Type != Occurence.RepeatType.NONE)
+                        if (destruct.Type != Occurence.RepeatType.TerminEinmalig)
                         {
                             // With neither UNTIL nor COUNT, the series has no end. The date goes
                             // to the last representable day, and the end time of day is kept.
@@ -1876,14 +1876,14 @@ namespace DeskConnect.items.connector.ical
             Appointment dtentry = dtsyncentry.SourceData as Appointment;
             if (dtentry != null)
             {
-                if (dtentry.Occurence.Type == Occurence.RepeatType.SERIAL)
+                if (dtentry.Occurence.Type == Occurence.RepeatType.TerminEinmaligListe)
                 {
                     throw new SyncNotSupported("Terminlisten können nicht synchronisiert werden");
                 }
-                if (dtentry.Occurence.Type == Occurence.RepeatType.MONTHLYSPECIAL)
+                if (dtentry.Occurence.Type == Occurence.RepeatType.TerminMonatlichSpecial)
                 {
-                    if (dtentry.Occurence.Wochentage == (Occurence.Weekday.MO | Occurence.Weekday.DI | Occurence.Weekday.MI | Occurence.Weekday.DO | Occurence.Weekday.FR) ||
-                        dtentry.Occurence.Wochentage == (Occurence.Weekday.SA | Occurence.Weekday.SO))
+                    if (dtentry.Occurence.Wochentage == (Occurence.Weekday.Montag | Occurence.Weekday.Dienstag | Occurence.Weekday.Mittwoch | Occurence.Weekday.Donnerstag | Occurence.Weekday.Freitag) ||
+                        dtentry.Occurence.Wochentage == (Occurence.Weekday.Samstag | Occurence.Weekday.Sonntag))
                         throw new SyncNotSupported("Monatliche Termine mit Arbeitstag oder Wochenende werden nicht unterstüzt");
                 }
                 return true;

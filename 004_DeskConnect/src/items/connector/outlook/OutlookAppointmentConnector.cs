@@ -846,7 +846,7 @@ namespace DeskConnect.items.connector.outlook {
                     dttermin.Occurence.Intervall = intervall;
                     switch (pattern.RecurrenceType) {
                         case OlRecurrenceType.olRecursDaily:
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_TAEGLICH;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminTaeglich;
                             break;
                         case OlRecurrenceType.olRecursWeekly:
                             // The day flags are translated one by one into the Desk-Timer weekday
@@ -854,59 +854,59 @@ namespace DeskConnect.items.connector.outlook {
                             var wochentage = pattern.DayOfWeekMask;
                             dttermin.Occurence.Wochentage = 0;
                             if ((wochentage & OlDaysOfWeek.olSunday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_SO;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Sonntag;
                             }
                             if ((wochentage & OlDaysOfWeek.olMonday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_MO;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Montag;
                             }
                             if ((wochentage & OlDaysOfWeek.olTuesday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_DI;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Dienstag;
                             }
                             if ((wochentage & OlDaysOfWeek.olWednesday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_MI;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Mittwoch;
                             }
                             if ((wochentage & OlDaysOfWeek.olThursday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_DO;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Donnerstag;
                             }
                             if ((wochentage & OlDaysOfWeek.olFriday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_FR;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Freitag;
                             }
                             if ((wochentage & OlDaysOfWeek.olSaturday) != 0) {
-                                dttermin.Occurence.Wochentage |= Occurence.Weekday.WEEKDAY_SA;
+                                dttermin.Occurence.Wochentage |= Occurence.Weekday.Samstag;
                             }
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_WOCHENTAGE;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminWoechentlich;
 
                             break;
                         case OlRecurrenceType.olRecursMonthly:
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_MONATLICH;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminMonatlich;
                             break;
                         case OlRecurrenceType.olRecursMonthNth:
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_MONATLICH_SPECIAL;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminMonatlichSpecial;
                             OlDaysOfWeek dayofweek = pattern.DayOfWeekMask;
                             // Only the exact Mo–Fr or weekend masks map to the combined values.
                             // Any other mask keeps just the first set day, checked from Sunday to
                             // Saturday.
                             if (dayofweek == DayOfWeekMaskMo2Fr) {
                                 /*Mo-Fr*/
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_MOFR;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Arbeitstag;
                             } else if (dayofweek == DayOfWeekMaskWeekend) {
                                 /*Sa/So*/
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SASO;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Wochenende;
                             } else {
                                 if ((dayofweek & OlDaysOfWeek.olSunday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SO;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Sonntag;
                                 } else if ((dayofweek & OlDaysOfWeek.olMonday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_MO;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Montag;
                                 } else if ((dayofweek & OlDaysOfWeek.olTuesday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_DI;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Dienstag;
                                 } else if ((dayofweek & OlDaysOfWeek.olWednesday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_MI;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Mittwoch;
                                 } else if ((dayofweek & OlDaysOfWeek.olThursday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_DO;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Donnerstag;
                                 } else if ((dayofweek & OlDaysOfWeek.olFriday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_FR;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Freitag;
                                 } else if ((dayofweek & OlDaysOfWeek.olSaturday) != 0) {
-                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SA;
+                                    dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Samstag;
                                 }
                             }
                             // Outlook instance 5 means the last such weekday in the month and is
@@ -922,7 +922,7 @@ namespace DeskConnect.items.connector.outlook {
                             }
                             break;
                         case OlRecurrenceType.olRecursYearly:
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_JAEHRLICH;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminJaehrlich;
                             dttermin.Occurence.Intervall = pattern.Interval/12;
                             break;
                         case OlRecurrenceType.olRecursYearNth:
@@ -936,23 +936,23 @@ namespace DeskConnect.items.connector.outlook {
                                 throw new NotSupportedException("olRecursYearNth von " + pattern.Instance +
                                                                 " wird nicht unterstützt");
                             }
-                            dttermin.Occurence.Type = Occurence.RepeatType.RT_MONATLICH_SPECIAL;
+                            dttermin.Occurence.Type = Occurence.RepeatType.TerminMonatlichSpecial;
                             dttermin.Occurence.Intervall = pattern.Interval;
                             OlDaysOfWeek weekday = pattern.DayOfWeekMask;
                             if ((weekday & OlDaysOfWeek.olSunday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SO;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Sonntag;
                             } else if ((weekday & OlDaysOfWeek.olMonday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_MO;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Montag;
                             } else if ((weekday & OlDaysOfWeek.olTuesday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_DI;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Dienstag;
                             } else if ((weekday & OlDaysOfWeek.olWednesday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_MI;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Mittwoch;
                             } else if ((weekday & OlDaysOfWeek.olThursday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_DO;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Donnerstag;
                             } else if ((weekday & OlDaysOfWeek.olFriday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_FR;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Freitag;
                             } else if ((weekday & OlDaysOfWeek.olSaturday) != 0) {
-                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.WEEKDAY_SA;
+                                dttermin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Samstag;
                             }
                             break;
                     }
@@ -1028,7 +1028,7 @@ namespace DeskConnect.items.connector.outlook {
                         }
                     }
                 } else {
-                    dttermin.Occurence.Type = Occurence.RepeatType.RT_KEINE;
+                    dttermin.Occurence.Type = Occurence.RepeatType.TerminEinmalig;
                     dttermin.Occurence.Termin.Terminende = appointment.AllDayEvent ? appointment.End.AddDays(-1.0) : appointment.End;
                 }
                 dttermin.Name = appointment.Subject;
@@ -1052,7 +1052,7 @@ namespace DeskConnect.items.connector.outlook {
         private static bool ConvertToOutlook(AppointmentItem appointment, Appointment dttermin) {
             // Desk-Timer date lists have no Outlook counterpart and are rejected before anything
             // is written.
-            if (dttermin.Occurence.Type == Occurence.RepeatType.RT_NON_OUTLOOK) {
+            if (dttermin.Occurence.Type == Occurence.RepeatType.TerminEinmaligListe) {
                 throw new SyncNotSupported("Terminlisten können nicht synchronisiert werden.");
             }
             try {
@@ -1069,7 +1069,7 @@ namespace DeskConnect.items.connector.outlook {
                 if (dttermin.Occurence.Termin.HasUhrzeitVon) {
                     appointment.Start = start;
                     if (dttermin.Occurence.Termin.HasUhrzeitBis) {
-                        if (dttermin.Occurence.Type == Occurence.RepeatType.RT_KEINE) {
+                        if (dttermin.Occurence.Type == Occurence.RepeatType.TerminEinmalig) {
                             // A one-off appointment whose end lies before its start on the same day
                             // is treated as running overnight, and one day is added to the end.
                             if (dttermin.Occurence.Termin.Terminende.CompareTo(dttermin.Occurence.Termin.Terminstart) < 0 && dttermin.Occurence.Termin.Terminende.Date.Equals(dttermin.Occurence.Termin.Terminstart.Date)) {
@@ -1142,7 +1142,7 @@ namespace DeskConnect.items.connector.outlook {
                     appointment.Categories = e.Current;
                 }
                 switch (dttermin.Occurence.Type) {
-                    case Occurence.RepeatType.RT_JAEHRLICH:
+                    case Occurence.RepeatType.TerminJaehrlich:
                         var yearlyPatern = appointment.GetRecurrencePattern();
                         yearlyPatern.RecurrenceType = OlRecurrenceType.olRecursYearly;
                         yearlyPatern.PatternStartDate = dttermin.Occurence.Termin.Terminstart;
@@ -1153,7 +1153,7 @@ namespace DeskConnect.items.connector.outlook {
                         }
                         yearlyPatern.Interval = dttermin.Occurence.Intervall*12;
                         break;
-                    case Occurence.RepeatType.RT_TAEGLICH:
+                    case Occurence.RepeatType.TerminTaeglich:
                         var dailyPatern = appointment.GetRecurrencePattern();
                         dailyPatern.RecurrenceType = OlRecurrenceType.olRecursDaily;
                         dailyPatern.PatternStartDate = dttermin.Occurence.Termin.Terminstart;
@@ -1165,7 +1165,7 @@ namespace DeskConnect.items.connector.outlook {
                         dailyPatern.Interval = dttermin.Occurence.Intervall;
 
                         break;
-                    case Occurence.RepeatType.RT_MONATLICH:
+                    case Occurence.RepeatType.TerminMonatlich:
                         var monthlyPatern = appointment.GetRecurrencePattern();
                         monthlyPatern.RecurrenceType = OlRecurrenceType.olRecursMonthly;
                         monthlyPatern.PatternStartDate = dttermin.Occurence.Termin.Terminstart;
@@ -1179,7 +1179,7 @@ namespace DeskConnect.items.connector.outlook {
                         // a start on the 15th repeats on the 15th.
                         monthlyPatern.DayOfMonth = dttermin.Occurence.Termin.Terminstart.Day;
                         break;
-                    case Occurence.RepeatType.RT_MONATLICH_SPECIAL:
+                    case Occurence.RepeatType.TerminMonatlichSpecial:
                         var monthlySpecilPatern = appointment.GetRecurrencePattern();
                         monthlySpecilPatern.RecurrenceType = OlRecurrenceType.olRecursMonthNth;
                         monthlySpecilPatern.PatternStartDate = dttermin.Occurence.Termin.Terminstart;
@@ -1197,25 +1197,25 @@ namespace DeskConnect.items.connector.outlook {
                         // Combined weekday values have no case here: Sa/So is refused by
                         // IsSyncSupported, and Mo–Fr cannot be held in a desk-calendar file.
                         switch (dttermin.Occurence.MonatSpecialWochentag) {
-                            case Occurence.Weekday.WEEKDAY_MO:
+                            case Occurence.Weekday.Montag:
                                 dayofweek = OlDaysOfWeek.olMonday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_DI:
+                            case Occurence.Weekday.Dienstag:
                                 dayofweek = OlDaysOfWeek.olTuesday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_MI:
+                            case Occurence.Weekday.Mittwoch:
                                 dayofweek = OlDaysOfWeek.olWednesday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_DO:
+                            case Occurence.Weekday.Donnerstag:
                                 dayofweek = OlDaysOfWeek.olThursday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_FR:
+                            case Occurence.Weekday.Freitag:
                                 dayofweek = OlDaysOfWeek.olFriday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_SA:
+                            case Occurence.Weekday.Samstag:
                                 dayofweek = OlDaysOfWeek.olSaturday;
                                 break;
-                            case Occurence.Weekday.WEEKDAY_SO:
+                            case Occurence.Weekday.Sonntag:
                                 dayofweek = OlDaysOfWeek.olSunday;
                                 break;
                         }
@@ -1226,7 +1226,7 @@ namespace DeskConnect.items.connector.outlook {
                             monthlySpecilPatern.PatternEndDate = dttermin.Occurence.Termin.Terminende;
                         }
                         break;
-                    case Occurence.RepeatType.RT_WOCHENTAGE:
+                    case Occurence.RepeatType.TerminWoechentlich:
                         var weekPatern = appointment.GetRecurrencePattern();
                         weekPatern.RecurrenceType = OlRecurrenceType.olRecursWeekly;
                         weekPatern.PatternStartDate = dttermin.Occurence.Termin.Terminstart;
@@ -1239,30 +1239,30 @@ namespace DeskConnect.items.connector.outlook {
                         // Days are mapped one by one, not cast, because the two weekday enums are
                         // separate types.
                         OlDaysOfWeek weekOfMask = 0;
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_SA) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Samstag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olSaturday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_MO) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Montag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olMonday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_DI) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Dienstag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olTuesday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_MI) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Mittwoch) != 0) {
                             weekOfMask |= OlDaysOfWeek.olWednesday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_DO) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Donnerstag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olThursday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_FR) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Freitag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olFriday;
                         }
-                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.WEEKDAY_SO) != 0) {
+                        if ((dttermin.Occurence.Wochentage & Occurence.Weekday.Sonntag) != 0) {
                             weekOfMask |= OlDaysOfWeek.olSunday;
                         }
                         weekPatern.DayOfWeekMask = weekOfMask;
                         break;
-                    case Occurence.RepeatType.RT_KEINE:
+                    case Occurence.RepeatType.TerminEinmalig:
                         if (dttermin.Occurence.Termin.HasUhrzeitVon) {
                             appointment.Start = dttermin.Occurence.Termin.Terminstart;
                             if (dttermin.Occurence.Termin.HasUhrzeitBis) {
@@ -1293,7 +1293,7 @@ namespace DeskConnect.items.connector.outlook {
                 // The series has to be saved before its occurrences can be fetched and changed
                 // below. Deleted and moved occurrences are only written for recurring types.
                 appointment.Save();
-                if (dttermin.Occurence.Type != Occurence.RepeatType.RT_KEINE) {
+                if (dttermin.Occurence.Type != Occurence.RepeatType.TerminEinmalig) {
                     RecurrencePattern o = appointment.GetRecurrencePattern();
 
                     /*Nach dem save()-Aufruf wird die Parentreferenz auf "unbekannt (negative Value)" gesetzt
@@ -1499,11 +1499,11 @@ namespace DeskConnect.items.connector.outlook {
             if (dttermin == null) {
                 return false;
             }
-            if (dttermin.Occurence.Type == Occurence.RepeatType.RT_NON_OUTLOOK) {
+            if (dttermin.Occurence.Type == Occurence.RepeatType.TerminEinmaligListe) {
                 throw new SyncNotSupported("Terminlisten können nicht synchronisiert werden");
             }
-            if (dttermin.Occurence.Type == Occurence.RepeatType.RT_MONATLICH_SPECIAL &&
-                dttermin.Occurence.MonatSpecialWochentag == Occurence.Weekday.WEEKDAY_SASO) {
+            if (dttermin.Occurence.Type == Occurence.RepeatType.TerminMonatlichSpecial &&
+                dttermin.Occurence.MonatSpecialWochentag == Occurence.Weekday.Wochenende) {
                 throw new SyncNotSupported("Monatliche Termine mit Wochenende wird nicht unterstüzt");
             }
             return true;

@@ -14,16 +14,10 @@ namespace DeskTimer.net.items.desktimer.appointment
         /// <summary>
         /// Wiederholungsmusterart
         /// </summary>
-        public enum RepeatType { TerminEinmalig = 1, TerminJaehrlich = 2, TerminMonatlich = 3, TerminMonatlichSpecial = 4, TerminWoechentlich = 5, TerminTaeglich = 6, TerminEinmaligListe = 7,
-            // Names used by the iCalendar and Outlook connectors for the same values.
-            NONE = TerminEinmalig, YEARLY = TerminJaehrlich, MONTHLY = TerminMonatlich, MONTHLYSPECIAL = TerminMonatlichSpecial, WEEKLY = TerminWoechentlich, DAILY = TerminTaeglich, SERIAL = TerminEinmaligListe,
-            RT_KEINE = TerminEinmalig, RT_JAEHRLICH = TerminJaehrlich, RT_MONATLICH = TerminMonatlich, RT_MONATLICH_SPECIAL = TerminMonatlichSpecial, RT_WOCHENTAGE = TerminWoechentlich, RT_TAEGLICH = TerminTaeglich, RT_NON_OUTLOOK = TerminEinmaligListe };
+        public enum RepeatType { TerminEinmalig = 1, TerminJaehrlich = 2, TerminMonatlich = 3, TerminMonatlichSpecial = 4, TerminWoechentlich = 5, TerminTaeglich = 6, TerminEinmaligListe = 7 };
 
         [Flags]
-        public enum Weekday { Montag = 1, Dienstag = 2, Mittwoch = 4, Donnerstag = 8, Freitag = 16, Samstag = 32, Sonntag = 64, Arbeitstag = 1 + 2 + 4 + 8 + 16, Wochenende = 32 + 64, Woche = 1 + 2 + 4 + 8 + 16 + 32 + 64,
-            // Names used by the iCalendar and Outlook connectors for the same values.
-            MO = Montag, DI = Dienstag, MI = Mittwoch, DO = Donnerstag, FR = Freitag, SA = Samstag, SO = Sonntag,
-            WEEKDAY_MO = Montag, WEEKDAY_DI = Dienstag, WEEKDAY_MI = Mittwoch, WEEKDAY_DO = Donnerstag, WEEKDAY_FR = Freitag, WEEKDAY_SA = Samstag, WEEKDAY_SO = Sonntag, WEEKDAY_MOFR = Arbeitstag, WEEKDAY_SASO = Wochenende }
+        public enum Weekday { Montag = 1, Dienstag = 2, Mittwoch = 4, Donnerstag = 8, Freitag = 16, Samstag = 32, Sonntag = 64, Arbeitstag = 1 + 2 + 4 + 8 + 16, Wochenende = 32 + 64, Woche = 1 + 2 + 4 + 8 + 16 + 32 + 64 }
         private RepeatType _type;
         private int _intervall = 1;
         private Weekday _wochentage;
@@ -670,14 +664,16 @@ namespace DeskTimer.net.items.desktimer.appointment
                     {
                         if (date.Date <= _termin.Terminende.Date)
                         {
-                            TimeSpan TimeSpan = date.Date - _termin.Terminstart.Date;
+                            // The interval weeks are counted from the Monday of the start week.
+                            int vormontag = ((int)_termin.Terminstart.DayOfWeek + 6) % 7;
+                            TimeSpan TimeSpan = date.Date - _termin.Terminstart.Date.AddDays(-vormontag);
                             if (TimeSpan.Days < 0)
                             {
                                 dates = _termin.Terminstart;
                             }
                             else
                             {
-                                dates = _termin.Terminstart.AddDays((TimeSpan.Days / (_intervall * 7)) * (_intervall * 7));
+                                dates = _termin.Terminstart.AddDays((TimeSpan.Days / (_intervall * 7)) * (_intervall * 7) - vormontag);
                             }
                             // Moves back to the Monday of the week that was found. The two loops
                             // after this each walk seven days from Monday, so a given weekday is
@@ -690,7 +686,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                             {
                                 // Only the first scanned week checks the series start, because
                                 // rewinding to Monday can land on days before Terminstart.
-                                if (IsDayOfWeek(dates.DayOfWeek, _wochentage) && dates.Date >= date.Date && dates.Date >= _termin.Terminstart.Date && dates.Date <= _termin.Terminende.Date)
+                                if (IsDayOfWeek(dates.DayOfWeek, Wochentage) && dates.Date >= date.Date && dates.Date >= _termin.Terminstart.Date && dates.Date <= _termin.Terminende.Date)
                                 {
                                     return dates;
                                 }
@@ -702,7 +698,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                             dates = dates.AddDays((_intervall * 7) - 7);
                             for (int i = 1; i < (int)Weekday.Woche; i *= 2)
                             {
-                                if (IsDayOfWeek(dates.DayOfWeek, _wochentage) && dates.Date >= date.Date && dates.Date <= _termin.Terminende.Date)
+                                if (IsDayOfWeek(dates.DayOfWeek, Wochentage) && dates.Date >= date.Date && dates.Date <= _termin.Terminende.Date)
                                 {
                                     return dates;
                                 }
@@ -793,7 +789,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                                     break;
                                 }
                                 // Already past in the query month: the next month of the series.
-                                return dates.Date < date.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
+                                return dates.Date < date.Date || dates.Date < _termin.Terminstart.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
                             }
                             while (!flag1)
                             {
@@ -822,7 +818,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                             }
                             if (dates.Date <= _termin.Terminende.Date)
                             {
-                                return dates.Date < date.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
+                                return dates.Date < date.Date || dates.Date < _termin.Terminstart.Date ? GetFirstTerminIntern(dates.AddDays(1 - dates.Day).AddMonths(_intervall)) : dates;
                             }
                         }
                         break;

@@ -134,6 +134,9 @@ namespace DeskTimer.net.items.desktimer.serializer
 
         public bool ReadFile(Stream inputstream, object data)
         {
+            // After a main file that failed part-way, SecureFileHandler reads the .bak copy into
+            // the same container: start from an empty list.
+            ((TodoContainer)data).Clear();
             return ReadAufgaben(inputstream, (TodoContainer)data);
         }
 
