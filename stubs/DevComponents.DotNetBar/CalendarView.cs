@@ -396,22 +396,29 @@ namespace DevComponents.DotNetBar.Schedule
             return brush;
         }
 
-        /// <summary>Side-by-side lanes for overlapping appointments (sorted by start).</summary>
-        private static int[] Lanes(List<ModelAppointment> items, out int count)
+        /// <summary>Side-by-side lanes for overlapping appointments (sorted by start); with
+        /// wholeDays, by the days each timeline bar covers.</summary>
+        private static int[] Lanes(List<ModelAppointment> items, out int count, bool wholeDays = false)
         {
             var ends = new List<DateTime>();
             var lane = new int[items.Count];
             for (int k = 0; k < items.Count; k++)
             {
-                int l = ends.FindIndex(end => end <= items[k].StartTime);
+                DateTime start = items[k].StartTime, end = items[k].EndTime;
+                if (wholeDays)
+                {
+                    start = start.Date;
+                    end = start.AddDays(Math.Max(1, Math.Ceiling((end - start).TotalDays)));
+                }
+                int l = ends.FindIndex(laneEnd => laneEnd <= start);
                 if (l < 0)
                 {
                     l = ends.Count;
-                    ends.Add(items[k].EndTime);
+                    ends.Add(end);
                 }
                 else
                 {
-                    ends[l] = items[k].EndTime;
+                    ends[l] = end;
                 }
                 lane[k] = l;
             }
@@ -488,7 +495,7 @@ namespace DevComponents.DotNetBar.Schedule
                 g.DrawLine(Pens.Gainsboro, header.X, header.Bottom, header.X, r.Bottom);
             }
             List<ModelAppointment> items = Items(_date, _date.AddDays(TimeLineDays), owner);
-            int[] lane = Lanes(items, out int lanes);
+            int[] lane = Lanes(items, out int lanes, true);
             for (int k = 0; k < items.Count; k++)
             {
                 ModelAppointment a = items[k];

@@ -191,8 +191,14 @@ namespace DevComponents.DotNetBar
         private readonly TabPage _page;
         internal SuperTabItem(TabPage page) { _page = page; }
         internal TabPage Page { get { return _page; } }
+        private bool _closeButtonVisible;
         public object Tag { get; set; }
-        public bool CloseButtonVisible { get; set; }
+        /// <summary>Shows a close mark at the end of the tab's text; a click on it closes the tab.</summary>
+        public bool CloseButtonVisible
+        {
+            get { return _closeButtonVisible; }
+            set { _closeButtonVisible = value; _page.Text = Text + (value ? "   ×" : ""); }
+        }
         public int ImageIndex
         {
             get { return _page.ImageIndex; }
@@ -207,7 +213,28 @@ namespace DevComponents.DotNetBar
         private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
         private readonly List<SuperTabItem> _items = new List<SuperTabItem>();
 
-        public SuperTabControl() { Controls.Add(_tabs); }
+        public SuperTabControl()
+        {
+            Controls.Add(_tabs);
+            _tabs.MouseClick += TabsMouseClick;
+        }
+
+        private void TabsMouseClick(object sender, MouseEventArgs e)
+        {
+            for (int i = 0; i < _tabs.TabCount; i++)
+            {
+                Rectangle tab = _tabs.GetTabRect(i);
+                SuperTabItem item = _items.Find(t => t.Page == _tabs.TabPages[i]);
+                // The close mark is the right end of the tab.
+                if (item != null && item.CloseButtonVisible && tab.Contains(e.Location) && e.X >= tab.Right - 20)
+                {
+                    _items.Remove(item);
+                    _tabs.TabPages.Remove(item.Page);
+                    item.Page.Dispose();
+                    return;
+                }
+            }
+        }
 
         public IEnumerable<SuperTabItem> Tabs { get { return _items; } }
 
