@@ -52,11 +52,11 @@ namespace DeskTimer.Tests.DeskBackup
 
         /// <summary>
         /// Runs a job of BackupManager; a window still open after 20 s (the status window stays open
-        /// after a failure) is closed, so the test fails instead of hanging.
+        /// after a failure) or after closeAfter ms (a message) is closed, so the test does not hang.
         /// </summary>
-        private static void Run(Action job)
+        private static void Run(Action job, int closeAfter = 20000)
         {
-            using (new System.Threading.Timer(_ => { foreach (var form in Application.OpenForms.Cast<Form>().ToArray()) form.BeginInvoke((MethodInvoker)form.Close); }, null, 20000, Timeout.Infinite))
+            using (new System.Threading.Timer(_ => { foreach (var form in Application.OpenForms.Cast<Form>().ToArray()) form.BeginInvoke((MethodInvoker)form.Close); }, null, closeAfter, Timeout.Infinite))
                 job();
         }
 
@@ -143,6 +143,29 @@ namespace DeskTimer.Tests.DeskBackup
             Assert.False(DtBackupZipThread.CheckBackupArchiv(t.ArchivName));
             Assert.False(DtBackupZipThread.CheckBackupArchiv(Path.Combine(_root, "missing.zip")));
             Assert.ThrowsAny<Exception>(() => DtBackupZipThread.CheckBackupArchiv(damaged));
+        }
+
+        [Fact]
+        public void RestoreRefusesAFileThatIsNoZipArchiveAndKeepsTheData()
+        {
+            var damaged = Path.Combine(_root, "damaged.zip");
+            File.WriteAllText(damaged, "kein zip");
+
+            var restored = true;
+            Run(() => restored = Manager().Unzip(damaged), 2000);
+
+            Assert.False(restored);
+            Assert.Equal("<termine>alt</termine>", File.ReadAllText(Path.Combine(_config, "termine.xml")));
+        }
+
+        [Fact]
+        public void BackupWithoutABackupFolderWritesNoArchive()
+        {
+            Write(_config, "DeskTimer.xml", "<DeskTimerConfiguration></DeskTimerConfiguration>");
+
+            Run(Manager().Zip, 2000);
+
+            Assert.Empty(Directory.GetFiles(_root, "*.zip", SearchOption.AllDirectories));
         }
 
         [Fact]

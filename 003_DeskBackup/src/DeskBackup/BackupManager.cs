@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -65,7 +66,7 @@ namespace DeskBackup.DeskBackup
 				MessageBox.Show("Das Archiv wurde nicht gefunden: " + archive, _title);
 				return false;
 			}
-			if (pruefen && !DtBackupZipThread.CheckBackupArchiv(archive))
+			if (pruefen && !IsBackupArchiv(archive))
 			{
 				MessageBox.Show("Die Datei ist kein gültiges Desk-Timer Backup: " + archive, _title);
 				return false;
@@ -107,11 +108,14 @@ namespace DeskBackup.DeskBackup
 		/// </summary>
 		public void Zip()
 		{
-			Zip(new DtBackupZipThread(BackupData()).GenerateBackupFilename());
+			if (HasBackupFolder())
+				Zip(new DtBackupZipThread(BackupData()).GenerateBackupFilename());
 		}
 
 		public void ZipAs()
 		{
+			if (!HasBackupFolder())
+				return;
 			var t = new DtBackupZipThread(BackupData());
 			using (var dialog = new SaveFileDialog())
 			{
@@ -166,6 +170,33 @@ namespace DeskBackup.DeskBackup
 		private BackupData BackupData()
 		{
 			return _classicDeskTimerConfiguration == null ? null : _classicDeskTimerConfiguration.BackupData;
+		}
+
+		/// <summary>
+		/// A file that is no zip archive, or a damaged one, is no valid backup either.
+		/// </summary>
+		private static bool IsBackupArchiv(string archive)
+		{
+			try
+			{
+				return DtBackupZipThread.CheckBackupArchiv(archive);
+			}
+			catch (Exception ex)
+			{
+				Log.Warn("Archiv nicht lesbar: " + archive, ex);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Without a backup folder in the configuration no archive is written; the window's message says so.
+		/// </summary>
+		private bool HasBackupFolder()
+		{
+			if (!string.IsNullOrEmpty(BackupFolder()))
+				return true;
+			MessageBox.Show("Bitte setzen sie im Desk-Timer in den Einstellungen einen existieren Pfad für das Backup.", _title);
+			return false;
 		}
 
 		private string BackupFolder()
