@@ -172,6 +172,24 @@ namespace DeskTimer.Tests.DeskConnect
 
             Assert.Equal(new[] { "Einkaufen", "Fenster putzen" }, Todos(Local));
             Assert.Equal(new[] { "Einkaufen", "Fenster putzen" }, Todos(_server.Stored("aufgaben", "Haushalt")));
+
+            // The list is gone from the server. Created anew (Yes), it gets the local todos and none is deleted.
+            File.Delete(_server.Stored("aufgaben", "Haushalt"));
+            var yes = new System.Windows.Forms.Timer { Interval = 100 };
+            yes.Tick += delegate
+            {
+                var box = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box != null)
+                {
+                    yes.Stop();
+                    ((System.Windows.Forms.Button)box.AcceptButton).PerformClick();
+                }
+            };
+            yes.Start();
+            Run(sync);
+            yes.Stop();
+            Assert.Equal(new[] { "Einkaufen", "Fenster putzen" }, Todos(Local));
+            Assert.Equal(new[] { "Einkaufen", "Fenster putzen" }, Todos(_server.Stored("aufgaben", "Haushalt")));
         }
 
         [Fact]

@@ -281,6 +281,46 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Null(ReadAppointments(remote).GetTermin("a"));
         }
 
+        [Fact]
+        public void KeepBothAsksOnceAndLeavesBothVersionsOnEachSide()
+        {
+            string remote = PathOf("remote.xml");
+            new DeskTimerAppointmentXmlSerializer().WriteTermineSecure(remote);
+            WriteAppointments(PathOf("local.xml"), Termin("c", "C", new DateTime(2030, 5, 3, 9, 0, 0), new DateTime(2030, 5, 3, 10, 0, 0), true));
+            SyncEntrySettingsAppFile sync = AppEntry(remote, SyncEntryData.SyncTypeEnum.BOTH);
+            Answer<SyncStatistik>(preview => Click(preview, "button_okay"));
+            Run(sync);
+            AppointmentContainer local = ReadAppointments(PathOf("local.xml"));
+            Rename(local.GetTermin("c"), "C lokal");
+            WriteAppointments(PathOf("local.xml"), local.Termine.ToArray());
+            AppointmentContainer other = ReadAppointments(remote);
+            Rename(other.GetTermin("c"), "C entfernt");
+            WriteAppointments(remote, other.Termine.ToArray());
+
+            int asked = 0;
+            var keepBoth = new Timer { Interval = 100 };
+            keepBoth.Tick += delegate
+            {
+                ConflictSync dialog = Application.OpenForms.OfType<ConflictSync>().FirstOrDefault(f => f.Visible);
+                if (dialog != null && dialog.DialogResult == DialogResult.None)
+                {
+                    asked++;
+                    dialog.Controls.OfType<Button>().ElementAt(2).PerformClick();
+                }
+            };
+            keepBoth.Start();
+            Run(sync);
+            keepBoth.Stop();
+
+            Assert.Equal(1, asked);
+            foreach (string side in new[] { PathOf("local.xml"), remote })
+            {
+                Assert.Equal(new[] { "C entfernt", "C lokal" }, ReadAppointments(side).Termine.Select(t => t.Name).OrderBy(n => n, StringComparer.Ordinal));
+                string[] ids = File.ReadAllText(side).Split(new[] { "<id>" }, StringSplitOptions.None).Skip(1).Select(id => id.Split('<')[0]).ToArray();
+                Assert.Equal(new[] { 2, 2 }, new[] { ids.Length, ids.Distinct().Count() });
+            }
+        }
+
         private static void Rename(Appointment termin, string name)
         {
             termin.Name = name;

@@ -125,8 +125,10 @@ namespace DeskTimer.Tests.DeskConnect
                 var cookies = (List<Cookie>)UrlTestKit.Get("CookieList");
                 cookies.Clear();
                 cookies.Add(new Cookie("sitzung", "42"));
+                UrlTestKit.Set("syncentry_csaveconnection", true);
                 ConnectionData entered = ConnectionDataSettingsTransfer.TransferFromSettings(new ConnectionData());
                 cookies.Clear();
+                UrlTestKit.Set("syncentry_csaveconnection", false);
 
                 var xml = new StringWriter();
                 var writer = new XmlTextWriter(xml);
@@ -139,6 +141,7 @@ namespace DeskTimer.Tests.DeskConnect
                 reader.MoveToContent();
                 var stored = new ConnectionData();
                 ConnectionHelper.ReadFromXML(stored, reader);
+                Assert.True(stored.SaveConnection);
                 string file = Path.Combine(_dir, "privat.ics");
                 new UrlFileTransferHelper().ReadUrl(stored, file);
                 Assert.Equal("BEGIN:VCALENDAR", File.ReadAllText(file));

@@ -66,6 +66,10 @@ namespace DeskConnect.Helper
 #pragma warning restore 612,618
                             }
                         }
+                        else if ("SaveConnection" == xmlreader.Name)
+                        {
+                            data.SaveConnection = Boolean.Parse(xmlreader.ReadString());
+                        }
                         else if ("Cookies" == xmlreader.Name && !xmlreader.IsEmptyElement)
                         {
                             // A non-empty Cookies element replaces any existing container, even
@@ -126,6 +130,7 @@ namespace DeskConnect.Helper
                 xmlwriter.WriteString(EncodePassword(value.Password, "type1"));
                 xmlwriter.WriteEndElement();
             }
+            xmlwriter.WriteElementString("SaveConnection", value.SaveConnection.ToString());
             // Only the cookies GetCookies returns for this Uri are saved; others in the container
             // are lost. A malformed Uri throws here, after User and Password were already written.
             if (value.Uri != null)

@@ -1130,8 +1130,11 @@ namespace DeskConnect.synchronize
             // pass and the local pass each ask again.
             ConflictSync.ButtonPressed button = ConflictSync.ButtonPressed.NONE;
             this._progressMaxValue = remotesync.EntryCount;
+            // Only the entries read from the remote side are walked: one this pass adds there
+            // (keep both) is already handled.
+            int remotecount = remotesync.EntryCount;
 
-            for(int i=0;i < remotesync.EntryCount;i++)
+            for(int i=0;i < remotecount;i++)
              {
                 // Checked before each entry. An abort does not undo entries already written.
                 if(this.Abort)
@@ -1302,13 +1305,15 @@ namespace DeskConnect.synchronize
                                                     break;
                                                 // Keeps both versions. The local entry is pushed as
                                                 // a new remote entry, and the remote entry is added
-                                                // as a new local entry with its own mapping. That
-                                                // new mapping replaces entrymapping for the rest of
-                                                // this step.
+                                                // as a new local entry with its own mapping. The
+                                                // original mapping is marked handled, so the local
+                                                // pass does not ask again; then the new mapping
+                                                // replaces entrymapping for the rest of this step.
                                                 case ConflictSync.ButtonPressed.USEBOTH:
                                                     Local2RemoteStatusAction(remotesync,entrymapping,SyncStatus.NotFound,dtremotesync,dtsyncentry,depenendchangedoriginalentries);
                                                     remotenew.AddLast(entrymapping.RemoteId);
-                                                    
+                                                    entrymapping.Status = 1;
+                                                    entrymapping.RemoteStatus = 1;
                                                     entrymapping = Remote2LocalStatusAction(remotesync,dtremotesync,null,SyncStatus.NotFound,remote,depenendchangedoriginalentries);
                                                     if(!this.SyncPreview)
                                                         localnew.AddLast(entrymapping.Id);
