@@ -1129,10 +1129,10 @@ namespace DeskConnect.synchronize
             // The conflict button and bAll live only for this pass, so in a two-way run the remote
             // pass and the local pass each ask again.
             ConflictSync.ButtonPressed button = ConflictSync.ButtonPressed.NONE;
-            this._progressMaxValue = remotesync.EntryCount;
             // Only the entries read from the remote side are walked: one this pass adds there
             // (keep both) is already handled.
             int remotecount = remotesync.EntryCount;
+            this._progressMaxValue = remotecount;
 
             for(int i=0;i < remotecount;i++)
              {
