@@ -220,6 +220,10 @@ namespace DeskTimer.net.helper.astrononmy {
 			b.UnlockBits(dataImg);
 			f.UnlockBits(dataResult);
 			graphics.DrawImage(f, new Point(xposition, yposition));
+			g.Dispose();
+			m.Dispose();
+			b.Dispose();
+			f.Dispose();
 		}
 
 		/// <summary>
@@ -276,6 +280,7 @@ namespace DeskTimer.net.helper.astrononmy {
 
 			DUNKEL.Dispose();
 			HELL.Dispose();
+			g.Dispose();
 			return b;
 		}
 
