@@ -57,12 +57,12 @@ namespace DeskTimer.net.helper.astrononmy
 				double SAufgangU = 6 - (Longtitude+RA+T)/15;
 				int hourOfSAufgangU = (int) SAufgangU;
 				int minuteOfSAufgangU = (int) ( (SAufgangU-hourOfSAufgangU) * 60);
-				Sunrise = new DateTime(year, month, day, hourOfSAufgangU, minuteOfSAufgangU, 0);
+				Sunrise = new DateTime(year, month, day).AddHours(hourOfSAufgangU).AddMinutes(minuteOfSAufgangU);
 
 				double SUntergangU = 18 - (Longtitude+RA-T)/15;
 				int hourOfSUntergU = (int) SUntergangU;
 				int minuteOfSUntergU = (int) ( (SUntergangU-hourOfSUntergU) * 60);
-				Sunset = new DateTime(year, month, day, hourOfSUntergU, minuteOfSUntergU, 0);
+				Sunset = new DateTime(year, month, day).AddHours(hourOfSUntergU).AddMinutes(minuteOfSUntergU);
 			}
 			else 
 			{
