@@ -663,10 +663,9 @@ namespace DeskTimer.net.items.desktimer.appointment
 
             String hash = "";
 
-            // Always uses the main Termin, not the termin passed in. Each list entry therefore
-            // only adds another copy of the main date text, and the null check is the only use of
-            // the parameter.
-            hash += this.Occurence.Termin.Terminstart.ToShortDateString();
+            // Uses the start date of the termin passed in, so each list entry adds its own date
+            // text.
+            hash += termin.Terminstart.ToShortDateString();
             bool useMaxValue = IsNotMaxDate(this.Occurence, maxValue);
 
             if (useMaxValue)
