@@ -187,9 +187,9 @@ namespace DeskBackup
             string datapath = source; // path to the files....
 
             // Entries are named relative to DestPath, so the archive does not hold drive letters.
-            // For example, with DestPath "C:\cfg", source "C:\cfg\sub" becomes "\sub". The top
+            // For example, with DestPath "C:\cfg", source "C:\cfg\sub" becomes "sub". The top
             // folder becomes "", so its files are stored by name only.
-            if (datapath.StartsWith(destpath)) datapath = datapath.Substring(destpath.Length);
+            if (datapath.StartsWith(destpath)) datapath = datapath.Substring(destpath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
             foreach (string file in filenames)
             {
@@ -286,6 +286,7 @@ namespace DeskBackup
 
 
             Boolean retry = false;
+            byte[] entryBytes = null;
             using (ZipInputStream zIn = new ZipInputStream(File.OpenRead(filename)))
             {
                 // Walk the entries in the ZIP file:
@@ -295,6 +296,7 @@ namespace DeskBackup
                 // instead of moving on to the next one.
                 while (retry ||(entry = zIn.GetNextEntry()) != null)
                 {
+                    if (!retry) entryBytes = null;
                     retry = false;
 
                     String directoryName = Path.GetDirectoryName(entry.Name);
@@ -326,23 +328,30 @@ namespace DeskBackup
                                 this.Status.ShowStatus("Entpacke Datei: "+ entry.Name + " nach "+ filedestname);
                             }
 
+                            if (entryBytes == null)
+                            {
+                                using (MemoryStream entryBuffer = new MemoryStream())
+                                {
+                                    int size = 2048;
+                                    byte[] data = new byte[2048];
+                                    while (true)
+                                    {
+                                        size = zIn.Read(data, 0, data.Length);
+                                        if (size > 0)
+                                        {
+                                            entryBuffer.Write(data, 0, size);
+                                        }
+                                        else
+                                        {
+                                            break;
+                                        }
+                                    }
+                                    entryBytes = entryBuffer.ToArray();
+                                }
+                            }
                             using (FileStream streamWriter = File.Create(filedestname))
                             {
-                                
-                                int size = 2048;
-                                byte[] data = new byte[2048];
-                                while (true)
-                                {
-                                    size = zIn.Read(data, 0, data.Length);
-                                    if (size > 0)
-                                    {
-                                        streamWriter.Write(data, 0, size);
-                                    }
-                                    else
-                                    {
-                                        break;
-                                    }
-                                }
+                                streamWriter.Write(entryBytes, 0, entryBytes.Length);
                             }
                         }
                     }
