@@ -426,10 +426,15 @@ namespace DeskBackup.DeskBackup
 				using (var s = new ZipInputStream(File.OpenRead(name)))
 				{
 					ZipEntry entry = null;
+					byte[] entryData = null;
 					// While retry is set, GetNextEntry is skipped and the current entry is handled
 					// again.
 					while (retry || (entry = s.GetNextEntry()) != null)
 					{
+						if (!retry)
+						{
+							entryData = null;
+						}
 						retry = false;
 						var directoryName = Path.GetDirectoryName(entry.Name);
 						var fileName = Path.GetFileName(entry.Name);
@@ -463,24 +468,33 @@ namespace DeskBackup.DeskBackup
 									Status.ShowStatus("Entpacke Datei: " + entry.Name + " nach " + filepath);
 								}
 
+								if (entryData == null)
+								{
+									using (var entryBuffer = new MemoryStream())
+									{
+										var data = new byte[2048];
+										while (true)
+										{
+											// Read on ZipInputStream returns 0 at the end of the
+											// current entry, not the archive.
+											var size = s.Read(data, 0, data.Length);
+
+											if (size > 0)
+											{
+												entryBuffer.Write(data, 0, size);
+											}
+											else
+											{
+												break;
+											}
+										}
+										entryData = entryBuffer.ToArray();
+									}
+								}
+
 								using (var streamWriter = File.Create(filepath))
 								{
-									var data = new byte[2048];
-									while (true)
-									{
-										// Read on ZipInputStream returns 0 at the end of the
-										// current entry, not the archive.
-										var size = s.Read(data, 0, data.Length);
-
-										if (size > 0)
-										{
-											streamWriter.Write(data, 0, size);
-										}
-										else
-										{
-											break;
-										}
-									}
+									streamWriter.Write(entryData, 0, entryData.Length);
 								}
 							}
 						}
