@@ -132,7 +132,7 @@ namespace DeskTimer.Utils
                     localizeControl(subC, prefix, tooltip);
                 }
             }
-            else if (c is ToolStrip)
+            else if (c is ToolStrip && !(c is StatusStrip))
             {
                 // The strip's own text is set as well as the text of each item; items are not
                 // searched for drop-down children here.
