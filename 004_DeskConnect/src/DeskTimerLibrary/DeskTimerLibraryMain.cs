@@ -284,7 +284,7 @@ namespace DeskConnect.DeskTimerLibrary
                         try
                         {
                             this.statusform.Status = "";
-                            input = new FileStream(libraryurl, FileMode.Open);
+                            input = new FileStream(libraryurl, FileMode.Open, FileAccess.Read);
                             DTLibrarySerializer libserializer = new DTLibrarySerializer();
                             this.dtlibrary_entrylist = libserializer.ReadEntries(input);
 
