@@ -27,7 +27,7 @@ namespace DeskConnect.GoogleSync {
 
 		private OutlookAppointmentConnector m_outlookappointmentserializer;
 		private OutlookTodoConnector m_outlooktodoserializer;
-		List<CalendarFolderInfo> m_calendarlist;
+		volatile List<CalendarFolderInfo> m_calendarlist;
 		private string m_calendarname;
 		private string m_calendarid;
 		private string m_storeid;
@@ -210,6 +210,7 @@ namespace DeskConnect.GoogleSync {
 			treeView_calendar.Nodes.Clear();
 
 			Status = Properties.Sprache.outlookfolder_init;
+			m_calendarlist = null;
 			m_currentthread = new Thread(new ThreadStart(GetCalendar));
 			m_currentthread.Name = "SelectOutlookCalendar";
 			m_currentthread.Start();
@@ -226,11 +227,7 @@ namespace DeskConnect.GoogleSync {
 		}
 
 		private void GetCalendar() {
-			if (m_calendarlist == null) {
-				m_calendarlist = new List<CalendarFolderInfo>();
-			} else {
-				m_calendarlist.Clear();
-			}
+			List<CalendarFolderInfo> calendarlist = new List<CalendarFolderInfo>();
 
 			try {
                 if (m_outlookappointmentserializer != null) {
@@ -238,12 +235,12 @@ namespace DeskConnect.GoogleSync {
                     // dialog closed.
                     m_outlookappointmentserializer.Abort = false;
                     // The default folder is added first, so it becomes the first root node.
-                    m_calendarlist.Add(m_outlookappointmentserializer.DefaultFolder);
-                    m_outlookappointmentserializer.GetAvailableCalendars(m_calendarlist);
+                    calendarlist.Add(m_outlookappointmentserializer.DefaultFolder);
+                    m_outlookappointmentserializer.GetAvailableCalendars(calendarlist);
 				} else {
                     m_outlooktodoserializer.Abort = false;
-                    m_calendarlist.Add(m_outlooktodoserializer.DefaultFolder);
-                    m_outlooktodoserializer.GetAvailableCalendars(m_calendarlist);
+                    calendarlist.Add(m_outlooktodoserializer.DefaultFolder);
+                    m_outlooktodoserializer.GetAvailableCalendars(calendarlist);
 				}
 			} catch (UserAbortException ue) {
 				log.Debug(ue.Message);
@@ -260,6 +257,7 @@ namespace DeskConnect.GoogleSync {
 					m_outlooktodoserializer.Abort = false;
 				}
 			}
+			m_calendarlist = calendarlist;
 		}
 
 		private void button_okay_Click(object sender, EventArgs e) {
@@ -283,16 +281,18 @@ namespace DeskConnect.GoogleSync {
 
 		private void timer_getcalendar_Tick(object sender, EventArgs e) {
 			if (m_currentthread != null) {
-				TreeNode foundNode = ShowTree(null, m_calendarlist);
+				bool finished = !m_currentthread.IsAlive;
+				List<CalendarFolderInfo> calendarlist = m_calendarlist;
+				TreeNode foundNode = (calendarlist != null) ? ShowTree(null, calendarlist) : null;
 				// The current choice is preselected only while nothing is selected, so later ticks
 				// never replace a node the user picked.
 				if (foundNode != null && treeView_calendar.SelectedNode == null) {
 					treeView_calendar.SelectedNode = foundNode;
 				}
 				
-				// ShowTree runs before this check. So the tick that sees the thread has ended has
-				// already drawn the complete list.
-				if (!m_currentthread.IsAlive) {
+				// The thread state is read before ShowTree. So the tick that sees the thread has
+				// ended has already drawn the complete list.
+				if (finished) {
 					timer_getcalendar.Stop();
 					pictureBox_loading.Visible = false;
 					m_currentthread = null;
@@ -315,7 +315,7 @@ namespace DeskConnect.GoogleSync {
 				TreeNode node = null;
 				// Nodes are matched to list entries by position. Entries already shown keep their
 				// node and label, and only entries past the current node count get new nodes. This
-				// lets each tick extend the tree while the list is still filling.
+				// keeps nodes already shown when the tree is drawn again.
 				if (parent == null && treeView_calendar.Nodes.Count > i) {
 					node = treeView_calendar.Nodes[i];
 				} else if (parent != null && parent.Nodes.Count > i) {
