@@ -20,8 +20,8 @@ namespace DeskConnect
 
 		private string m_ConfigFile;
 		/// <summary>
-		/// Values read by GetPropertyValues are appended here and the same instance is returned, so
-		/// a second call adds every entry again.
+		/// Values read by GetPropertyValues are collected here; each call starts with a new
+		/// instance, so a second call does not add the entries again.
 		/// </summary>
 		private SettingsPropertyValueCollection settingsvaluecollection = new SettingsPropertyValueCollection();
 
@@ -45,6 +45,7 @@ namespace DeskConnect
 
 		public override SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection collection)
 		{
+			settingsvaluecollection = new SettingsPropertyValueCollection();
 			if (File.Exists(m_ConfigFile))
 			{
 				using (Stream str = new FileStream(m_ConfigFile, FileMode.Open))
@@ -146,6 +147,14 @@ namespace DeskConnect
 			else
 			{
 				log.Error("Konfigurationsdatei nicht gefunden: " + m_ConfigFile);
+			}
+
+			foreach (SettingsProperty property in collection)
+			{
+				if (settingsvaluecollection[property.Name] == null)
+				{
+					settingsvaluecollection.Add(new SettingsPropertyValue(property));
+				}
 			}
 
 			return settingsvaluecollection;
