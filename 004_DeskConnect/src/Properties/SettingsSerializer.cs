@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -317,7 +318,7 @@ namespace DeskConnect.Properties
                                         {
                                             try
                                             {
-                                                pv.PropertyValue = DateTime.Parse(value);
+                                                pv.PropertyValue = DateTime.Parse(value, CultureInfo.InvariantCulture);
                                             }
                                             catch (FormatException)
                                             {
