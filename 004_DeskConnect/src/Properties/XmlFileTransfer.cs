@@ -232,12 +232,12 @@ namespace DeskConnect.Properties
                                     break;
                                 } else if (vt == typeof(SyncTypeData))
                                 {
-                                    // Unlike the neighbouring branches, no new SyncTypeData is
-                                    // created when the property is null; null is passed to the
-                                    // helper and then assigned back.
+                                    // As in the neighbouring branches, a new SyncTypeData is
+                                    // created only when the property is null.
                                     SyncTypeData v = (SyncTypeData)properties[k].GetValue(dest, null);
                                     if (v == null)
                                     {                                        
+                                        v = new SyncTypeData();
                                         SyncTypeDataHelper.ReadFromXML(v, xmlreader);
                                         properties[k].SetValue(dest, v, null);
                                     }
