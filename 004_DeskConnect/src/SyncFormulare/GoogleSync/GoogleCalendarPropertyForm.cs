@@ -80,7 +80,7 @@ namespace DeskConnect.SyncFormulare.GoogleSync {
 				_statusform.Status = Properties.Sprache.googlesync_2;
 				googleCalendarConnector.ReadTermine("default", appcontainer, katContainer);
 				_statusform.Status = string.Format(Properties.Sprache.googlesync_3, appcontainer.Count);
-				SetOkayButton();
+				BeginInvoke(new MethodInvoker(SetOkayButton));
 			} catch (Exception ex) {
 				// With an inner exception, its message comes first, then the outer one after " /
 				// ".
