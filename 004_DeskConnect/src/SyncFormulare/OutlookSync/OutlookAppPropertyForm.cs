@@ -141,7 +141,7 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
                     outlookApp.Disconnect();
                 }
             }
-            SetOkayButton();
+            BeginInvoke((MethodInvoker)SetOkayButton);
         }
 
         /// <summary>
