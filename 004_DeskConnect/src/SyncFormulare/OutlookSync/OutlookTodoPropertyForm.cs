@@ -149,12 +149,17 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
                     _statusform.HasEnded = true;
                 }
             }
+            catch (Exception ex) {
+                Log.Error("Fehler beim Verbindungtest", ex);
+                _statusform.Status = ex.Message;
+                _statusform.HasEnded = true;
+            }
             finally {
                 if (outlookconnect != null) {
                     outlookconnect.Disconnect();
                 }
             }
-            SetOkayButton();
+            BeginInvoke(new MethodInvoker(SetOkayButton));
         }
 
         private void ButtonOkayClick(object sender, EventArgs e) {
