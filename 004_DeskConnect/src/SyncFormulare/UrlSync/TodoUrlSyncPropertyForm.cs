@@ -73,7 +73,10 @@ namespace DeskConnect.SyncFormulare.UrlSync
 
             EnableSecureTransfer();
 
-            SetOkayButton();
+            try
+            { SetOkayButton(); }
+            catch (Exception)
+            { button_okay.Enabled = false; }
         }
 
         private void EnableSecureTransfer()
@@ -420,8 +423,8 @@ namespace DeskConnect.SyncFormulare.UrlSync
             }
             else
             {
-                // Throws on text that is not an absolute URI. No caught path wraps this call in
-                // the constructor.
+                // Throws on text that is not an absolute URI. Callers catch that exception and
+                // disable OK.
                 var tmpUri = new Uri(textBox_icalurl.Text);
                 if (!UrlFileTransferHelper.IsSupported(tmpUri))
                 {
@@ -489,6 +492,10 @@ namespace DeskConnect.SyncFormulare.UrlSync
                         _statusform.Status = message;
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                _statusform.Status = string.Format(Sprache.global_errormessage, ex.Message);
             }
             finally
             {
