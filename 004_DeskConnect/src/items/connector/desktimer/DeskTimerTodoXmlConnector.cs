@@ -59,7 +59,10 @@ namespace DeskConnect.items.connector.desktimer
             var readerror = _deskTimerTimerTodoXmlSerializer.ReadAufgabenSecure(dateiname, _todoContainer);
 
             if (readerror != null)
+            {
                 Log.Error(readerror);
+                return false;
+            }
 
             return true;
         }
