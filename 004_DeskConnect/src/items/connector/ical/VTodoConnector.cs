@@ -192,6 +192,7 @@ namespace DeskConnect.items.connector.ical {
             Hashtable aufgcont = new Hashtable();
             bool readingvcalendar = false;
             bool readingvtodo = false;
+            int nesteddepth = 0;
 
             //es sollen die Zeilen gelesen werden, die mit einem Blank beginnen sofort an die vorangegangene Zeile angehängt werden.
             string nextLine = sw.ReadLine();
@@ -242,7 +243,17 @@ namespace DeskConnect.items.connector.ical {
                 } 
                 else if (readingvcalendar) {
                     if (readingvtodo) {
-                        if (line.Name != null)
+                        // Lines of components nested inside the VTODO (such as VALARM) are
+                        // skipped.
+                        if (line.Name == "BEGIN")
+                        {
+                            nesteddepth++;
+                        }
+                        else if (line.Name == "END")
+                        {
+                            nesteddepth--;
+                        }
+                        else if (line.Name != null && nesteddepth == 0)
                         {
                             // A property that occurs twice in one VTODO keeps the first line, with
                             // the later values appended after a comma. Two CATEGORIES lines "Work"
@@ -799,7 +810,7 @@ namespace DeskConnect.items.connector.ical {
             }
 
             cline = (VCalendarContentLine)todoentry["SUMMARY"];
-            entr.Name = cline.Value;
+            entr.Name = (cline != null) ? cline.Value : "";
             return entr;
         }
 
@@ -853,7 +864,7 @@ namespace DeskConnect.items.connector.ical {
                                 // counter counts only the non-null entries before the match.
                                 entr.Count = counter;
                                 cline = (VCalendarContentLine)todoentry["SUMMARY"];
-                                entr.Name = cline.Value;
+                                entr.Name = (cline != null) ? cline.Value : "";
                                 return entr;
                             }
                         }
