@@ -335,6 +335,7 @@ namespace DeskConnect.items.connector.outlook
                 for (int i = 1; i <= folders.Count; i++)
                 {
                     Outlook.MAPIFolder folder = null;
+                    currentinfo = null;
                     try
                     {
                         folder = folders[i];
@@ -724,7 +725,14 @@ namespace DeskConnect.items.connector.outlook
             object oglobalitem;
             if (nr != null)
             {
-                oglobalitem = _mapiNs.GetItemFromID(nr.Id, _folder.StoreID);
+                try
+                {
+                    oglobalitem = _mapiNs.GetItemFromID(nr.Id, _folder.StoreID);
+                }
+                catch (Exception)
+                {
+                    oglobalitem = null;
+                }
                 if (oglobalitem is Outlook.TaskItem)
                 {
                     entry = oglobalitem as Outlook.TaskItem;
