@@ -97,6 +97,7 @@ namespace DeskConnect.update
 						}
 					}
 				}
+				ret = true;
 				return ret;
 			}
 			catch (XmlException ex)
