@@ -239,6 +239,17 @@ namespace Termine.Termine
 			       }
 			}
 			
+			// A moved occurrence whose original slot lies before date may still start at or after
+			// date and before the regular one found above.
+			if (_trmmoved != null && _type != TERMIN_LISTE)
+			{
+				for (int i=0;i<_trmmoved.Count;i++)
+				{
+					Termin trmt = (Termin) _trmmoved[i];
+					if (trmt.Originaldate.Date < date.Date && trmt.Terminstart >= date && trmt.Terminstart < trmret)
+						trmret = trmt.Terminstart;
+				}
+			}
 			return trmret;
 		}
 		
@@ -353,7 +364,7 @@ namespace Termine.Termine
 				       {
 				         if (((_wochentage & tmpw) != 0) && 
 				         	(trmtmp.Date>= date.Date) && 
-				         	(trmtmp.Date>_termin.Terminstart))
+				         	(trmtmp.Date>=_termin.Terminstart.Date))
 				         {
 				         	//prüfen, ob Termin im Zeitraum liegt
 				         	if (trmtmp.Date<=_termin.Terminende.Date)
@@ -419,7 +430,7 @@ namespace Termine.Termine
 				     
                      trmtmp = trmtmp.AddMonths((retval / _intervall) * _intervall);
                         
-				     if (trmtmp.Date<date.Date)
+				     if ((trmtmp.Year*12+trmtmp.Month)<(date.Year*12+date.Month))
 				     {
 				         	trmtmp = trmtmp.AddMonths(_intervall);
 				     }
@@ -477,6 +488,8 @@ namespace Termine.Termine
 					     }
 				     }
 					     if (trmtmp.Date > _termin.Terminende.Date) break;				    
+					     if (trmtmp.Date < date.Date || trmtmp.Date < _termin.Terminstart.Date)
+					         return GetFirstTerminIntern(trmtmp.AddDays(-(trmtmp.Day-1)).AddMonths(1));
 				         return trmtmp;
 				     }				        
 				     break;
