@@ -136,6 +136,10 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
                     _statusform.Status = exc.Message;
                 }
                 _statusform.HasEnded = true;
+            } catch (Exception ex) {
+                Log.Error("Fehler beim Verbindungtest", ex);
+                _statusform.Status = ex.Message;
+                _statusform.HasEnded = true;
             } finally {
                 if (outlookApp != null) {
                     outlookApp.Disconnect();
