@@ -81,7 +81,10 @@ namespace DeskConnect.SyncFormulare.UrlSync
             {
                 button_okay.Enabled = false;
             }
-            SetOkayButton();
+            try
+            { SetOkayButton(); }
+            catch (Exception)
+            { button_okay.Enabled = false; }
             EnableAutokategorie();
             EnablePastDays();
             ShowColor();
@@ -238,8 +241,7 @@ namespace DeskConnect.SyncFormulare.UrlSync
 
         /// <summary>
         /// Runs on a worker thread after the format choice: writes an empty file of that format
-        /// locally, then uploads it to the address. Only a WebException from the upload is turned
-        /// into status text.
+        /// locally, then uploads it to the address. Any failure is turned into status text.
         /// </summary>
         private void GenerateEmptyFiles()
         {
@@ -283,6 +285,10 @@ namespace DeskConnect.SyncFormulare.UrlSync
 
                 }            
             } 
+            catch (Exception ex)
+            {
+                this._statusform.Status = string.Format(Sprache.global_errormessage, ex.Message);
+            }
             finally
             {
                 // Set in finally so the status dialog sees the end even when writing fails.
