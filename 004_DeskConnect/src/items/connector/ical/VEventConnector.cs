@@ -378,6 +378,7 @@ namespace DeskConnect.items.connector.ical
             HashList<string, VCalendarContentLine> evententry = new HashList<string, VCalendarContentLine>();
             bool calendarcontainer = false;
             bool eventcontainer = false;
+            int nesteddepth = 0;
             string line = reader.ReadLine();
             while (line != null)
             {
@@ -434,8 +435,17 @@ namespace DeskConnect.items.connector.ical
                 else if (calendarcontainer) //gehöhrt zum Termin?
                 {
                     // Only properties inside both VCALENDAR and VEVENT are collected. Lines with
-                    // no parsed name are dropped.
-                    if (eventcontainer && tagcontent.Name != null)
+                    // no parsed name, and lines of components nested inside the VEVENT (such as
+                    // VALARM), are dropped.
+                    if (eventcontainer && tagcontent.Name == "BEGIN")
+                    {
+                        nesteddepth++;
+                    }
+                    else if (eventcontainer && tagcontent.Name == "END")
+                    {
+                        nesteddepth--;
+                    }
+                    else if (eventcontainer && tagcontent.Name != null && nesteddepth == 0)
                     {
                         VCalendarContentLine evententrytag = evententry[tagcontent.Name];
                         // A repeated property is appended to the first one with a comma. Example:
@@ -1652,7 +1662,7 @@ namespace DeskConnect.items.connector.ical
                 else remoteentry.EntryEnd = (currenttag.Value.Length == 8 ? currenttag.ParseDateTime(currenttag.Value, _mSynctimezonedeactivated).AddDays(_fullEndDaysDiff) : currenttag.ParseDateTime(currenttag.Value, _mSynctimezonedeactivated));
             }
             currenttag = evententry["SUMMARY"];
-            remoteentry.Name = currenttag.Value;
+            remoteentry.Name = (currenttag != null) ? currenttag.Value : "";
             return remoteentry;
         }
 
@@ -1706,7 +1716,7 @@ namespace DeskConnect.items.connector.ical
                             }
                             remoteentry.Count = count;
                             currenttag = evententry["SUMMARY"];
-                            remoteentry.Name = currenttag.Value;
+                            remoteentry.Name = (currenttag != null) ? currenttag.Value : "";
                             return remoteentry;
                         }
                     }
