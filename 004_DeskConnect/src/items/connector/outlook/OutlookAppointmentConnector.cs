@@ -250,14 +250,15 @@ namespace DeskConnect.items.connector.outlook {
                 // unreadable store does not end the search.
                 for (int j = 1; j <= folders.Count; j++) {
                     MAPIFolder folder = null;
+                    folderinfo = null;
                     try {
                         folder = folders.Item(j);
                         if (folder.DefaultItemType == OlItemType.olAppointmentItem) {
                             folderinfo = new CalendarFolderInfo { Name = folder.Name, StoreId = folder.StoreID, EntryId = folder.EntryID };
                             folderlist.Add(folderinfo);
                         }
-                        // Subfolders go under the most recent calendar found at this level. Until
-                        // one is found, they go into the current list.
+                        // Subfolders of a calendar go under it; those of any other folder go into
+                        // the current list.
                         if (folder.Folders != null && folder.Folders.Count > 0) {
                             if (folderinfo != null) {
                                 if (folderinfo.Subfolders == null) {
@@ -545,7 +546,12 @@ namespace DeskConnect.items.connector.outlook {
             }
             AppointmentItem appointment = null;
             if (nr != null) {
-                var obj = _mapiNs.GetItemFromID(nr.Id, _folder.StoreID);
+                object obj;
+                try {
+                    obj = _mapiNs.GetItemFromID(nr.Id, _folder.StoreID);
+                } catch (Exception) {
+                    obj = null;
+                }
                 if (obj is AppointmentItem) {
                     appointment = obj as AppointmentItem;
                 }
