@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using DeskConnect.Helper;
 using DeskConnect.items.connector.ical;
 using DeskTimer.net.items;
 using DeskTimer.net.items.desktimer.appointment;
+using DeskTimer.net.items.desktimer.todo;
 using Xunit;
 
 namespace DeskTimer.Tests.DeskConnect
@@ -173,6 +175,35 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Equal(-1, back.MonatSpecialWochennummer);
             Assert.Equal(Occurence.Weekday.Freitag, back.MonatSpecialWochentag);
             Assert.Equal(new DateTime(2031, 5, 30, 23, 0, 0), back.Termin.Terminende);
+        }
+
+        [Fact]
+        public void NestedAlarmsAreNoPropertiesAndASummaryMayBeMissing()
+        {
+            string alarm = "BEGIN:VALARM\nACTION:DISPLAY\nDESCRIPTION:Erinnerung\nTRIGGER:-PT15M\nEND:VALARM\n";
+            string path = Path.Combine(Path.GetTempPath(), "valarm-" + Guid.NewGuid().ToString("N") + ".ics");
+            File.WriteAllText(path, "BEGIN:VCALENDAR\nBEGIN:VEVENT\nUID:e1\nDTSTART:20300902T190000\nDTEND:20300902T210000\n" +
+                                    "SUMMARY:Zahnarzt\nDESCRIPTION:Bohren\n" + alarm + "END:VEVENT\nEND:VCALENDAR\n");
+            try
+            {
+                var appointments = new AppointmentContainer(new KategorieContainer());
+                new VEventConnector(null) { SyncTimeZoneDeactivated = true }.ReadTermineSecure(path, appointments);
+                Assert.Equal("Bohren", appointments.Termine.Single().Bemerkung);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            string todo = "BEGIN:VCALENDAR\nBEGIN:VTODO\nUID:t1\nDESCRIPTION:Reifen\n" + alarm + "END:VTODO\nEND:VCALENDAR\n";
+            var todos = new TodoContainer(new KategorieContainer());
+            new VTodoConnector().ReadAufgaben(new MemoryStream(Encoding.UTF8.GetBytes(todo)), todos);
+            Assert.Equal("Reifen", todos.Aufgaben.Single().Bemerkung);
+
+            var forSync = new VTodoConnector();
+            forSync.ReadAufgaben(new MemoryStream(Encoding.UTF8.GetBytes(todo)), null, true);
+            Assert.Equal("", forSync.GetEntry(0).Name);
+            Assert.Equal("", forSync.GetEntry("t1").Name);
         }
     }
 }

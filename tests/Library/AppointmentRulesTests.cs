@@ -138,6 +138,12 @@ namespace DeskTimer.Tests.Library
             Sun berlin = new Sun(52.52, 13.405, new DateTime(2024, 6, 21));
             Assert.InRange(berlin.Sunrise, new DateTime(2024, 6, 21, 2, 35, 0), new DateTime(2024, 6, 21, 2, 50, 0));
             Assert.InRange(berlin.Sunset, new DateTime(2024, 6, 21, 19, 25, 0), new DateTime(2024, 6, 21, 19, 40, 0));
+
+            // Far east the sunrise falls on the day before in UTC, far west the sunset on the day after.
+            Sun tokyo = new Sun(35.68, 139.69, new DateTime(2024, 6, 21));
+            Assert.InRange(tokyo.Sunrise.ToUniversalTime(), new DateTime(2024, 6, 20, 19, 15, 0), new DateTime(2024, 6, 20, 19, 40, 0));
+            Sun losAngeles = new Sun(34.05, -118.24, new DateTime(2024, 6, 21));
+            Assert.InRange(losAngeles.Sunset.ToUniversalTime(), new DateTime(2024, 6, 22, 2, 55, 0), new DateTime(2024, 6, 22, 3, 20, 0));
         }
 
         [Fact]
