@@ -233,8 +233,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                 // is kept from then on.
                 if (_wochentage == 0)
                 {
-                    DateTime terminstart = _termin.Terminstart;
-                    switch (terminstart.DayOfWeek)
+                    switch (_termin.Terminstart.DayOfWeek)
                     {
                         case DayOfWeek.Monday:
                             _wochentage = Weekday.Montag;
@@ -351,11 +350,11 @@ namespace DeskTimer.net.items.desktimer.appointment
                 if (_trmdeleted != null && !ignoreDeleted)
                 {
                     //Check for deleted days
-                    foreach (DateTime DateTime in _trmdeleted)
+                    foreach (DateTime deleted in _trmdeleted)
                     {
                         // Only the date is compared, so the time of a deleted entry does not
                         // matter.
-                        if (term.Date == DateTime.Date)
+                        if (term.Date == deleted.Date)
                         {
                             term = DateTime.MinValue;
                             dt = dt.AddDays(1);
@@ -417,7 +416,7 @@ namespace DeskTimer.net.items.desktimer.appointment
             }
         }
         /// <summary>
-        /// Fügt ein AppplicationDate hinzu
+        /// Fügt ein AppointmentDate hinzu
         /// </summary>
         /// <param name="applist">Hinzuzufügende Liste</param>
         public void AddMovedList(List<AppointmentDate> applist)
@@ -497,9 +496,9 @@ namespace DeskTimer.net.items.desktimer.appointment
 
                 }
                 //Suchen vom kompletten Datum (mit Zeit) aus ein gültigen Termin
-                DateTime findNextOccurence = termin.Originaldate;
+                DateTime originaldate = termin.Originaldate;
                 //Maximale Datum für den verschobenen Termin, hier dürfen keine weiteren Termine liegen
-                DateTime nextoriginaltime = FindNextOccurence(findNextOccurence.AddDays(1));
+                DateTime nextoriginaltime = FindNextOccurence(originaldate.AddDays(1));
                 if (nextoriginaltime.Equals(DateTime.MinValue))
                 {
                     nextoriginaltime = DateTime.MaxValue;
@@ -511,7 +510,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                     nexttermintime = DateTime.MaxValue;
                 }
                 //Wenn das der gleiche Tag ein vorhandener Termin ist, dann prüfen ob am gleichen Tag schon ein verschobener Termin drauf liegt, wenn ja dann die Meldung verhindern.
-                if (!nexttermintime.Date.Equals(findNextOccurence.Date))
+                if (!nexttermintime.Date.Equals(originaldate.Date))
                 {
                     //der Verschiebetermin liegt am Tag des nächsten Termins
                     if (nexttermintime.Date.Equals(nextoriginaltime.Date))
@@ -584,14 +583,14 @@ namespace DeskTimer.net.items.desktimer.appointment
                         {
                             // A one-off appointment that spans several days occurs on every day
                             // from start to end, each day at the start time.
-                            TimeSpan TimeSpan = date.Date - _termin.Terminstart.Date;
-                            if (TimeSpan.Days < 0)
+                            TimeSpan abstand = date.Date - _termin.Terminstart.Date;
+                            if (abstand.Days < 0)
                             {
                                 dates = _termin.Terminstart;
                             }
                             else
                             {
-                                dates = _termin.Terminstart.AddDays(TimeSpan.Days);
+                                dates = _termin.Terminstart.AddDays(abstand.Days);
                             }
                             if (dates.Date < date.Date)
                             {
@@ -635,8 +634,8 @@ namespace DeskTimer.net.items.desktimer.appointment
                     {
                         if (date.Date <= _termin.Terminende.Date)
                         {
-                            TimeSpan TimeSpan = date.Date - _termin.Terminstart.Date;
-                            if (TimeSpan.Days < 0)
+                            TimeSpan abstand = date.Date - _termin.Terminstart.Date;
+                            if (abstand.Days < 0)
                             {
                                 dates = _termin.Terminstart;
                             }
@@ -646,7 +645,7 @@ namespace DeskTimer.net.items.desktimer.appointment
                                 // then adds one interval if the result falls before the query
                                 // date. Example: interval 3 and 10 days elapsed gives day 9, then
                                 // day 12.
-                                dates = _termin.Terminstart.AddDays((TimeSpan.Days / _intervall) * _intervall);
+                                dates = _termin.Terminstart.AddDays((abstand.Days / _intervall) * _intervall);
                             }
                             if (dates.Date < date.Date)
                             {
@@ -666,14 +665,14 @@ namespace DeskTimer.net.items.desktimer.appointment
                         {
                             // The interval weeks are counted from the Monday of the start week.
                             int vormontag = ((int)_termin.Terminstart.DayOfWeek + 6) % 7;
-                            TimeSpan TimeSpan = date.Date - _termin.Terminstart.Date.AddDays(-vormontag);
-                            if (TimeSpan.Days < 0)
+                            TimeSpan abstand = date.Date - _termin.Terminstart.Date.AddDays(-vormontag);
+                            if (abstand.Days < 0)
                             {
                                 dates = _termin.Terminstart;
                             }
                             else
                             {
-                                dates = _termin.Terminstart.AddDays((TimeSpan.Days / (_intervall * 7)) * (_intervall * 7) - vormontag);
+                                dates = _termin.Terminstart.AddDays((abstand.Days / (_intervall * 7)) * (_intervall * 7) - vormontag);
                             }
                             // Moves back to the Monday of the week that was found. The two loops
                             // after this each walk seven days from Monday, so a given weekday is
@@ -993,8 +992,8 @@ namespace DeskTimer.net.items.desktimer.appointment
                     break;
                 case RepeatType.TerminTaeglich:
                     {
-                        TimeSpan TimeSpan = Termin.Terminende.Date - Termin.Terminstart.Date;
-                        count = TimeSpan.Days / Intervall;
+                        TimeSpan abstand = Termin.Terminende.Date - Termin.Terminstart.Date;
+                        count = abstand.Days / Intervall;
                     }
                     break;
                 case RepeatType.TerminWoechentlich:
@@ -1007,10 +1006,10 @@ namespace DeskTimer.net.items.desktimer.appointment
                         if ((_wochentage & Weekday.Freitag) != 0) wochegesamt++;
                         if ((_wochentage & Weekday.Samstag) != 0) wochegesamt++;
                         if ((_wochentage & Weekday.Sonntag) != 0) wochegesamt++;
-                        TimeSpan TimeSpan = Termin.Terminende.Date - Termin.Terminstart.Date;
+                        TimeSpan abstand = Termin.Terminende.Date - Termin.Terminstart.Date;
                         // An estimate: selected days per week times elapsed days divided by 7.
                         // Example: 3 days over 28 days with interval 1 gives 12.
-                        count = ((wochegesamt * TimeSpan.Days) / 7) / Intervall;
+                        count = ((wochegesamt * abstand.Days) / 7) / Intervall;
                     }
                     break;
                 case RepeatType.TerminMonatlich:
