@@ -8,7 +8,7 @@ namespace DeskTimer.net.helper.astrononmy {
 	/// can render a shaded moon image from those values.
 	/// </summary>
 	public class Moon {
-		private const double Mondphase = 29.530588853; // lenght of month
+		private const double SynodischerMonat = 29.530588853; // lenght of month
 		public MoonPhases Phase;
 
 		#region Interfaces
@@ -42,7 +42,7 @@ namespace DeskTimer.net.helper.astrononmy {
 
 			// Fraction of a synodic month since a reference day; subtracting the int part and
 			// adding one when negative keeps IP in [0, 1) for dates before that day too.
-			double IP = (jd - 2451550.1) / Mondphase;
+			double IP = (jd - 2451550.1) / SynodischerMonat;
 			IP -= (int) IP;
 			if(IP < 0) {
 				IP++;
@@ -85,7 +85,7 @@ namespace DeskTimer.net.helper.astrononmy {
 				case MoonPhases.Neumond:
 					// If MoonAge already exceeds the target age, the offset is negative and the
 					// date falls in the past.
-					return new DateTime(_year, _month, _day).AddDays(Mondphase - this.MoonAge);
+					return new DateTime(_year, _month, _day).AddDays(SynodischerMonat - this.MoonAge);
 				case MoonPhases.Vollmond:
 					return new DateTime(_year, _month, _day).AddDays(14.7652944265 - this.MoonAge);
 				case MoonPhases.ErstesViertel:
@@ -141,14 +141,14 @@ namespace DeskTimer.net.helper.astrononmy {
 		/// </summary>
 		private void CalcMoonAge() {
 			int t1=this.JulianDate();
-			_ip = (t1 + 4.867) / Mondphase;
+			_ip = (t1 + 4.867) / SynodischerMonat;
 			_ip -= Math.Floor(_ip);
 
 			if (_ip < 0.5) {
-				_ag = (_ip * Mondphase) + 14.7652944265;
+				_ag = (_ip * SynodischerMonat) + 14.7652944265;
 			}
 			else {
-				_ag = (_ip * Mondphase) - 14.7652944265;
+				_ag = (_ip * SynodischerMonat) - 14.7652944265;
 			}
 			_ag = Math.Floor(_ag) + 1;
 		}
@@ -237,8 +237,8 @@ namespace DeskTimer.net.helper.astrononmy {
 			double f = _ip; //Moonfase
 			var DUNKEL = new Pen(Color.FromArgb(255, 25, 25, 25));
 			var HELL = new Pen(Color.White);
-			int x = (int) width;
-			int y = (int) height;
+			int x = width;
+			int y = height;
 			int invert = 0;
 
 			double i = 0;

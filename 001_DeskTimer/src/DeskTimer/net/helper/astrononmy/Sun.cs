@@ -21,15 +21,12 @@ namespace DeskTimer.net.helper.astrononmy
 			double Longtitude = longtitude;
 			DateTime currentDate = DateTime.Now;
 
-			int dayoftheyear= month;
-			int daynumber = day;
-
 			//Rechenvorbereitungen
-			const double RECHENGENAUIGKEIT = 57.29577951308232;
+			const double GRAD_PRO_RADIANT = 57.29577951308232;
             Latitude = 0.017453292519943295 * Latitude;				//Breitengrad;
 			
 			//Tag im Jahr
-			int n = (int) (275*dayoftheyear/9 - 2*((dayoftheyear+9)/12) + daynumber - 30);
+			int n = 275*month/9 - 2*((month+9)/12) + day - 30;
 
 			//Sonnenanomalie
 			double M = 4.8771 + 0.0172 * (n+0.5-Longtitude/360);
@@ -38,7 +35,7 @@ namespace DeskTimer.net.helper.astrononmy
 			double C = 0.03342 * Math.Sin(M+1.345);
 
 			//Rektaszension
-			double RA = RECHENGENAUIGKEIT * (Math.Atan(Math.Tan(M+C)) - Math.Atan(0.9175 * Math.Tan(M+C)) - C);
+			double RA = GRAD_PRO_RADIANT * (Math.Atan(Math.Tan(M+C)) - Math.Atan(0.9175 * Math.Tan(M+C)) - C);
 
 			//Deklination
 			double SD = 0.3978 * Math.Sin(M+C);
@@ -53,7 +50,7 @@ namespace DeskTimer.net.helper.astrononmy
 			if(Math.Abs(Cos_Declination) <=1)
 			{
 				//Sonnenaufgang und -untergang berechnen
-				double T = RECHENGENAUIGKEIT*Math.Atan(Cos_Declination / Math.Sqrt(1-Cos_Declination*Cos_Declination));
+				double T = GRAD_PRO_RADIANT*Math.Atan(Cos_Declination / Math.Sqrt(1-Cos_Declination*Cos_Declination));
 				double SAufgangU = 6 - (Longtitude+RA+T)/15;
 				int hourOfSAufgangU = (int) SAufgangU;
 				int minuteOfSAufgangU = (int) ( (SAufgangU-hourOfSAufgangU) * 60);
