@@ -26,14 +26,11 @@ namespace DeskTimer.net.helper
 			switch (Art) 
 			{
 				case DiffType.Sekunden:
-					TimeSpan ssp = datumEnde-datumStart;
-					return ssp.TotalSeconds;
+					return (datumEnde-datumStart).TotalSeconds;
 				case DiffType.Tage:
-					TimeSpan dsp = datumEnde-datumStart;
-					return dsp.TotalDays;
+					return (datumEnde-datumStart).TotalDays;
 				case DiffType.Wochen:
-					TimeSpan wsp = datumEnde-datumStart;
-					return wsp.TotalDays/7;
+					return (datumEnde-datumStart).TotalDays/7;
 				case DiffType.Monate:
 					{
 						int nYear  = datumEnde.Year - datumStart.Year;
