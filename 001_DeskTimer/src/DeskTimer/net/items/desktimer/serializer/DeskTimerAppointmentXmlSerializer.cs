@@ -292,8 +292,7 @@ namespace DeskTimer.net.items.desktimer.serializer
 								string val = xmlreader.ReadString();
 								try
 								{
-									DateTime dtm = DateTime.Parse(val);
-									terminContainer.Netdate=dtm;
+									terminContainer.Netdate=DateTime.Parse(val);
 								}
 								catch(Exception e)
 								{
@@ -784,11 +783,11 @@ namespace DeskTimer.net.items.desktimer.serializer
 									}						
 								}
 								else if (xmlreader.Name=="arbeitsfrei")
-									trm.Status=4;
+									trm.Status=AppointmentDate.Arbeitsfrei;
 								else if (xmlreader.Name=="erledigt")
-									trm.Status=2;
+									trm.Status=AppointmentDate.Erledigt;
 								else if (xmlreader.Name=="nicht erledigt")
-									trm.Status=1;
+									trm.Status=AppointmentDate.NichtErledigt;
                                 else if (xmlreader.Name == "Ort")
                                     trm.Ort = xmlreader.ReadString();
                                 else if (xmlreader.Name == "Name")
@@ -956,11 +955,11 @@ namespace DeskTimer.net.items.desktimer.serializer
 									}						
 								}
 								else if (xmlreader.Name=="arbeitsfrei" && trmx!=null)
-									trmx.Status=4;
+									trmx.Status=AppointmentDate.Arbeitsfrei;
 								else if (xmlreader.Name=="erledigt" && trmx!=null)
-									trmx.Status=2;
+									trmx.Status=AppointmentDate.Erledigt;
 								else if (xmlreader.Name=="nicht erledigt" && trmx!=null)
-									trmx.Status=1;
+									trmx.Status=AppointmentDate.NichtErledigt;
 
 							}
 							else if (xmlreader.NodeType==XmlNodeType.EndElement)
@@ -1158,11 +1157,11 @@ namespace DeskTimer.net.items.desktimer.serializer
 #region termine
 			foreach (Appointment trm in termine)
 			{
-				switch ((int)trm.Occurence.Type)
+				switch (trm.Occurence.Type)
 				{
 					// Element order matters to the reader. Starttermin has to come before Uhrzeit
 					// and Alarm, because those add a time to the date already stored.
-					case 1:
+					case Occurence.RepeatType.TerminEinmalig:
 						// einmalig
                         
 						xmlwriter.WriteStartElement("einmalig");
@@ -1199,7 +1198,7 @@ namespace DeskTimer.net.items.desktimer.serializer
 						WriteErweitert(xmlwriter, trm);
 						xmlwriter.WriteEndElement();
 						break;
-                    case 7:
+                    case Occurence.RepeatType.TerminEinmaligListe:
                         // Terminliste   
 						xmlwriter.WriteStartElement("terminliste");
 						xmlwriter.WriteElementString("Beschreibung", trm.Name);
@@ -1255,13 +1254,13 @@ namespace DeskTimer.net.items.desktimer.serializer
 
 								switch (trmxx.Status)
 								{
-									case 4:
+									case AppointmentDate.Arbeitsfrei:
 										WriteEmptyElement(xmlwriter,"arbeitsfrei");
 										break; 
-									case 2:
+									case AppointmentDate.Erledigt:
 										WriteEmptyElement(xmlwriter,"erledigt");
 										break; 
-									case 1: 
+									case AppointmentDate.NichtErledigt: 
 										WriteEmptyElement(xmlwriter,"nicht erledigt");
 										break; 
 								}
@@ -1281,14 +1280,14 @@ namespace DeskTimer.net.items.desktimer.serializer
 						WriteErweitert(xmlwriter, trm);
 						xmlwriter.WriteEndElement();
 						break; 
-					case 5:
-					case 6:
-					case 3:
-					// Type 4 (special monthly weekday) shares the "monatlich" element with type 3.
+					case Occurence.RepeatType.TerminWoechentlich:
+					case Occurence.RepeatType.TerminTaeglich:
+					case Occurence.RepeatType.TerminMonatlich:
+					// TerminMonatlichSpecial shares the "monatlich" element with TerminMonatlich.
 					// The reader tells the two apart only by the Wochentag and Wochennummer
 					// elements.
-					case 4:
-					case 2:
+					case Occurence.RepeatType.TerminMonatlichSpecial:
+					case Occurence.RepeatType.TerminJaehrlich:
 						if (trm.Occurence.Type==Occurence.RepeatType.TerminJaehrlich)
 			                xmlwriter.WriteStartElement("jaehrlich");
                         else if (trm.Occurence.Type==Occurence.RepeatType.TerminWoechentlich)
@@ -1380,13 +1379,13 @@ namespace DeskTimer.net.items.desktimer.serializer
 
 								    switch (trmxx.Status)
 								    {
-									    case 4:
+									    case AppointmentDate.Arbeitsfrei:
 										    WriteEmptyElement(xmlwriter,"arbeitsfrei");
 										    break; 
-									    case 2:
+									    case AppointmentDate.Erledigt:
 										    WriteEmptyElement(xmlwriter,"erledigt");
 										    break; 
-									    case 1: 
+									    case AppointmentDate.NichtErledigt: 
 										    WriteEmptyElement(xmlwriter,"nicht erledigt");
 										    break; 
 								    }
