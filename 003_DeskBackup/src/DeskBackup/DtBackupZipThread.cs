@@ -36,11 +36,7 @@ namespace DeskBackup.DeskBackup
 		{
 			Log.Debug("testDeskTimerBackupArchiv");
 
-			String name = ArchivName;
-
-			var isbackupok = CheckBackupArchiv(name);
-
-			return isbackupok;
+			return CheckBackupArchiv(ArchivName);
 		}
 
 		/// <summary>
@@ -233,7 +229,6 @@ namespace DeskBackup.DeskBackup
 
 						// setzte aktuelles Datum als Erstellungsdatum
 						entry.DateTime = DateTime.Now;
-						var e = entry;
 
 						if (Status != null)
 						{
@@ -265,7 +260,7 @@ namespace DeskBackup.DeskBackup
 						{
 							// The entry is opened only once the file is open. If opening fails, the
 							// catch below logs it and the file is left out instead of packed empty.
-							s.PutNextEntry(e);
+							s.PutNextEntry(entry);
 							int sourceBytes;
 							do
 							{
