@@ -429,12 +429,12 @@ namespace DeskConnect.desktimerserversync
                             String var = s.Substring(0, ind);
                             if (var == "USER")
                             {
-                                String test = s.Substring(ind + 1);
-                                DTServerAppUser t = DTServerAppUser.ParseDeskTimerServerUserStrings(test);
+                                String userline = s.Substring(ind + 1);
+                                DTServerAppUser t = DTServerAppUser.ParseDeskTimerServerUserStrings(userline);
                                 t.ParentSync = m_data;
                                 t.SyncTypes.AppointmentSyncType = new SyncTypeData();
                                 user.AddLast(t);
-                                DTServerTodoUser t2 = DTServerTodoUser.ParseDeskTimerServerUserStrings(test);
+                                DTServerTodoUser t2 = DTServerTodoUser.ParseDeskTimerServerUserStrings(userline);
                                 t2.ParentSync = m_data;
                                 t2.SyncTypes.TodoSyncType = new SyncTypeData();
                                 user.AddLast(t2);

@@ -307,11 +307,11 @@ namespace DeskConnect.GoogleSync {
 			}
 		}
 
-		private TreeNode ShowTree(TreeNode parent, List<CalendarFolderInfo> m_calendarlist) {
+		private TreeNode ShowTree(TreeNode parent, List<CalendarFolderInfo> calendarlist) {
 		    TreeNode foundNode = null;
 			int imageIndex = ((m_outlookappointmentserializer != null) ? 0 : 1);
-			for (int i = 0; i < m_calendarlist.Count; i++) {
-				CalendarFolderInfo info = m_calendarlist[i];
+			for (int i = 0; i < calendarlist.Count; i++) {
+				CalendarFolderInfo info = calendarlist[i];
 				TreeNode node = null;
 				// Nodes are matched to list entries by position. Entries already shown keep their
 				// node and label, and only entries past the current node count get new nodes. This

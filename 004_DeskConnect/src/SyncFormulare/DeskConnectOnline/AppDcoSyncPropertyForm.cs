@@ -142,7 +142,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline {
                     String sid = result.Substring("id".Length);
 
                     _calendar.Clear();
-                    Boolean createKalender = false;
+                    Boolean kalenderExists = false;
                     Int32 pos = sid.IndexOf("\r\n");
                     if (pos != -1) {
                         sid = sid.Substring(0, pos);
@@ -153,19 +153,19 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline {
                             _calendar.Add(entry);
                             result = result.Substring(pos + 2);
                             if (entry == _testconnectKalendar) {
-                                createKalender = true;
+                                kalenderExists = true;
                             }
                         }
 
                         _calendar.Add(result);
                         if (result == _testconnectKalendar) {
-                            createKalender = true;
+                            kalenderExists = true;
                         }
                     }
 
                     Boolean noChange = false;
                     String extraStatus = null;
-                    if (createKalender) {
+                    if (kalenderExists) {
                         if (MessageBox.Show(Properties.Sprache.ClearOverwriteOnServer, Properties.Sprache.ClearOverwriteOnServer_title, MessageBoxButtons.YesNo) == DialogResult.No) {
                             noChange = true;
                             extraStatus = "Keine Änderungen vorgenommen, " + _calendar.Count + " Kalender verfügbar";

@@ -577,7 +577,7 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 			// --- Register sync source and type ---
 			try {
 				SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "DCO", syncentrydata, false, false);
-				SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, 1);
+				SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, (int)SyncEntryType.Todo);
 			} catch (Exception) {
 				button_okay.Enabled = false;
 			}
@@ -823,9 +823,9 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 			_testconnectKalendar = null;
 			// ---- Hilfsavformular
 			#region TestConnectionStatus
-			Thread ThreadSysToGoogle = new Thread(TestConnect) { Name = "DCOSyncTodo - testConnect" };
-			ThreadSysToGoogle.Start();
-			Properties.Settings.Default.ThreadManager.AddThread(ThreadSysToGoogle);
+			Thread testthread = new Thread(TestConnect) { Name = "DCOSyncTodo - testConnect" };
+			testthread.Start();
+			Properties.Settings.Default.ThreadManager.AddThread(testthread);
 			_statusform.ShowDialog();
 			#endregion
 			
@@ -851,9 +851,9 @@ namespace DeskConnect.SyncFormulare.DeskConnectOnline
 					//testverbindung mit erzeugung des neuen kalendars
 					_statusform = new TestConnectionStatus { Text = Properties.Sprache.global_readapp_title, HasEnded = false };
 					#region TestConnectionStatus
-					Thread ThreadSysToGoogle = new Thread(TestConnect) { Name = "DCOSyncTodo - Erzeuge " + _testconnectKalendar };
-					ThreadSysToGoogle.Start();
-					Properties.Settings.Default.ThreadManager.AddThread(ThreadSysToGoogle);
+					Thread testthread = new Thread(TestConnect) { Name = "DCOSyncTodo - Erzeuge " + _testconnectKalendar };
+					testthread.Start();
+					Properties.Settings.Default.ThreadManager.AddThread(testthread);
 					_statusform.ShowDialog();
 					#endregion
 					ShowCalendars();

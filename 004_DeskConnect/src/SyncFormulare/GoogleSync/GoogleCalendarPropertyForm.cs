@@ -43,10 +43,10 @@ namespace DeskConnect.SyncFormulare.GoogleSync {
 
 			// The test runs on its own thread while ShowDialog blocks this one; the status form
 			// must exist and HasEnded be false before the thread starts.
-			System.Threading.Thread uploadthread = new System.Threading.Thread(TestConnect);
-			uploadthread.Name = "Google - testConnect";
-			uploadthread.Start();
-			Settings.Default.ThreadManager.AddThread(uploadthread);
+			System.Threading.Thread testthread = new System.Threading.Thread(TestConnect);
+			testthread.Name = "Google - testConnect";
+			testthread.Start();
+			Settings.Default.ThreadManager.AddThread(testthread);
 			_statusform.ShowDialog();
 		}
 

@@ -50,7 +50,7 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
             SyncEntrySettingsTransfer.InitializeCategoryFilter(
                 comboBox_categoriefilter,
                 syncentrydata,
-                1);
+                (int)SyncEntryType.Todo);
 
             // init enabling buttons
             SetOkayButton();
@@ -130,16 +130,16 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
                 _statusform.Status = Sprache.outlooksync_t2;
                 try {
                     KategorieContainer kategorieContainer = new KategorieContainer();
-                    TodoContainer appointments = new TodoContainer(kategorieContainer);
+                    TodoContainer todos = new TodoContainer(kategorieContainer);
                     SyncFilter filter = new SyncFilter();
                     SyncFilterSettingsTransfer.TransferFromSettings(filter);
                     outlookconnect.SyncFilter = filter;
-                    outlookconnect.ReadAufgaben("default", appointments, kategorieContainer);
+                    outlookconnect.ReadAufgaben("default", todos, kategorieContainer);
                     _statusform.Status = string.Format(
                         usedefault
                             ? Sprache.global_readtodooutlooksp
                             : Sprache.global_readtodo,
-                        appointments.Count);
+                        todos.Count);
                 }
                 catch (Exception ex) {
                     _statusform.Status = ex.Message;
@@ -166,12 +166,12 @@ namespace DeskConnect.SyncFormulare.OutlookSync {
             // The key joins folder id, store id and sync source id with "|", e.g. "F1|S1|2". It is
             // built from Settings.Default before anything is saved here, so the history check can
             // compare it with the entry's stored key.
-            string oldkey = Settings.Default.syncentry_folderid + "|" +
+            string syncHistoryKey = Settings.Default.syncentry_folderid + "|" +
                             Settings.Default.syncentry_storeid + "|" +
                             SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
 
             // Test auf Historie
-            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, oldkey)) {
+            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, syncHistoryKey)) {
                 SyncEntrySettingsTransfer.SaveSyncType(comboBox_syncrichtung);
                 SyncEntrySettingsTransfer.SaveSyncSource(comboBox_syncsource, _syncentrydata);
                 SyncEntrySettingsTransfer.SaveSyncCategory(comboBox_categoriefilter);

@@ -74,14 +74,13 @@ namespace DeskConnect.SyncFormulare.OutlookSync
 				{
 				    // An empty ProfileName selects the default profile, and null is passed
 				    // otherwise.
-				    OutlookAppointmentConnector foo = new OutlookAppointmentConnector(Sprache.ResourceManager)
+				    remoteOutlookAppointmentConnector = new OutlookAppointmentConnector(Sprache.ResourceManager)
 				                                          {
 				                                              Folder = _data.CalendarFolderInfo,
 				                                              SyncFilter = _data.SyncFilter,
 				                                              ProfileName = _data.UseDefaultProfile ? "" : null,
 				                                              DisableSecurityCheck = _data.DisableSecurityCheck
 				                                          };
-				    remoteOutlookAppointmentConnector = foo;
 				    Data.SyncContainer.DesktimerRemoteConnector = localAppointmentConnector;
 					Data.SyncContainer.RemoteConnector = remoteOutlookAppointmentConnector;
 

@@ -68,13 +68,13 @@ namespace DeskConnect.SyncFormulare.UrlSync
             {
                 // A null address is skipped before new Uri, which would throw on null. When the
                 // stored address is writable, false is passed to InitializeSyncType.
-                bool allowwtitemodes = true;
+                bool readOnlySource = true;
                 if (global::DeskConnect.Properties.Settings.Default.syncentry_curl != null &&
                     UrlFileTransferHelper.IsWritable(new Uri(global::DeskConnect.Properties.Settings.Default.syncentry_curl)))
                 {
-                    allowwtitemodes = false;
+                    readOnlySource = false;
                 }
-                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", syncentrydata, allowwtitemodes, false);
+                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", syncentrydata, readOnlySource, false);
                 SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata);
             } 
             catch (Exception)
@@ -324,9 +324,9 @@ namespace DeskConnect.SyncFormulare.UrlSync
         {
             // The key joins the address and the source id with "|": address "a" and id "7" give
             // "a|7". A change to either part changes the key.
-            String newSourceID = this.textBox_icalurl.Text + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(this.comboBox_syncsource, _syncentrydata);
+            String syncHistoryKey = this.textBox_icalurl.Text + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(this.comboBox_syncsource, _syncentrydata);
 
-            bool isIDValid = SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(this._syncentrydata, newSourceID);
+            bool isIDValid = SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(this._syncentrydata, syncHistoryKey);
             if (isIDValid)
             {
                 SyncEntrySettingsTransfer.SaveSyncType(this.comboBox_syncrichtung);
@@ -367,12 +367,12 @@ namespace DeskConnect.SyncFormulare.UrlSync
                     else
                     {
                         SetOkayButton();
-                        bool allowwritemodes = true;
+                        bool readOnlySource = true;
                         if (UrlFileTransferHelper.IsWritable(icalurl))
                         { 
-                            allowwritemodes = false;
+                            readOnlySource = false;
                         }
-                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, allowwritemodes, false);
+                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, readOnlySource, false);
                     }
                 }
                 else
@@ -478,13 +478,13 @@ namespace DeskConnect.SyncFormulare.UrlSync
         {
             try
             {
-                bool allowwritemodes = true;
+                bool readOnlySource = true;
                 if (global::DeskConnect.Properties.Settings.Default.syncentry_curl != null &&
                     UrlFileTransferHelper.IsWritable(new Uri(global::DeskConnect.Properties.Settings.Default.syncentry_curl)))
                 {
-                    allowwritemodes = false;
+                    readOnlySource = false;
                 }
-                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, allowwritemodes, false);
+                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, readOnlySource, false);
             }
             catch (Exception)
             {
@@ -500,8 +500,8 @@ namespace DeskConnect.SyncFormulare.UrlSync
         {
             string topic;
 
-            int macro = this.tabControl1.SelectedIndex;
-            switch (macro)
+            int tabindex = this.tabControl1.SelectedIndex;
+            switch (tabindex)
             {
                 case 0:
                     topic = "verbindung3.htm";

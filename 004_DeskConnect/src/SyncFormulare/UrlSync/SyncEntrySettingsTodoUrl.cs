@@ -172,11 +172,8 @@ namespace DeskConnect.SyncFormulare.UrlSync
                 // categories against the same set.
                 var lc = new KategorieContainer();
 
-                DeskTimerTodoXmlConnector localconn;
-
-                var dsl = new DeskTimerTodoXmlConnector(lc);
-                dsl.SyncFilter = Data.SyncFilter;
-                localconn = dsl;
+                DeskTimerTodoXmlConnector localconn = new DeskTimerTodoXmlConnector(lc);
+                localconn.SyncFilter = Data.SyncFilter;
 
                 // Local einlesen + filtern
                 if (File.Exists(localpath))
@@ -191,9 +188,8 @@ namespace DeskConnect.SyncFormulare.UrlSync
                 if (remotetemppathtype == "dtxml")
                 {
                     //remote filtern                    
-                    var dsr = new DeskTimerTodoXmlConnector(lc);
-                    dsr.SyncFilter = Data.SyncFilter;
-                    DeskTimerTodoXmlConnector remoteconn = dsr;
+                    DeskTimerTodoXmlConnector remoteconn = new DeskTimerTodoXmlConnector(lc);
+                    remoteconn.SyncFilter = Data.SyncFilter;
                     var localremotetempdatastream = new FileStream(localtemppath, FileMode.Open);
                     remoteconn.ReadAufgaben(localremotetempdatastream);
                     localremotetempdatastream.Close();
@@ -225,9 +221,8 @@ namespace DeskConnect.SyncFormulare.UrlSync
                 }
                 else if (remotetemppathtype == "ical")
                 {                    
-                    var icalremote = new VTodoConnector();
-                    icalremote.SyncFilter = Data.SyncFilter;
-                    VTodoConnector remoteconn = icalremote;
+                    VTodoConnector remoteconn = new VTodoConnector();
+                    remoteconn.SyncFilter = Data.SyncFilter;
 
                     var localremotetempdatastream = new FileStream(localtemppath, FileMode.Open);
                     remoteconn.ReadAufgaben(localremotetempdatastream, (TodoContainer)null, true);

@@ -59,14 +59,14 @@ namespace DeskConnect.SyncFormulare.UrlSync
             {
                 // Stays true when no URL is stored or the URL is not writable. A malformed stored
                 // URL throws and disables OK through the catch.
-                bool writeOnlySource = true;
+                bool readOnlySource = true;
                 if (Settings.Default.syncentry_curl != null &&
                     UrlFileTransferHelper.IsWritable(new Uri(Settings.Default.syncentry_curl)))
-                { writeOnlySource = false; }
+                { readOnlySource = false; }
 
-                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", syncentrydata, writeOnlySource, false);
+                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", syncentrydata, readOnlySource, false);
 
-                SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, 1);
+                SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, (int)SyncEntryType.Todo);
             }
             catch (Exception)
             { button_okay.Enabled = false; }
@@ -338,11 +338,11 @@ namespace DeskConnect.SyncFormulare.UrlSync
                     {
                         SetOkayButton();
 
-                        bool writeOnlySource = true;
+                        bool readOnlySource = true;
                         if (UrlFileTransferHelper.IsWritable(tmpUri))
-                        { writeOnlySource = false; }
+                        { readOnlySource = false; }
 
-                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, writeOnlySource, false);
+                        SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, readOnlySource, false);
                     }
                 }
                 else
@@ -369,14 +369,14 @@ namespace DeskConnect.SyncFormulare.UrlSync
         {
             try
             {
-                bool writeOnlySource = true;
+                bool readOnlySource = true;
                 // The sync type choices are rebuilt from the stored URL whenever the source
                 // changes, with the same writable rule as in the constructor.
                 if (Settings.Default.syncentry_curl != null &&
                     UrlFileTransferHelper.IsWritable(new Uri(Settings.Default.syncentry_curl)))
-                { writeOnlySource = false; }
+                { readOnlySource = false; }
 
-                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, writeOnlySource, false);
+                SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "Url", _syncentrydata, readOnlySource, false);
             }
             catch (Exception)
             { button_okay.Enabled = false; }

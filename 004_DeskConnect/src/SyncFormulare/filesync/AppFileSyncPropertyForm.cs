@@ -33,8 +33,8 @@ namespace DeskConnect.SyncFormulare.filesync
 		{
 		    _syncentrydata = syncentrydata;
             InitializeComponent();
-            var temData = LanguageProperties.GetInstance();
-            temData.localizeForm(this, "filesync");
+            var langprops = LanguageProperties.GetInstance();
+            langprops.localizeForm(this, "filesync");
             PropertyFormHelper.AddTimerPage(tabControl1);
 
 			PropertyFormHelper.initInfoTooltips(this, tabControl1, DeskConnect.Properties.Sprache.ResourceManager, toolTip1);
@@ -59,7 +59,7 @@ namespace DeskConnect.SyncFormulare.filesync
 			string dateiname = textBox_filepath.Text;
 			if (!System.IO.File.Exists(dateiname))
 			{
-				LanguageProperties temData = LanguageProperties.GetInstance();
+				LanguageProperties langprops = LanguageProperties.GetInstance();
 				ChooseFormat cf = new ChooseFormat(SyncEntryType.File,dateiname);
 				cf.ShowDialog(this);
 				try {
@@ -74,7 +74,7 @@ namespace DeskConnect.SyncFormulare.filesync
 						serv.WriteTermineSecure(dateiname, null);
 					}else return false;
 				}catch (Exception ex){
-					MessageBox.Show(string.Format(temData.GetString("global_errormessage"), ex.Message), temData.GetString("global_error_title"));
+					MessageBox.Show(string.Format(langprops.GetString("global_errormessage"), ex.Message), langprops.GetString("global_error_title"));
 					return false;
 				}
 			}
@@ -138,8 +138,8 @@ namespace DeskConnect.SyncFormulare.filesync
 		{
             // The key combines the file path and the sync source id, e.g. "C:\x.ics|3". Changing
             // either counts as a key change.
-            var tempFile = textBox_filepath.Text + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
-            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, tempFile))
+            var syncHistoryKey = textBox_filepath.Text + "|" + SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, _syncentrydata);
+            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(_syncentrydata, syncHistoryKey))
             {
                 SyncEntrySettingsTransfer.SaveSyncType(comboBox_syncrichtung);
                 SyncEntrySettingsTransfer.SaveSyncSource(comboBox_syncsource, _syncentrydata);
@@ -161,12 +161,11 @@ namespace DeskConnect.SyncFormulare.filesync
 		/// <param name="e"></param>
 		private void ButtonConnectionDataClick(object sender, EventArgs e)
 		{
-			LanguageProperties temData = LanguageProperties.GetInstance();
-			var filterPath = Properties.Sprache.FileFilter_TerminDateien;
+			LanguageProperties langprops = LanguageProperties.GetInstance();
 
 			openFileDialog.FileName = textBox_filepath.Text;
-			openFileDialog.Title = temData.GetString("opentermindialogtitle", "global");
-			openFileDialog.Filter = filterPath;
+			openFileDialog.Title = langprops.GetString("opentermindialogtitle", "global");
+			openFileDialog.Filter = Properties.Sprache.FileFilter_TerminDateien;
 			// Allows naming a file that does not exist yet. It is created later by CheckFilePath,
 			// on leaving the text box or on test.
 			openFileDialog.CheckFileExists = false;
@@ -185,8 +184,8 @@ namespace DeskConnect.SyncFormulare.filesync
 		/// <param name="e"></param>
 		private void TextBoxFilepathLeave(object sender, EventArgs e)
 		{
-			string temId = textBox_filepath.Text;
-			if (temId.Length != 0)
+			string filepath = textBox_filepath.Text;
+			if (filepath.Length != 0)
 			{
 				// The return value is not needed. SetOkayButton checks the file again afterwards,
 				// so it must run after CheckFilePath to see a newly created file.
@@ -280,9 +279,9 @@ namespace DeskConnect.SyncFormulare.filesync
 			if (import_export)
 			{
 				// Buttons setzen
-				bool ausgewaehlt = listView_switchkategorien.SelectedItems.Count == 0;
-				this.button_clear.Enabled = !ausgewaehlt;
-				this.button_edit.Enabled = !ausgewaehlt;
+				bool nichtsAusgewaehlt = listView_switchkategorien.SelectedItems.Count == 0;
+				this.button_clear.Enabled = !nichtsAusgewaehlt;
+				this.button_edit.Enabled = !nichtsAusgewaehlt;
 				this.button_add.Enabled = true;
 			}
 			else // Button deaktivieren
@@ -446,11 +445,9 @@ namespace DeskConnect.SyncFormulare.filesync
 		    {
 		        foreach (DeskConnect.synchronize.KategorieReplaceCondition krc in Properties.Settings.Default.KategorieReplaceConditionList)
 		        {
-		            ListViewItem lvi;
-		            ListViewItem lvi2 = new ListViewItem();
+		            ListViewItem lvi = new ListViewItem();
 		            // An empty name is shown as the "all entries" text.
-		            lvi2.Text = string.IsNullOrEmpty(krc.Name) ? DeskConnect.Properties.Sprache.List_allEntries : krc.Name;
-		            lvi = lvi2;
+		            lvi.Text = string.IsNullOrEmpty(krc.Name) ? DeskConnect.Properties.Sprache.List_allEntries : krc.Name;
 
 		            // An empty value is shown as "{Kategorie löschen}".
 		            lvi.SubItems.Add(string.IsNullOrEmpty(krc.Value) ? "{Kategorie löschen}" : krc.Value);

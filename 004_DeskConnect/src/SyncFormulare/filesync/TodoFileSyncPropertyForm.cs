@@ -58,7 +58,7 @@ namespace DeskConnect.SyncFormulare.filesync
             SyncEntrySettingsTransfer.InitializeSyncType(comboBox_syncrichtung, comboBox_syncsource, "FileTodo", syncentrydata, false, false);
 
             // Filterkategorie
-            SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, 1);
+            SyncEntrySettingsTransfer.InitializeCategoryFilter(comboBox_categoriefilter, syncentrydata, (int)SyncEntryType.Todo);
 
             // Runs after the bindings have filled the boxes, so OK starts disabled for an empty or
             // missing path or an empty name.
@@ -155,12 +155,12 @@ namespace DeskConnect.SyncFormulare.filesync
         {
             // The sync history key is the file path, a bar, then the source id, e.g.
             // "C:\tasks.xml|" followed by the id. Changing either part changes the key.
-            string syncid = textBox_filepath.Text + "|" +
+            string syncHistoryKey = textBox_filepath.Text + "|" +
                 SyncEntrySettingsTransfer.GetSyncSourceId(comboBox_syncsource, Syncentrydata);
 
             // Direction, source and category filter are only saved when the key change is
             // accepted. Fields bound to Settings.Default are already written as the user types.
-            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(Syncentrydata, syncid))
+            if (SyncEntrySettingsTransfer.QueryIfSyncHistoryKeyChanged(Syncentrydata, syncHistoryKey))
             {
                 // Synctype
                 SyncEntrySettingsTransfer.SaveSyncType(comboBox_syncrichtung);
