@@ -315,18 +315,18 @@ namespace DeskConnect.items.connector.desktimer
                 return false;
             }
 
-            Appointment apppointment = nr.SourceData as Appointment;
-            if (apppointment == null)
+            Appointment appointment = nr.SourceData as Appointment;
+            if (appointment == null)
             {
-                apppointment = _appointmentContainer.GetTermin(nr.Id);
-                if (apppointment == null)
+                appointment = _appointmentContainer.GetTermin(nr.Id);
+                if (appointment == null)
                 {
                     throw new Exception("Termin mit id " + nr.Id + " nicht gefunden");
                 }
             }
-            dtentry.Create(apppointment);
+            dtentry.Create(appointment);
             // Keeps the target entry's change stamp in line with the copied appointment.
-            dtsyncentry.Changed = apppointment.Geaendert;
+            dtsyncentry.Changed = appointment.Geaendert;
             return true;
         }
 
@@ -340,25 +340,25 @@ namespace DeskConnect.items.connector.desktimer
         {
             Appointment evententry = dtsyncentry.SourceData as Appointment;
 
-            Appointment evenentry = null;
+            Appointment remote = null;
             if (nr != null)
             {
-                evenentry = nr.SourceData as Appointment;
+                remote = nr.SourceData as Appointment;
             }
 
-            if (evenentry == null)
+            if (remote == null)
             {
-                evenentry = new Appointment();
-                nr = new AppointmentISyncEntry(evenentry);
+                remote = new Appointment();
+                nr = new AppointmentISyncEntry(remote);
                 // Conversion runs before AddTermin, so the container receives an already filled
                 // appointment.
                 ConvertToDeskTimer(dtsyncentry, nr);
-                _appointmentContainer.AddTermin(evenentry, false);
+                _appointmentContainer.AddTermin(remote, false);
             }
             else
             {
-                evenentry.Create(evententry);
-                nr.Changed = evenentry.Geaendert;
+                remote.Create(evententry);
+                nr.Changed = remote.Geaendert;
             }
             var result = new List<ISyncEntry>();
             result.Add(nr);
@@ -475,12 +475,12 @@ namespace DeskConnect.items.connector.desktimer
                     // and then compared case-sensitively. "a,,b" yields an empty item, which
                     // matches a blank category.
                     String[] categories = SyncFilter.Categories.Split(new char[] { ',' });
-                    var appensurvey = evententry.Kategorien;
+                    var kategorien = evententry.Kategorien;
                     bool found = false;
                     for (int i = 0; i < categories.Length && !found; i++)
                     {
                         string cat1 = categories[i].Trim();
-                        var enumer = appensurvey.GetEnumerator();
+                        var enumer = kategorien.GetEnumerator();
                         while (enumer.MoveNext())
                         {
                             string cat2 = enumer.Current;
@@ -575,12 +575,12 @@ namespace DeskConnect.items.connector.desktimer
             if (SyncModifier != null && appentry.Kategorien.Count > 0 && !string.IsNullOrEmpty(SyncModifier.Zaehlung))
             {
                 String[] categories = SyncModifier.Zaehlung.Split(new char[] { ',' });
-                var appensurvey = appentry.Kategorien;
+                var kategorien = appentry.Kategorien;
                 bool found = false;
                 for (int i = 0; i < categories.Length && !found; i++)
                 {
                     string cat1 = categories[i].Trim();
-                    var enumer = appensurvey.GetEnumerator();
+                    var enumer = kategorien.GetEnumerator();
                     while (enumer.MoveNext())
                     {
                         string cat2 = enumer.Current;

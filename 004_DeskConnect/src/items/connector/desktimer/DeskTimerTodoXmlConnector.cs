@@ -15,7 +15,7 @@ namespace DeskConnect.items.connector.desktimer
     {
         // Konverter zum Lesen und Schreiben der Daten im XML-Hauptformat
         private readonly TodoContainer _todoContainer;
-        private readonly DeskTimerTodoXmlSerializer _deskTimerTimerTodoXmlSerializer;
+        private readonly DeskTimerTodoXmlSerializer _deskTimerTodoXmlSerializer;
         
         public String FilterComment { get; private set; }
         public SyncFilter SyncFilter { get; set; }
@@ -27,7 +27,7 @@ namespace DeskConnect.items.connector.desktimer
         // The appointment members of IConnector: this connector holds todos only.
         DeskTimer.net.items.desktimer.appointment.AppointmentContainer IConnector.AppointmentContainer { get { throw new NotSupportedException(); } }
         bool IConnector.ReadTermineSecure(string dateiname) { throw new NotSupportedException(); }
-        public DeskTimerTodoXmlSerializer DeskTimerTodoXmlSerializer { get { return _deskTimerTimerTodoXmlSerializer; } }
+        public DeskTimerTodoXmlSerializer DeskTimerTodoXmlSerializer { get { return _deskTimerTodoXmlSerializer; } }
 
 
 
@@ -42,7 +42,7 @@ namespace DeskConnect.items.connector.desktimer
         public DeskTimerTodoXmlConnector(KategorieContainer kategorieContainer)
         {
             _todoContainer = new TodoContainer(kategorieContainer);
-            _deskTimerTimerTodoXmlSerializer = new DeskTimerTodoXmlSerializer(_writeencoding);
+            _deskTimerTodoXmlSerializer = new DeskTimerTodoXmlSerializer(_writeencoding);
         }
 
         /// <summary>
@@ -51,12 +51,12 @@ namespace DeskConnect.items.connector.desktimer
         /// <param name="inputstream">der InputStream, aus dem gelesen werden soll</param>
         public bool ReadAufgaben(Stream inputstream)
         {
-            return _deskTimerTimerTodoXmlSerializer.ReadAufgaben(inputstream, _todoContainer);
+            return _deskTimerTodoXmlSerializer.ReadAufgaben(inputstream, _todoContainer);
         }
 
         public bool ReadAufgabenSecure(string dateiname)
         {
-            var readerror = _deskTimerTimerTodoXmlSerializer.ReadAufgabenSecure(dateiname, _todoContainer);
+            var readerror = _deskTimerTodoXmlSerializer.ReadAufgabenSecure(dateiname, _todoContainer);
 
             if (readerror != null)
             {
@@ -69,7 +69,7 @@ namespace DeskConnect.items.connector.desktimer
 
         public void WriteAufgabenSecure(string trmpath)
         {
-            _deskTimerTimerTodoXmlSerializer.WriteAufgabenSecure(trmpath, _todoContainer );
+            _deskTimerTodoXmlSerializer.WriteAufgabenSecure(trmpath, _todoContainer );
         }
 
         public void WriteAufgabenSecure(string trmpath, LinkedList<SyncStatistikEntry> idlist )
@@ -101,7 +101,7 @@ namespace DeskConnect.items.connector.desktimer
         public bool WriteAufgaben(Stream outputstream)
         {
 
-            return _deskTimerTimerTodoXmlSerializer.WriteAufgaben(outputstream, _todoContainer);
+            return _deskTimerTodoXmlSerializer.WriteAufgaben(outputstream, _todoContainer);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace DeskConnect.items.connector.desktimer
             // Only the listed tasks are written, in container order rather than list order. For
             // example, 3 tasks and an idlist matching 2 of their ids write 2 tasks. A null idlist
             // writes every task.
-            List<Todo> selectediddate = new List<Todo>();
+            List<Todo> selectedtodos = new List<Todo>();
 
             foreach (var aufgabe in _todoContainer.Aufgaben)
             {
@@ -129,13 +129,13 @@ namespace DeskConnect.items.connector.desktimer
                     found = true;
                 else
                 {
-                    foreach (var outlookid in idlist)
+                    foreach (var identry in idlist)
                     {
                         // Null entries in the id list are skipped.
-                        if (outlookid == null)
+                        if (identry == null)
                             continue;
 
-                        if (aufgabe.Id.Equals(outlookid.ID))
+                        if (aufgabe.Id.Equals(identry.ID))
                         {
                             found = true;
                             break;
@@ -144,10 +144,10 @@ namespace DeskConnect.items.connector.desktimer
                 }
 
                 if (found)
-                    selectediddate.Add(aufgabe);
+                    selectedtodos.Add(aufgabe);
             }
 
-            return _deskTimerTimerTodoXmlSerializer.WriteAufgaben(outputstream, selectediddate);
+            return _deskTimerTodoXmlSerializer.WriteAufgaben(outputstream, selectedtodos);
         }
 
 

@@ -329,8 +329,8 @@ namespace DeskConnect.items.connector.ical
                         return false;
             }
 
-            Stream outputstream = null;
-            while (outputstream == null)
+            Stream inputstream = null;
+            while (inputstream == null)
             {
                 // There are six attempts, 1 second apart, then an exception. The outer loop never
                 // runs twice, because failure throws and success ends it.
@@ -339,7 +339,7 @@ namespace DeskConnect.items.connector.ical
                 {
                     try
                     {
-                        outputstream = new FileStream(dateiname, FileMode.Open);
+                        inputstream = new FileStream(dateiname, FileMode.Open);
                         triecount = 0;
                     }
                     catch (Exception)
@@ -348,7 +348,7 @@ namespace DeskConnect.items.connector.ical
                         Thread.Sleep(1000);
                     }
                 }
-                if (outputstream == null)
+                if (inputstream == null)
                 {
                     throw new Exception("Datei " + dateiname + " konnte nicht gelesen werden. Synchronisierung wird zurückgestellt");
                 }
@@ -356,11 +356,11 @@ namespace DeskConnect.items.connector.ical
 
             try
             {
-                return ReadTermine(outputstream, terminContainer, readforsync);
+                return ReadTermine(inputstream, terminContainer, readforsync);
             }
             finally
             {
-                outputstream.Close();
+                inputstream.Close();
             }
         }
 
@@ -1790,9 +1790,9 @@ namespace DeskConnect.items.connector.ical
                 if (tag != null) nr.Changed = tag.ParseDateTime(tag.Value, _mSynctimezonedeactivated);
             }
 
-            List<ISyncEntry> aftertaskreplacelist = new List<ISyncEntry>();
-            aftertaskreplacelist.Add(nr);
-            return aftertaskreplacelist;
+            List<ISyncEntry> result = new List<ISyncEntry>();
+            result.Add(nr);
+            return result;
         }
 
         public bool RemoveEntryById(string id)
@@ -1892,8 +1892,8 @@ namespace DeskConnect.items.connector.ical
                 }
                 if (dtentry.Occurence.Type == Occurence.RepeatType.TerminMonatlichSpecial)
                 {
-                    if (dtentry.Occurence.Wochentage == (Occurence.Weekday.Montag | Occurence.Weekday.Dienstag | Occurence.Weekday.Mittwoch | Occurence.Weekday.Donnerstag | Occurence.Weekday.Freitag) ||
-                        dtentry.Occurence.Wochentage == (Occurence.Weekday.Samstag | Occurence.Weekday.Sonntag))
+                    if (dtentry.Occurence.Wochentage == Occurence.Weekday.Arbeitstag ||
+                        dtentry.Occurence.Wochentage == Occurence.Weekday.Wochenende)
                         throw new SyncNotSupported("Monatliche Termine mit Arbeitstag oder Wochenende werden nicht unterstüzt");
                 }
                 return true;

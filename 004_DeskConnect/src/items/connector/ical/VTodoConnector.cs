@@ -188,17 +188,17 @@ namespace DeskConnect.items.connector.ical {
                 _icsaufgaben = new LinkedList<Hashtable>();
             }
 
-            StreamReader sw = new StreamReader(inputstream, Encoding.UTF8);
+            StreamReader reader = new StreamReader(inputstream, Encoding.UTF8);
             Hashtable aufgcont = new Hashtable();
             bool readingvcalendar = false;
             bool readingvtodo = false;
             int nesteddepth = 0;
 
             //es sollen die Zeilen gelesen werden, die mit einem Blank beginnen sofort an die vorangegangene Zeile angehängt werden.
-            string nextLine = sw.ReadLine();
+            string nextLine = reader.ReadLine();
             while(nextLine != null) {
                 string currentLineBuf = nextLine;
-                nextLine = sw.ReadLine(); 
+                nextLine = reader.ReadLine(); 
                 
                 // Folded iCalendar lines: each following line that starts with one space is joined
                 // to the current one with that space removed, so "DESCRIPTION:ab" followed by "
@@ -208,7 +208,7 @@ namespace DeskConnect.items.connector.ical {
                 while((String.IsNullOrEmpty(nextLine)==false) && nextLine[0]==' ') {
 
                     currentLineBuf = currentLineBuf + nextLine.Substring(1);
-                    nextLine = sw.ReadLine();
+                    nextLine = reader.ReadLine();
                 }
 
                 VCalendarContentLine line = new VCalendarContentLine();
@@ -274,7 +274,7 @@ namespace DeskConnect.items.connector.ical {
             }
 
             // Closing the reader also closes inputstream.
-            sw.Close();
+            reader.Close();
             return true;
         }
 
@@ -946,22 +946,22 @@ namespace DeskConnect.items.connector.ical {
                 ConvertToIcal(todoentry, dtaufg);
                 _icsaufgaben.AddLast(todoentry);
 
-                VCalendarContentLine uidcline = (VCalendarContentLine)todoentry["UID"]; ;
+                VCalendarContentLine cline = (VCalendarContentLine)todoentry["UID"]; ;
 
-                if (uidcline == null)
+                if (cline == null)
                 {
                     throw new Exception("VCAl in UID kann nicht sychronisiert werden");
                 }
 
-                entr.Id = uidcline.Value;
-                uidcline = (VCalendarContentLine)todoentry["LAST-MODIFIED"];
-                entr.Changed = uidcline != null ? uidcline.ParseDateTime(uidcline.Value, _synctimezonedeactivated) : DateTime.Now;
+                entr.Id = cline.Value;
+                cline = (VCalendarContentLine)todoentry["LAST-MODIFIED"];
+                entr.Changed = cline != null ? cline.ParseDateTime(cline.Value, _synctimezonedeactivated) : DateTime.Now;
 
                 // Count is -1 for entries appended here, unlike the zero-based positions that
                 // GetEntry reports.
                 entr.Count = -1;
-                uidcline = (VCalendarContentLine)todoentry["SUMMARY"];
-                entr.Name = uidcline.Value;
+                cline = (VCalendarContentLine)todoentry["SUMMARY"];
+                entr.Name = cline.Value;
 
                 nr = entr;
             }

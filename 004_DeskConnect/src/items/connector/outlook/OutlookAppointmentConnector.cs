@@ -403,16 +403,16 @@ namespace DeskConnect.items.connector.outlook {
             var item = _folderitems.Item(nr + 1);
             if (item is AppointmentItem) {
                 SyncEntry result;
-                var dataAppointmentltem = item as AppointmentItem;
+                var appointmentItem = item as AppointmentItem;
                 result = new SyncEntry {
-                    Id = dataAppointmentltem.EntryID,
-                    Changed = dataAppointmentltem.LastModificationTime,
+                    Id = appointmentItem.EntryID,
+                    Changed = appointmentItem.LastModificationTime,
                     Count = nr + 1,
-                    Name = dataAppointmentltem.Subject,
-                    EntryStart = dataAppointmentltem.Start,
-                    EntryEnd = dataAppointmentltem.End
+                    Name = appointmentItem.Subject,
+                    EntryStart = appointmentItem.Start,
+                    EntryEnd = appointmentItem.End
                 };
-                Marshal.ReleaseComObject(dataAppointmentltem);
+                Marshal.ReleaseComObject(appointmentItem);
                 return result;
             }
             if (item != null) {
@@ -579,9 +579,9 @@ namespace DeskConnect.items.connector.outlook {
             }
             // The list always holds one entry. If creating a new item fails to convert, that entry
             // is the nr passed in.
-            var resultgoogleentries = new List<ISyncEntry>();
-            resultgoogleentries.Add(nr);
-            return resultgoogleentries;
+            var resultentries = new List<ISyncEntry>();
+            resultentries.Add(nr);
+            return resultentries;
         }
 
         public bool CheckFilter(ISyncEntry nr) {
@@ -764,7 +764,6 @@ namespace DeskConnect.items.connector.outlook {
          */
 
         private static Appointment ConvertToDeskTimer(AppointmentItem appointment, Appointment dttermin) {
-            Appointment ret;
             try {
                 dttermin.Occurence.Termin.Terminstart = appointment.Start;
                 if (!appointment.AllDayEvent) {
@@ -984,9 +983,8 @@ namespace DeskConnect.items.connector.outlook {
                         for (int i = 0; i < o.Count; i++) {
                             var e = o.Item(i + 1);
                             if (!e.Deleted) {
-                                var n = new AppointmentDate();
-                                n.Originaldate = e.OriginalDate.Date;
-                                AppointmentDate m = n;
+                                var m = new AppointmentDate();
+                                m.Originaldate = e.OriginalDate.Date;
                                 AppointmentItem nOAppointment = e.AppointmentItem;
                                 m.Terminstart = nOAppointment.Start;
                                 // Moved occurrences follow the same time, reminder and midnight
@@ -1038,7 +1036,7 @@ namespace DeskConnect.items.connector.outlook {
                     dttermin.Occurence.Termin.Terminende = appointment.AllDayEvent ? appointment.End.AddDays(-1.0) : appointment.End;
                 }
                 dttermin.Name = appointment.Subject;
-                ret = dttermin;
+                return dttermin;
             }
             catch (Exception e) {
                 // The subject is added to the message so a failing item can be identified in the
@@ -1048,7 +1046,6 @@ namespace DeskConnect.items.connector.outlook {
                 }
                 throw new Exception("Fehler beim konvertieren zum Desk-Timer! (Termin nicht vorhanden) ", e);
             }
-            return ret;
         }
 
         /**
