@@ -271,16 +271,16 @@ namespace DeskConnect
 										                                       _parentWindowRectangle.Top + _parentWindowRectangle.Height / 2 - sv.Size.Height / 2);
 										if (sv.ShowDialog() == DialogResult.OK)
 										{
-											LinkedList<SyncStatistikEntry> syncwhitelist;
+											LinkedList<SyncStatistikEntry> synclist;
 
-											syncwhitelist = sv.Data.RemoteWhitelist;
+											synclist = sv.Data.RemoteWhitelist;
 											// Cleared before refilling so choices from an earlier
 											// preview do not carry over. Entries without an ID
 											// cannot be keys, so they are logged and skipped.
 											Data.SyncContainer.RemoteWhiteList.Clear();
-											if (syncwhitelist != null && syncwhitelist.Count > 0)
+											if (synclist != null && synclist.Count > 0)
 											{
-												foreach (SyncStatistikEntry entry in syncwhitelist)
+												foreach (SyncStatistikEntry entry in synclist)
 												{
 													if (entry.ID != null)
 													{
@@ -292,11 +292,11 @@ namespace DeskConnect
 													}
 												}
 											}
-											syncwhitelist = sv.Data.RemoteBlacklist;
+											synclist = sv.Data.RemoteBlacklist;
 											Data.SyncContainer.RemoteBlackList.Clear();
-											if (syncwhitelist != null && syncwhitelist.Count > 0)
+											if (synclist != null && synclist.Count > 0)
 											{
-												foreach (SyncStatistikEntry entry in syncwhitelist)
+												foreach (SyncStatistikEntry entry in synclist)
 												{
 													if (entry.ID != null)
 													{
@@ -308,11 +308,11 @@ namespace DeskConnect
 													}
 												}
 											}
-											syncwhitelist = sv.Data.LocalBlacklist;
+											synclist = sv.Data.LocalBlacklist;
 											Data.SyncContainer.LocalBlackList.Clear();
-											if (syncwhitelist != null && syncwhitelist.Count > 0)
+											if (synclist != null && synclist.Count > 0)
 											{
-												foreach (SyncStatistikEntry entry in syncwhitelist)
+												foreach (SyncStatistikEntry entry in synclist)
 												{
 													if (entry.ID != null)
 													{
@@ -324,11 +324,11 @@ namespace DeskConnect
 													}
 												}
 											}
-											syncwhitelist = sv.Data.LocalWhitelist;
+											synclist = sv.Data.LocalWhitelist;
 											Data.SyncContainer.LocalWhiteList.Clear();
-											if (syncwhitelist != null && syncwhitelist.Count > 0)
+											if (synclist != null && synclist.Count > 0)
 											{
-												foreach (SyncStatistikEntry entry in syncwhitelist)
+												foreach (SyncStatistikEntry entry in synclist)
 												{
 													if (entry.ID != null)
 													{
@@ -535,7 +535,7 @@ namespace DeskConnect
 
 		public bool IsSyncSourceDeskTimer
 		{
-			get { return Data.SyncSource == "0"; }
+			get { return Data.SyncSource == SyncEntrySettingsTransfer.DeskTimerSource; }
 		}
 
 		/// <summary>

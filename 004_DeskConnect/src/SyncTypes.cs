@@ -92,8 +92,7 @@ namespace DeskConnect
 
 		public void DeleteFiles(string basepath)
 		{
-			var value = Values;
-			foreach (var synctypedata in value)
+			foreach (var synctypedata in Values)
 			{
 				synctypedata.DeleteFiles(basepath);
 			}
@@ -135,11 +134,9 @@ namespace DeskConnect
 		/// </summary>
 		public bool ContainsSyncID(SyncTypes ids)
 		{
-			var value = Values;
-			foreach (var synctypedata in value)
+			foreach (var synctypedata in Values)
 			{
-				var ids2 = ids.Values;
-				foreach (var synctypedata2 in ids2)
+				foreach (var synctypedata2 in ids.Values)
 				{
 					if (synctypedata.Id == synctypedata2.Id)
 					{
@@ -155,8 +152,7 @@ namespace DeskConnect
 		/// </summary>
 		public SyncTypeData GetSyncTypeById(String id)
 		{
-			var value = Values;
-			foreach (var synctypedata in value)
+			foreach (var synctypedata in Values)
 			{
 				if (synctypedata.Id == id)
 				{

@@ -1199,8 +1199,7 @@ namespace  DeskConnect.Helper
             Uri luri = new Uri(data.Uri + ".lck");
             if (IsWritable(luri))
             {
-                var status = Status;
-                return LoescheFtpUri(data, status, luri);
+                return LoescheFtpUri(data, Status, luri);
             }
             return true;
         }

@@ -32,9 +32,9 @@ namespace DeskConnect.net
 				// Only args[0] is checked, so these verbs exclude each other. "sync" runs the
 				// default sync once, "quit" ends without a window, "syncback" keeps running only
 				// if needed, and "updatecheck" shows just the update dialog.
-				bool soundonly = (args != null && args.Length > 0 && args[0] == "sync");
+				bool syncnow = (args != null && args.Length > 0 && args[0] == "sync");
 				bool mustquit = (args != null && args.Length > 0 && args[0] == "quit");
-				bool backgroundsoundsyncquit = (args != null && args.Length > 0 && args[0] == "syncback");
+				bool syncback = (args != null && args.Length > 0 && args[0] == "syncback");
 				bool updatecheck = (args != null && args.Length > 0 && args[0] == "updatecheck");
 
 				if (updatecheck)
@@ -55,7 +55,7 @@ namespace DeskConnect.net
 					// syncback ends unless offline mode is off and at least one entry syncs on
 					// DeskTimer change, by interval or at a fixed time. The MainForm built here is
 					// reused below.
-					if (backgroundsoundsyncquit)
+					if (syncback)
 					{
 						// Falls offline, dann direkt raus...
 						// Falls kein Kanal auf automatisch gestellt ist, dann auch sofort raus...
@@ -131,7 +131,7 @@ namespace DeskConnect.net
 							}
 							else
 							{
-								if (soundonly)
+								if (syncnow)
 								{
 									// Mit Sound einmal ausfuehren!
 									context.DoDefaultSync(null, null);

@@ -5,7 +5,7 @@ namespace DeskConnect.synchronize {
 		/// <summary>
 		/// The underlying failure is kept as InnerException.
 		/// </summary>
-		public ConnectFailedException(string msg, Exception @or) : base(msg, @or) {
+		public ConnectFailedException(string msg, Exception inner) : base(msg, inner) {
 		}
 	}
 }

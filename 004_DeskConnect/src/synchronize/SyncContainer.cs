@@ -634,11 +634,9 @@ namespace DeskConnect.synchronize
             // Writes UTF-8 indented by three spaces. The writer is flushed at the end but not
             // closed, so the stream stays open for the caller.
             XmlTextWriter xmlwriter = new XmlTextWriter(outputstream,Encoding.UTF8);
-            XmlTextWriter w = xmlwriter;
-            w.Formatting = Formatting.Indented;
-            w.Indentation = 3;
-            w.IndentChar = ' ';
-            xmlwriter = w;
+            xmlwriter.Formatting = Formatting.Indented;
+            xmlwriter.Indentation = 3;
+            xmlwriter.IndentChar = ' ';
 
             xmlwriter.WriteStartDocument(true);
             // The root name must match the one ReadSync checks, or the file is rejected on load.

@@ -169,8 +169,8 @@ namespace DeskConnect.update
 						UpdateXmlHandler parser2 = new UpdateXmlHandler();
 
 						string commonappdata = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-						string deskTimergadatagga = Path.Combine(commonappdata, "Desk-Timer");
-						destFilename = Path.Combine(deskTimergadatagga, "desktimer.xml");						
+						string desktimerdatafolder = Path.Combine(commonappdata, "Desk-Timer");
+						destFilename = Path.Combine(desktimerdatafolder, "desktimer.xml");						
 
 						if (File.Exists(destFilename))
 						{

@@ -26,7 +26,6 @@ namespace DeskConnect.update
 			// No resolver, so external DTDs and entities are not fetched while reading.
 			xmlreader.XmlResolver = null;
 			bool firstelement = true;
-			bool ret = false;
 
 			
 			try
@@ -97,8 +96,7 @@ namespace DeskConnect.update
 						}
 					}
 				}
-				ret = true;
-				return ret;
+				return true;
 			}
 			catch (XmlException ex)
 			{

@@ -147,16 +147,16 @@ namespace DeskTimer.Utils
             }
             else if (c is ListView)
             {
-                ListView timersList = (ListView)c;
-                ListView.ColumnHeaderCollection timerColumns = timersList.Columns;
+                ListView listView = (ListView)c;
+                ListView.ColumnHeaderCollection columns = listView.Columns;
                 int i = 0;
 
-                foreach (ColumnHeader column in timerColumns)
+                foreach (ColumnHeader column in columns)
                 {
                     // Column keys are built from the list's name and the column's position, for
                     // example "timers_col0", "timers_col1"; reordering columns in the designer
                     // changes which text each one gets.
-                    column.Text = GetString(timersList.Name + "_col" + i, prefix);
+                    column.Text = GetString(listView.Name + "_col" + i, prefix);
                     i++;
                 }
             }
@@ -248,8 +248,7 @@ namespace DeskTimer.Utils
         /// <returns>language string</returns>
         public String GetString(String name)
         {
-            String ret = this.manager.GetString(name);
-            return ret;
+            return this.manager.GetString(name);
         }
 
         /// <summary>
