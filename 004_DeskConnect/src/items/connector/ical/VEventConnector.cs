@@ -501,6 +501,7 @@ namespace DeskConnect.items.connector.ical
 
             do
             {
+                retry = false;
                 try
                 {
                     // FileMode.Create truncates, so every retry starts again from an empty .temp
@@ -623,6 +624,7 @@ namespace DeskConnect.items.connector.ical
             {
                 // Last step: .temp becomes the main file. If the user cancels, the previous
                 // content is still in .bak and the new content in .temp.
+                retry = false;
                 try
                 {
                     File.Move(trmnewpath, trmpath);
