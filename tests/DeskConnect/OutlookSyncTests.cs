@@ -177,6 +177,27 @@ namespace DeskTimer.Tests.DeskConnect
         }
 
         [Fact]
+        public void TaskStatusFollowsTheActivationDate()
+        {
+            var connector = new OutlookTodoConnector(null);
+            connector.InitializeConnect();
+            try
+            {
+                connector.ConvertFromDeskTimer(null, new TodoISyncEntry(new Todo { Id = "1", Name = "später", ActivationDate = DateTime.Now.AddDays(3) }));
+                connector.ConvertFromDeskTimer(null, new TodoISyncEntry(new Todo { Id = "2", Name = "begonnen", ActivationDate = DateTime.Now.AddDays(-3) }));
+            }
+            finally
+            {
+                connector.Disconnect();
+            }
+
+            Items items = Mapi().GetDefaultFolder(OlDefaultFolders.olFolderTasks).Items;
+            var tasks = Enumerable.Range(1, items.Count).Select(i => (TaskItem)items.Item(i)).ToList();
+            Assert.Equal(OlTaskStatus.olTaskNotStarted, tasks.Single(t => t.Subject == "später").Status);
+            Assert.Equal(OlTaskStatus.olTaskInProgress, tasks.Single(t => t.Subject == "begonnen").Status);
+        }
+
+        [Fact]
         public void SyncUsesTheChosenFolderOfAnotherStoreAndReportsAGoneOne()
         {
             File.WriteAllText(Path.Combine(_dir, "outlook.xml"), "<outlook><folder name=\"Persönliche Ordner\" id=\"S1\">"
@@ -208,6 +229,12 @@ namespace DeskTimer.Tests.DeskConnect
             termin.Occurence.MonatSpecialWochentag = Occurence.Weekday.Wochenende;
 
             Assert.Throws<SyncNotSupported>(() => new OutlookAppointmentConnector(null).IsSyncSupported(new AppointmentISyncEntry(termin)));
+        }
+
+        [Fact]
+        public void NoEntryWhileNoFolderIsConnected()
+        {
+            Assert.Null(new OutlookAppointmentConnector(null).GetEntry(0));
         }
 
         [Theory]

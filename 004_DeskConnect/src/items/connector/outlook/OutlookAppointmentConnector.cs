@@ -395,7 +395,7 @@ namespace DeskConnect.items.connector.outlook {
 
         public ISyncEntry GetEntry(int nr) {
             if (_folder == null || _folderitems.Count == 0 || nr >= _folderitems.Count || nr < 0) {
-                Log.Info("Folder hat nur " + _folderitems.Count + " Items. Gesucht wurde " + nr);
+                Log.Info("Folder hat nur " + (_folderitems == null ? 0 : _folderitems.Count) + " Items. Gesucht wurde " + nr);
                 return null;
             }
             // Outlook collections are one-based while nr is zero-based. Count keeps nr + 1 so

@@ -1099,7 +1099,7 @@ namespace DeskConnect.items.connector.outlook
 
                 // Status comes from the dates. A finishing date means complete at 100 percent. No
                 // activation date means in progress. Otherwise the task is in progress when the
-                // activation date is now or later, and not started when it is earlier.
+                // activation date is now or earlier, and not started when it is later.
                 if (dttodo.HasFinishingDate)
                 {
                     todoitem.Status = Microsoft.Office.Interop.Outlook.OlTaskStatus.olTaskComplete;
@@ -1113,7 +1113,7 @@ namespace DeskConnect.items.connector.outlook
                 }
                 else
                 {
-                    todoitem.Status = dttodo.ActivationDate >= DateTime.Now ?
+                    todoitem.Status = dttodo.ActivationDate <= DateTime.Now ?
                          Microsoft.Office.Interop.Outlook.OlTaskStatus.olTaskInProgress
                          : Microsoft.Office.Interop.Outlook.OlTaskStatus.olTaskNotStarted;
                 }
