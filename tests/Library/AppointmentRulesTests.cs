@@ -130,6 +130,14 @@ namespace DeskTimer.Tests.Library
         }
 
         [Fact]
+        public void HashWithoutLimitKeepsTheEndOfAFiniteSeries()
+        {
+            Appointment weekly = Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2024, 1, 1), new DateTime(2024, 6, 30));
+            Assert.Contains(new DateTime(2024, 6, 30).ToShortDateString(), weekly.GetHash(DateTime.MinValue));
+            Assert.Contains("-endlos-", Series(Occurence.RepeatType.TerminWoechentlich, new DateTime(2024, 1, 1), new DateTime(2999, 12, 31)).GetHash(DateTime.MinValue));
+        }
+
+        [Fact]
         public void MoonPhaseAndSunTimes()
         {
             Assert.Equal(MoonPhases.Vollmond, new Moon(new DateTime(2024, 1, 25)).Phase);

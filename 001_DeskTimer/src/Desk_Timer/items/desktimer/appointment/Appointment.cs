@@ -710,12 +710,12 @@ namespace DeskTimer.net.items.desktimer.appointment
         }
 
         /// <summary>
-        /// True only when the end date is before maxDateTime and is none of the fixed far-future
-        /// dates used to mark a series without an end.
+        /// True only when the end date is before maxDateTime (DateTime.MinValue sets no limit) and
+        /// is none of the fixed far-future dates used to mark a series without an end.
         /// </summary>
         private bool IsNotMaxDate(Occurence termin, DateTime maxDateTime)
         {
-            return (termin.Termin.Terminende.Date.CompareTo(maxDateTime.Date) < 0 &&
+            return ((maxDateTime == DateTime.MinValue || termin.Termin.Terminende.Date.CompareTo(maxDateTime.Date) < 0) &&
                 termin.Termin.Terminende.Date.CompareTo(DateTime.MaxValue.Date) != 0 &&
                     termin.Termin.Terminende.Date.CompareTo(new DateTime(2999, 12, 30).Date) != 0 &&
                 termin.Termin.Terminende.Date.CompareTo(new DateTime(2999, 12, 31).Date) != 0 &&
