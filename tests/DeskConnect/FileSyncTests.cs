@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -428,6 +429,38 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Equal(5, data.SyncTimerData.SyncIntervall);
             Assert.Equal(1, data.SyncTimerData.SyncIntervallStartup);
             Assert.InRange(data.SyncTimerData.NextAutoSync, DateTime.Now.AddMinutes(4), DateTime.Now.AddMinutes(5));
+        }
+
+        [Fact]
+        public void FixedSyncTimeSurvivesAChangeOfRegionalSettings()
+        {
+            var data = new SyncEntryDataAppFile();
+            data.SyncTimerData.IsBackgroundSync = true;
+            data.SyncTimerData.IsSyncTime = true;
+            data.SyncTimerData.SyncTime = new DateTime(2030, 12, 17, 20, 15, 0);
+            var text = new StringWriter();
+            CultureInfo old = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                XmlFileTransfer.WriteToXml(data, new XmlTextWriter(text));
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var back = new SyncEntryDataAppFile();
+                var reader = new XmlTextReader(new StringReader(text.ToString()));
+                reader.Read();
+                XmlFileTransfer.ReadFromXml(back, reader);
+                Assert.Equal(new TimeSpan(20, 15, 0), back.SyncTimerData.SyncTime.TimeOfDay);
+
+                // A file that an earlier version wrote in the current culture still loads.
+                reader = new XmlTextReader(new StringReader("<SyncEntryDataAppFile><SyncTimerData><SyncTime>17.12.2030 06:45:00</SyncTime></SyncTimerData></SyncEntryDataAppFile>"));
+                reader.Read();
+                XmlFileTransfer.ReadFromXml(back, reader);
+                Assert.Equal(new TimeSpan(6, 45, 0), back.SyncTimerData.SyncTime.TimeOfDay);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = old;
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace DeskConnect.synctimer
@@ -61,9 +62,12 @@ namespace DeskConnect.synctimer
 						else if (xmlreader.Name == "SyncTime")
 						{
 							data.IsSyncTime = true;
-							// DateTime.Parse throws on bad text. It uses the current culture, as
-							// the ToString in WriteToXML does.
-							data.SyncTime = DateTime.Parse(xmlreader.ReadString());
+							// WriteToXML uses the invariant culture; text that it does not parse
+							// comes from a file written in the current culture. DateTime.Parse
+							// throws on bad text.
+							string time = xmlreader.ReadString();
+							DateTime synctime;
+							data.SyncTime = DateTime.TryParse(time, CultureInfo.InvariantCulture, DateTimeStyles.None, out synctime) ? synctime : DateTime.Parse(time);
 						}
 						else if (xmlreader.Name == "SyncDeskTimerChange")
 						{
@@ -118,7 +122,7 @@ namespace DeskConnect.synctimer
 			{
 				if (value.IsSyncTime)
 				{
-					xmlwriter.WriteElementString("SyncTime", value.SyncTime.ToString());
+					xmlwriter.WriteElementString("SyncTime", value.SyncTime.ToString(CultureInfo.InvariantCulture));
 				}
 				else if (value.IsSyncIntervall)
 				{
