@@ -198,6 +198,27 @@ namespace DeskTimer.Tests.DeskConnect
             Assert.Contains("Die Aufgaben haben sich auf beiden Seiten nicht geändert.", log);
         }
 
+        [Theory]
+        [InlineData(1100)]
+        [InlineData(995)]
+        public void AnswerLinesAndDataAreSplitWhereverAReadEnds(int dataStart)
+        {
+            // The connector reads 1000 bytes at a time: the data begin after the first read, or across its end.
+            string head = "STATUS=OKAY\r\nLENGTH=79\r\n";
+            string xml = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?><DeskTimer version=\"2.3\"></DeskTimer>";
+            byte[] answer = Encoding.GetEncoding("ISO-8859-1").GetBytes(head + "INFO=" + new string('x', dataStart - head.Length - 7) + "\r\n" + xml);
+            string prefix;
+            using (HttpListener listener = UrlTestKit.Http(out prefix, c => UrlTestKit.Answer(c, answer)))
+            {
+                var data = new SyncEntryDataDTServer { URL = "127.0.0.1", Port = new Uri(prefix).Port.ToString(), User = "anna", Password = "geheim" };
+                var connect = new DeskTimerServerConnect(data, null) { DestPath = Path.Combine(_server.Dir, "antwort.xml") };
+
+                Assert.True(connect.ReadTermine());
+                Assert.Equal("OKAY", connect.Status);
+                Assert.Equal(xml, File.ReadAllText(connect.DestPath));
+            }
+        }
+
         [Fact]
         public void WrongPasswordIsRefused()
         {

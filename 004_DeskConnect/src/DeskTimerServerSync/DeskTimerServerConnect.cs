@@ -375,8 +375,7 @@ namespace DeskConnect.desktimerserversync
                     bool writenow = true;
                     bytesRead = 0;
                     countwritten = 0;
-                    Byte[] seekString = isoencoding.GetBytes("<?xml version");
-                    int responseindex = -2;
+                    String seekString = "<?xml version";
 
                     //read the response and create a file
                     readBuffer = new Byte[1000];
@@ -388,23 +387,20 @@ namespace DeskConnect.desktimerserversync
                         {
                             if (writenow)
                             {
-                                String newResponse = isoencoding.GetString(readBuffer, 0, bytesRead);
-                                int ind = TextHelper.IndexOf(readBuffer, seekString);
-                                responseindex = ind;
-                                if (ind != -1 && responseindex < bytesRead)
+                                // gesucht wird im bisher Gelesenen, da die Kennung über zwei Reads verteilt sein kann
+                                responseString += isoencoding.GetString(readBuffer, 0, bytesRead);
+                                int ind = responseString.IndexOf(seekString, StringComparison.Ordinal);
+                                if (ind != -1)
                                 {
                                     // die Antwort ist in zwei Teile geteilt, einmal Antwort und einmal Daten
-                                    responseString = newResponse.Substring(0, responseindex);
+                                    Byte[] xmldata = isoencoding.GetBytes(responseString.Substring(ind));
+                                    responseString = responseString.Substring(0, ind);
                                     writenow = false;
                                     if (outStream == null)
                                     {
                                         outStream = new FileStream(destpath, FileMode.Create);
                                     }
-                                    outStream.Write(readBuffer, responseindex, bytesRead - responseindex);
-                                }
-                                else
-                                {
-                                    responseString += newResponse;
+                                    outStream.Write(xmldata, 0, xmldata.Length);
                                 }
                             }
                             else

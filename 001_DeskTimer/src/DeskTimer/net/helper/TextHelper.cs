@@ -18,21 +18,5 @@ namespace DeskTimer.net.helper
                 return hex.ToString();
             }
         }
-
-        /// <summary>
-        /// The index of the first occurrence of pattern in buffer, or -1.
-        /// </summary>
-        public static int IndexOf(byte[] buffer, byte[] pattern)
-        {
-            for (int i = 0; i <= buffer.Length - pattern.Length; i++)
-            {
-                int j = 0;
-                while (j < pattern.Length && buffer[i + j] == pattern[j])
-                    j++;
-                if (j == pattern.Length)
-                    return i;
-            }
-            return -1;
-        }
     }
 }
